@@ -1,0 +1,37 @@
+using EvlaVia;
+
+public class Action1013 : GameAction
+{
+    private ActionResult actionResult;
+
+    public Action1013()
+        : base(1013)
+    {
+    }
+
+    protected override void SendParameter(NetWriter writer, ActionParam actionParam)
+    {
+        //添加请求参数
+
+        //------------------------------------
+
+        writer.writeString("ZKey", actionParam.Get<string>("ZKey"));
+        writer.writeInt32("Level", actionParam.Get<int>("Level"));
+    }
+
+    protected override void DecodePackage(NetReader reader)
+    {
+        //创建返回值对象
+        actionResult = new ActionResult();
+
+        //读取服务器返回值
+        actionResult["SFanhui"] = reader.getInt();
+        actionResult["Lingjing"] = reader.getInt();
+    }
+
+    //向服务器发送请求后，将返回数据提交
+    public override ActionResult GetResponseData()
+    {
+        return actionResult;
+    }
+}

@@ -1,0 +1,40 @@
+using EvlaVia;
+
+public class Action1032 : GameAction
+{
+    private ActionResult actionResult;
+
+    public Action1032()
+        : base(1032)
+    {
+    }
+
+    protected override void SendParameter(NetWriter writer, ActionParam actionParam)
+    {
+        //添加请求参数
+        var HashV = SignaVerify.GetKeyMd5();
+
+        //------------------------------------
+        writer.writeString("HashV", HashV);
+        writer.writeString("JCZKey", actionParam.Get<string>("JCZKey"));
+        writer.writeInt32("JCFen", actionParam.Get<int>("JCFen"));
+
+    }
+
+    protected override void DecodePackage(NetReader reader)
+    {
+        //创建返回值对象
+        actionResult = new ActionResult();
+
+        //读取服务器返回值
+        actionResult["SFanhui"] = reader.getInt();
+
+    }
+
+    //向服务器发送请求后，将返回数据提交
+    public override ActionResult GetResponseData()
+    {
+
+        return actionResult;
+    }
+}

@@ -1,0 +1,38 @@
+using EvlaVia;
+
+public class Action1037 : GameAction
+{
+    private ActionResult actionResult;
+
+    public Action1037()
+        : base(1037)
+    {
+    }
+
+    protected override void SendParameter(NetWriter writer, ActionParam actionParam)
+    {
+
+        var HashV = SignaVerify.GetKeyMd5();
+
+        //------------------------------------
+        writer.writeString("HashV", HashV);
+    }
+
+    protected override void DecodePackage(NetReader reader)
+    {
+        //创建返回值对象
+        actionResult = new ActionResult();
+
+        //读取服务器返回值
+        actionResult["SFanhui"] = reader.getInt();
+        actionResult["DWListS"] = reader.readString();
+
+    }
+
+    //向服务器发送请求后，将返回数据提交
+    public override ActionResult GetResponseData()
+    {
+
+        return actionResult;
+    }
+}

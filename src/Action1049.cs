@@ -1,0 +1,38 @@
+using EvlaVia;
+
+public class Action1049 : GameAction
+{
+    private ActionResult actionResult;
+
+    public Action1049()
+        : base(1049)
+    {
+    }
+
+    protected override void SendParameter(NetWriter writer, ActionParam actionParam)
+    {
+        //添加请求参数
+
+        //------------------------------------
+
+        writer.writeInt32("MeiriI", actionParam.Get<int>("MeiriI"));
+    }
+
+    protected override void DecodePackage(NetReader reader)
+    {
+        //创建返回值对象
+        actionResult = new ActionResult();
+
+        //读取服务器返回值
+
+        actionResult["SFanhui"] = reader.getInt();
+        actionResult["MeiriS"] = reader.readString();
+
+    }
+
+    //向服务器发送请求后，将返回数据提交
+    public override ActionResult GetResponseData()
+    {
+        return actionResult;
+    }
+}

@@ -1,0 +1,36 @@
+using EvlaVia;
+
+public class Action1050 : GameAction
+{
+    private ActionResult actionResult;
+
+    public Action1050()
+        : base(1050)
+    {
+    }
+
+    protected override void SendParameter(NetWriter writer, ActionParam actionParam)
+    {
+        //添加请求参数
+
+        //------------------------------------
+
+        writer.writeString("ZHRenZkey", actionParam.Get<string>("ZHRenZkey"));
+    }
+
+    protected override void DecodePackage(NetReader reader)
+    {
+        //创建返回值对象
+        actionResult = new ActionResult();
+
+        //读取服务器返回值
+        actionResult["SFanhui"] = reader.getInt();
+    }
+
+    //向服务器发送请求后，将返回数据提交
+    public override ActionResult GetResponseData()
+    {
+
+        return actionResult;
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+using EvlaVia;
+
+public class Action1204 : GameAction
+{
+    ActionResult actionResult;
+    SceneManagerFun SMF;
+
+    public Action1204() : base(Actions.Action1204) 
+    {
+        SMF = GameObject.Find("SceneManagerFun").GetComponent<SceneManagerFun>();
+    }
+
+    protected override void SendParameter(NetWriter writer, ActionParam actionParam)
+    {        
+    }
+
+    protected override void DecodePackage(NetReader reader)
+    {
+        string RenName = reader.readString();
+        string ZjName = reader.readString();
+        string MessageS = reader.readString();
+        int WinerUserId = reader.getInt();
+
+        SMF.JieshouPM(RenName, ZjName, MessageS, WinerUserId);
+
+
+    }
+
+    public override ActionResult GetResponseData()
+    {
+        return actionResult;
+    }
+}

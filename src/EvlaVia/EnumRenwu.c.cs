@@ -1,0 +1,16 @@
+using UnityEngine;
+namespace EvlaVia
+{
+	public enum EnumMubiao
+	{
+		/// <summary>
+		/// None is last, so a default EnumMubiao is Jichu.
+		/// </summary>
+		Jichu,
+		Dizi,
+		Biwu,
+		Jianghu,
+		Shoucang,
+		None
+	}
+}

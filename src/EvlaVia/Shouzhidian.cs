@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using Newtonsoft.Json.Linq;
+using LitJson;
+
+namespace EvlaVia
+{
+    /// <summary>
+    /// Looping shrink to 0.8x over 0.7s, then snap back and repeat.
+    /// </summary>
+    public class Shouzhidian : MonoBehaviour
+    {
+        void OnEnable()
+        {
+            // Restart from full size on each enable.
+            transform.localScale = Vector3.one;
+            AniAction();
+        }
+
+        void AniAction()
+        {
+            transform.DOScale(0.8f, 0.7f).OnComplete(delegate
+            {
+                transform.localScale = Vector3.one;
+                AniAction();
+            });
+        }
+    }
+}
