@@ -16,7 +16,7 @@ public class Action1034 : GameAction
         //------------------------------------
 
         writer.writeString("RenZKey", actionParam.Get<string>("RenZKey"));
-        writer.writeInt32("MenpaiiI", actionParam.Get<int>("MenpaiI"));
+        writer.writeInt32("MenpaiiI", actionParam.Get<int>("MenpaiiI"));
     }
 
     protected override void DecodePackage(NetReader reader)

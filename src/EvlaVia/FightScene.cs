@@ -466,7 +466,7 @@ namespace EvlaVia
                     // stays set.
                     if (_isWuqiJuezhao && _isKongshouJuezhao)
                     {
-                        if (RGong.XishuType == EnumXishuType.Zhijian || RGong.XishuType == EnumXishuType.Zhitui)
+                        if (RGong.XishuType == EnumXishuType.Quanzhang || RGong.XishuType == EnumXishuType.Zhitui)
                         {
                             _isKongshouJuezhao = true;
                             _isWuqiJuezhao = false;
@@ -497,7 +497,7 @@ namespace EvlaVia
                         }
                         if (_isWuqiJuezhao && _isKongshouJuezhao)
                         {
-                            if (RGong.XishuType == EnumXishuType.Zhijian || RGong.XishuType == EnumXishuType.Zhitui)
+                            if (RGong.XishuType == EnumXishuType.Quanzhang || RGong.XishuType == EnumXishuType.Zhitui)
                             {
                                 _isKongshouJuezhao = true;
                                 _isWuqiJuezhao = false;

@@ -1,4 +1,3 @@
-using WXB;
 
 namespace EvlaVia
 {

@@ -105,8 +105,8 @@ namespace EvlaVia
             // Read for every role, not only quest characters.
             JH.ZhuxianZKey = SQ.QueryString("JHRen", "ZhuxianZKey", CoZKey);
 
-            // PTName and PTDes are filled only for the YBZhuxian role.
-            if (JH.Shenfen == EnumJHShenfen.YBZhuxian)
+            // PTName and PTDes are filled only for the Putong role.
+            if (JH.Shenfen == EnumJHShenfen.Putong)
             {
                 JH.PTName = SQ.QueryString("JHRen", "PTName", CoZKey);
                 JH.PTDes = SQ.QueryString("JHRen", "PTDes", CoZKey);

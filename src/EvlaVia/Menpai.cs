@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using System;
-using ZMNet;
 using DG.Tweening;
 using DG.Tweening.Plugins;
 using DG.Tweening.Plugins.Options;

@@ -1,0 +1,20 @@
+-- 数据表 Equip：ZKey 为查询键
+CREATE TABLE Equip (ZKey TEXT PRIMARY KEY, Name TEXT, Description TEXT, Pinzhi TEXT, Type TEXT, IconType TEXT, MainShuxing INTEGER, Fujia1Type TEXT, Fujia1Value INTEGER, Fujia2Type TEXT, Fujia2Value INTEGER, Fujia3Type TEXT, Fujia3Value INTEGER);
+INSERT INTO Equip VALUES ('EAndu1', '飞蝗石', '随手可得的石子，打磨得圆滑趁手。', 'Green', 'Andu', 'Andu', 12, 'WeiliAndu', 2, 'None', 0, 'None', 0);
+INSERT INTO Equip VALUES ('EAndu2', '暴雨梨花针', '机括暗器，一发数十针。', 'Purple', 'Andu', 'Andu', 36, 'WeiliAndu', 4, 'Baoji', 4, 'None', 0);
+INSERT INTO Equip VALUES ('EJia1', '皮甲', '硬皮缝制的护甲。', 'Green', 'Armor', 'Jia', 10, 'MaxHP', 20, 'None', 0, 'None', 0);
+INSERT INTO Equip VALUES ('EJia2', '金丝软甲', '金丝织就，刀剑难伤。', 'Purple', 'Armor', 'Jia', 30, 'MaxHP', 40, 'Fangyu', 4, 'None', 0);
+INSERT INTO Equip VALUES ('EYi1', '布衣', '寻常布衣，稍可护身。', 'Green', 'Armor', 'Yi', 10, 'Shanbi', 2, 'None', 0, 'None', 0);
+INSERT INTO Equip VALUES ('EYi2', '天蚕宝衣', '天蚕丝织成，轻柔坚韧。', 'Purple', 'Armor', 'Yi', 30, 'Shanbi', 4, 'MaxMana', 20, 'None', 0);
+INSERT INTO Equip VALUES ('EDao1', '钢刀', '精钢打造的单刀。', 'Green', 'Bingqi', 'Dao', 12, 'WeiliBingqi', 2, 'None', 0, 'None', 0);
+INSERT INTO Equip VALUES ('EDao2', '玄铁宝刀', '玄铁铸成，削铁如泥。', 'Purple', 'Bingqi', 'Dao', 36, 'WeiliBingqi', 4, 'Gongji', 4, 'None', 0);
+INSERT INTO Equip VALUES ('EGun1', '齐眉棍', '白蜡杆制成的长棍。', 'Green', 'Bingqi', 'Gun', 12, 'WeiliBingqi', 2, 'None', 0, 'None', 0);
+INSERT INTO Equip VALUES ('EGun2', '盘龙棍', '棍身盘龙，沉重异常。', 'Purple', 'Bingqi', 'Gun', 36, 'WeiliBingqi', 4, 'Zhaojia', 4, 'None', 0);
+INSERT INTO Equip VALUES ('EJian1', '青钢剑', '青钢打造的长剑。', 'Green', 'Jian', 'Jian', 12, 'WeiliJian', 2, 'None', 0, 'None', 0);
+INSERT INTO Equip VALUES ('EJian2', '龙泉宝剑', '龙泉名匠所铸的宝剑。', 'Purple', 'Jian', 'Jian', 36, 'WeiliJian', 4, 'Mingzhong', 4, 'None', 0);
+INSERT INTO Equip VALUES ('EQuanzhang1', '铁拳套', '生铁拳套，出拳更重。', 'Green', 'Quanzhang', 'Quanzhang', 12, 'WeiliQuanzhang', 2, 'None', 0, 'None', 0);
+INSERT INTO Equip VALUES ('EQuanzhang2', '金刚拳套', '乌金打造，坚不可摧。', 'Purple', 'Quanzhang', 'Quanzhang', 36, 'WeiliQuanzhang', 4, 'Zhaojia', 4, 'None', 0);
+INSERT INTO Equip VALUES ('EZhua1', '铁爪', '精铁利爪，可擒可拿。', 'Green', 'Quanzhang', 'Zhua', 12, 'WeiliQuanzhang', 2, 'None', 0, 'None', 0);
+INSERT INTO Equip VALUES ('EZhua2', '玄铁鹰爪', '玄铁鹰爪，锋锐无比。', 'Purple', 'Quanzhang', 'Zhua', 36, 'WeiliQuanzhang', 4, 'Baoji', 4, 'None', 0);
+INSERT INTO Equip VALUES ('ETui1', '铁护腿', '绑在小腿上的铁护具。', 'Green', 'Zhitui', 'Tui', 12, 'WeiliZhitui', 2, 'None', 0, 'None', 0);
+INSERT INTO Equip VALUES ('ETui2', '流星靴', '踢出如流星赶月。', 'Purple', 'Zhitui', 'Tui', 36, 'WeiliZhitui', 4, 'Sudu', 4, 'None', 0);

@@ -1,0 +1,22 @@
+-- 数据表 Juezhao：ZKey 为查询键
+CREATE TABLE Juezhao (ZKey TEXT PRIMARY KEY, Name TEXT, IsQuanti INTEGER, Type TEXT, ChatMS TEXT, Shuxing REAL, Buff TEXT, DeBuff TEXT);
+INSERT INTO Juezhao VALUES ('JZJian1', '白虹贯日', 0, 'AddDamage', '=剑光一闪，一招【白虹贯日】直取+！', 0.5, 'None', 'None');
+INSERT INTO Juezhao VALUES ('JZJian2', '连环三剑', 0, 'Duoci', '=身随剑走，【连环三剑】向+连刺而去！', 2.0, 'None', 'None');
+INSERT INTO Juezhao VALUES ('JZJian3', '剑意凝神', 0, 'BUFF', '=横剑当胸，【剑意凝神】，剑招再无虚发！', 0.0, 'BiZhong', 'None');
+INSERT INTO Juezhao VALUES ('JZJian4', '独孤一剑', 0, 'HPBi', '=气贯长剑，【独孤一剑】刺向+！', 0.1, 'None', 'None');
+INSERT INTO Juezhao VALUES ('JZBingqi1', '力劈华山', 0, 'AddDamage', '=大喝一声，【力劈华山】当头砍向+！', 0.6, 'None', 'None');
+INSERT INTO Juezhao VALUES ('JZBingqi2', '横扫千军', 1, 'HPBi', '=抡圆兵刃，【横扫千军】！', 0.12, 'None', 'None');
+INSERT INTO Juezhao VALUES ('JZBingqi3', '缠丝绊锁', 0, 'DEBUFF', '=兵刃翻转，【缠丝绊锁】困住了+的手脚！', 0.0, 'None', 'Chidun');
+INSERT INTO Juezhao VALUES ('JZBingqi4', '血刀狂意', 0, 'BUFF', '=刀光如血，【血刀狂意】，招招欲取要害！', 0.0, 'BiBao', 'None');
+INSERT INTO Juezhao VALUES ('JZAndu1', '迷眼沙', 0, 'DEBUFF', '=扬手一把【迷眼沙】，+双目难睁！', 0.0, 'None', 'Mangmu');
+INSERT INTO Juezhao VALUES ('JZAndu2', '迷魂香', 1, 'DEBUFF', '=袖中飘出一缕【迷魂香】，众人昏昏欲睡！', 0.0, 'None', 'Hunmi');
+INSERT INTO Juezhao VALUES ('JZAndu3', '透骨钉', 0, 'ManaBi', '=运足内力，【透骨钉】射向+！', 0.15, 'None', 'None');
+INSERT INTO Juezhao VALUES ('JZAndu4', '散功毒', 0, 'DEBUFF', '=指尖弹出【散功毒】，+只觉全身酸软！', 0.0, 'None', 'Mishi');
+INSERT INTO Juezhao VALUES ('JZQuanzhang1', '黑虎掏心', 0, 'AddDamage', '=一招【黑虎掏心】，拳风直逼+！', 0.4, 'None', 'None');
+INSERT INTO Juezhao VALUES ('JZQuanzhang2', '调息归元', 0, 'HuifuHP', '=收掌调息，【调息归元】，伤势好了大半。', 0.2, 'None', 'None');
+INSERT INTO Juezhao VALUES ('JZQuanzhang3', '金刚护身', 1, 'BUFF', '=双掌合十，【金刚护身】，众人架势稳如泰山！', 0.0, 'BiZhaojia', 'None');
+INSERT INTO Juezhao VALUES ('JZQuanzhang4', '碎骨掌', 0, 'DEBUFF', '=一记【碎骨掌】拍在+肩头，+再难招架！', 0.0, 'None', 'Wuli');
+INSERT INTO Juezhao VALUES ('JZZhitui1', '连环腿', 0, 'Duoci', '=腾身而起，【连环腿】踢向+！', 2.0, 'None', 'None');
+INSERT INTO Juezhao VALUES ('JZZhitui2', '气海回流', 0, 'HuifuMana', '=指点气海，【气海回流】，内力渐复。', 0.25, 'None', 'None');
+INSERT INTO Juezhao VALUES ('JZZhitui3', '不动如山', 0, 'BUFF', '=沉肩坠肘，【不动如山】，不为外物所扰！', 0.0, 'MianKong', 'None');
+INSERT INTO Juezhao VALUES ('JZZhitui4', '凌空步', 0, 'BUFF', '=足尖轻点，【凌空步】，身形飘忽难测！', 0.0, 'BiShan', 'None');

@@ -1,0 +1,23 @@
+-- 数据表 NPCMenpai：ZKey 为查询键
+CREATE TABLE NPCMenpai (ZKey TEXT PRIMARY KEY, Name TEXT, Description TEXT, Level INTEGER, Shane INTEGER, DiziList TEXT, ZuheJingying TEXT, ZuheDizi TEXT, BaowuList TEXT, DiduiZKey TEXT, JHLevel INTEGER, JHShaneUp INTEGER, JHShaneDown INTEGER, JHBaowu INTEGER);
+INSERT INTO NPCMenpai VALUES ('Shaolin', '少林寺', '天下武功出少林，禅武同修的佛门圣地。', 8, 800, 'RDamo|CBaizhangl|YLinwug|GBoduoy|WLuorenj', '1|2|3', '1|2|3|4', 'EGun2|EYi2', 'Mizong', 16, 1000, 1, 700);
+INSERT INTO NPCMenpai VALUES ('Wudang', '武当派', '以柔克刚的道家名门，太极剑法名满天下。', 8, 700, 'OYuanxuy|YZhangsongx|YWudangdz|YYangyao|WDaotong', '1|2|3', '1|2|3|4', 'EJian2', 'Xuezhang', 1, 1000, 1, 700);
+INSERT INTO NPCMenpai VALUES ('Emei', '峨眉派', '峨眉金顶上的女侠门派，剑法轻灵。', 7, 600, 'RYuenv|GYueling|GQufeiyan|CSimaqin|WYurenh', '1|2|3', '1|2|3|4', 'EJian2|EYi2', 'Yinyang', 14, 1000, 1, 700);
+INSERT INTO NPCMenpai VALUES ('Huashan', '华山派', '五岳剑派之一，剑气之争由来已久。', 6, 400, 'OShiyouw|YShangguany|CXiajingj|GZhaozhij|WHongrenx', '1|2|3', '1|2|3|4', 'EJian2', 'Songshan', 12, 1000, 1, 700);
+INSERT INTO NPCMenpai VALUES ('Quanzhen', '全真教', '终南山上的道门大派，弟子众多。', 6, 500, 'YQiuchuj|YQuanzhendz|GQuanzhendz|GZhaozix|WHongreny', '1|2|3', '1|2|3|4', 'EJian2|EJia2', 'Mizong', 12, 1000, 1, 700);
+INSERT INTO NPCMenpai VALUES ('Gaibang', '丐帮', '天下第一大帮，帮众遍布四方。', 7, 500, 'PHongjiuz|YLubo|CHuoyus|GQianzil|WHuitu', '1|2|3', '1|2|3|4', 'EGun2|EQuanzhang2', 'Xuezhang', 14, 1000, 1, 700);
+INSERT INTO NPCMenpai VALUES ('Xueshan', '雪山派', '雪山之巅的门派，寒功独步。', 5, 0, 'OXuanhant|OXueyanb|YXueren|GYinleizi|WLeimeng', '1|2|3', '1|2|3|4', 'ETui2', 'Kunlun', 10, 1000, -1000, 700);
+INSERT INTO NPCMenpai VALUES ('Mizong', '密宗', '西域而来的密教，行事诡秘。', 6, -300, 'OXiyufaw|PMingwangz|YFanseng|GNaodel|WMkebs', '1|2|3', '1|2|3|4', 'EQuanzhang2', 'Shaolin', 12, -1, -1000, 700);
+INSERT INTO NPCMenpai VALUES ('Xuezhang', '血掌帮', '以血掌闻名的邪派帮会，手段狠毒。', 5, -600, 'PHuanglaog|YTiezhangdz|YMowenza|CMokeci|WHdh', '1|2|3', '1|2|3|4', 'EZhua2', 'Gaibang', 10, -1, -1000, 700);
+INSERT INTO NPCMenpai VALUES ('Yinyang', '阴阳教', '修习阴阳邪术的教派，门人亦正亦邪。', 6, -400, 'OYinyangys|YBaixuyingw|CYuhenx|GYinzhiyin|WXibao', '1|2|3', '1|2|3|4', 'EAndu2', 'Emei', 12, -1, -1000, 700);
+INSERT INTO NPCMenpai VALUES ('Songshan', '嵩山派', '五岳剑派之首，野心勃勃。', 6, -200, 'YZuozhangc|YBaiqianjian|CZengsi|GSitulei|WJianhudz', '1|2|3', '1|2|3|4', 'EJian2|EJia2', 'Huashan', 12, -1, -1000, 700);
+INSERT INTO NPCMenpai VALUES ('Kunlun', '昆仑派', '昆仑山上的剑派，门规森严。', 5, 200, 'PChenjial|YHeyix|CMujunz|GLingzhis|WYurenh', '1|2|3', '1|2|3|4', 'EJian2', 'Xueshan', 10, 1000, 1, 700);
+INSERT INTO NPCMenpai VALUES ('Guangming', '光明顶', '明教总坛所在，教众亦正亦邪。', 7, 0, 'OZhangwuj|YFanxiao|YZiyoux|YBansux|GHanxiaoy', '1|2|3', '1|2|3|4', 'EQuanzhang2|EYi2', 'Shaolin', 14, 1000, -1000, 700);
+INSERT INTO NPCMenpai VALUES ('Dagong', '大工坊', '工匠聚成的行会，只做买卖，不传武艺。', 3, 0, 'YDingmian|YZhaosy|GXiaowangy|WTlz|WHuangtianl', '1|2|3', '1|2|3|4', 'EJia2|EDao2', 'Longmen', 6, 1000, -1000, 700);
+INSERT INTO NPCMenpai VALUES ('Youjian', '有间客栈', '城中客栈，消息灵通，只接正道生意。', 2, 100, 'YZhangtianx|YXiangyou|YKongkonge|GHuatieg|WRenchuz', '1|2|3', '1|2|3|4', 'EDao2', 'Longmen', 1, 1000, 1, 400);
+INSERT INTO NPCMenpai VALUES ('Longmen', '龙门客栈', '大漠中的黑店，只与邪道往来。', 2, -100, 'GWanzhens|YZhangyw|YChouying|GHanxiaoy|WXiaohunh', '1|2|3', '1|2|3|4', 'EAndu2', 'Youjian', 1, -1, -1000, 400);
+INSERT INTO NPCMenpai VALUES ('Qingcheng', '青城派', '川西的剑派，门人心胸狭隘。', 4, 0, 'PQingczl|YHongxiaot|PYoushaoz|GQianzil|WHongrenx', '1|2|3', '1|2|3|4', 'EJian2', 'Emei', 8, 1000, -1000, 500);
+INSERT INTO NPCMenpai VALUES ('Duanjia', '大理段氏', '大理国皇族，指法冠绝天下。', 7, 300, 'RDuansip|PDuanzhengm|YDuanzhengc|CDuobao|CDuoha', '1|2|3', '1|2|3|4', 'ETui2|EYi2', 'Baituo', 14, 1000, 1, 600);
+INSERT INTO NPCMenpai VALUES ('Taohua', '桃花岛', '东海孤岛，岛主行事不拘一格。', 7, 0, 'RDongfangy|OHuangling|RXiaoyaoz|YQiuwanr|YFuqingyw', '1|2|3', '1|2|3|4', 'EAndu2|ETui2', 'Baituo', 14, 1000, -1000, 600);
+INSERT INTO NPCMenpai VALUES ('Baituo', '白驼山', '西域白驼山庄，以毒功称雄。', 7, -700, 'POuyangf|YZhangyw|YLieduohen|YHaizeiSL|CMokeci', '1|2|3', '1|2|3|4', 'EAndu2|EZhua2', 'Taohua', 14, -1, -1000, 600);
+INSERT INTO NPCMenpai VALUES ('Xiangyang', '襄阳城', '抗击蒙古的边城，侠之大者，为国为民。', 8, 900, 'PYuezhenj|OGuoer|RFengsuix|YZhaosan|YZhangsi', '1|2|3', '1|2|3|4', 'EDao2|EJia2', 'Baituo', 16, 1000, 1, 750);

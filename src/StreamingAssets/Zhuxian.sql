@@ -1,0 +1,22 @@
+-- 数据表 Zhuxian：ZKey 为查询键
+CREATE TABLE Zhuxian (ZKey TEXT PRIMARY KEY, Name TEXT, Huihe INTEGER, Didian TEXT, JLRenName TEXT, JLRenCount INTEGER, JLSkillName TEXT, JLSkillCount INTEGER, NeedLevel INTEGER);
+INSERT INTO Zhuxian VALUES ('ZXjlsfh', '九龙山烽火', 15, '扬州城', '赵子萧', 10, '青锋剑法', 10, 3);
+INSERT INTO Zhuxian VALUES ('ZXdljhzle', '大理江湖之乱', 40, '黑风岭', '慕君泽', 10, '铁砂掌', 10, 8);
+INSERT INTO Zhuxian VALUES ('ZXjzdnlf', '剑冢夺宝', 80, '黑风岭', '武当弟子', 10, '回风拂柳剑', 10, 12);
+INSERT INTO Zhuxian VALUES ('ZXwwsstl', '武林盛事', 130, '武当山', '张松溪', 10, '混元功', 10, 15);
+INSERT INTO Zhuxian VALUES ('ZXfzzsj', '风中之剑', 210, '扬州城', '上官云', 15, '燕子三抄水', 15, 20);
+INSERT INTO Zhuxian VALUES ('ZXllgcmncy', '龙门关外', 300, '黑风岭', '仇英', 15, '疯魔棍法', 15, 25);
+INSERT INTO Zhuxian VALUES ('ZXcygyzy', '沧月古剑', 390, '武当山', '杨尧', 15, '含沙射影', 15, 28);
+INSERT INTO Zhuxian VALUES ('ZXxsssfe', '雪山双飞燕', 480, '黑风岭', '雪人', 20, '无影脚', 20, 35);
+INSERT INTO Zhuxian VALUES ('ZXkljxwj', '昆仑剑侠', 600, '武当山', '何意秀', 20, '独孤剑意', 10, 40);
+INSERT INTO Zhuxian VALUES ('ZXczzmrdh', '长枪阵前', 750, '扬州城', '蒙古将领', 10, '血刀经', 10, 55);
+INSERT INTO Zhuxian VALUES ('ZXjzxdlz', '剑指西东', 960, '黑风岭', '青城长老', 10, '太玄经', 10, 60);
+INSERT INTO Zhuxian VALUES ('ZXylzyxdh', '烟笼之夜', 1200, '扬州城', '游少主', 10, '凌波步', 10, 65);
+INSERT INTO Zhuxian VALUES ('ZXxzmqwd', '血战明教', 1500, '武当山', '明王尊', 10, '大力金刚掌', 10, 68);
+INSERT INTO Zhuxian VALUES ('ZXqmm', '七煞门', 1950, '黑风岭', '黄老怪', 10, '天女散花', 10, 72);
+INSERT INTO Zhuxian VALUES ('ZXssjmzzc', '少室禁门', 2400, '武当山', '任我行', 10, '一阳指', 10, 75);
+INSERT INTO Zhuxian VALUES ('ZXcygdz', '沧月宫大战', 3150, '扬州城', '雪燕北', 10, '玄寒', 5, 78);
+INSERT INTO Zhuxian VALUES ('ZXshydz', '蜀山一战', 3900, '黑风岭', '玄寒天', 10, '气罡', 5, 82);
+INSERT INTO Zhuxian VALUES ('ZXyxddz', '阴邪大阵', 5100, '武当山', '阴阳隐士', 10, '阴阳调和', 5, 85);
+INSERT INTO Zhuxian VALUES ('ZXjqydz', '决战江湖', 6300, '扬州城', '风随雪', 10, '先天一气', 5, 88);
+INSERT INTO Zhuxian VALUES ('ZXfpgz', '风平归真', 8400, '武当山', '逍遥子', 10, '万剑归心', 5, 95);
