@@ -1100,6 +1100,8 @@ namespace EvlaVia {
                     return;
                 } else if (actionResult.Get<int>("SFanhui") == 1) {
                     string aaZKey = actionResult.Get<string>("BaowuZKey");
+                    //每派只给一次，本次登录内也记下
+                    LinS.HaveYaobaowuList.Add(_nowJHRenD.Menpai);
                     List<EquipD> aaEDList = new List<EquipD>();
                     EquipD aaD = EquipFun.GO.SCEquip(aaZKey, 1);
                     aaEDList.Add(aaD);

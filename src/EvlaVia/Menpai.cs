@@ -339,7 +339,7 @@ namespace EvlaVia
                 {
                     needYinpiao = (int)(40 + _nowJianzhuLevel * 1.3f);
                 }
-                if (LinS.Yingxiongling < needYinpiao)
+                if (LinS.Yinpiao < needYinpiao)
                 {
                     SMF.ShowTishi("你的银票不够，需要" + needYinpiao, EnumTishiType.Xitong);
                     return;

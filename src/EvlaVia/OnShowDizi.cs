@@ -1182,6 +1182,8 @@ namespace EvlaVia
                             break;
                         }
                     }
+                    //出战名单里也去掉（服务器已去掉）
+                    LinS.ChuzhanDiziList.RemoveAll(d => d.ZKey == _nowDizi.ZKey);
 
                     SMF.ShowTishi(_nowDizi.Name + "神色惨淡的离开了门派。", EnumTishiType.Zhongyao);
                     // This screen and the main disciple panel are closed because the disciple they

@@ -226,7 +226,7 @@ namespace EvlaVia
         }
 
         /// <summary>
-        /// 重算战斗数值，HP = MaxHP × CoHPBi，内力满。
+        /// 重算战斗数值，生命上限 × CoHPBi（敌方血量比例；战斗中 OnFightRen 把 HP 补满到上限），内力满。
         /// </summary>
         public void RefreshRenD(RenD CoD, float CoHPBi)
         {
@@ -338,8 +338,8 @@ namespace EvlaVia
             }
             //转世加成
             float zs = 1f + 0.1f * CoD.Zhuanshi;
-            CoD.MaxHP = (int)(hp * zs);
-            CoD.HP = Math.Max(1, (int)(CoD.MaxHP * CoHPBi));
+            CoD.MaxHP = Math.Max(1, (int)(hp * zs * CoHPBi));
+            CoD.HP = CoD.MaxHP;
             CoD.MaxMana = (int)(mana * zs);
             CoD.Mana = CoD.MaxMana;
             CoD.Mingzhong = mingzhong;

@@ -98,6 +98,8 @@ namespace EvlaVia
         string _nowDiziTo = string.Empty;
         SkillD _nowCanwuSkill = new SkillD();
         GameObject _xyxOB;
+        FightScene _fightMuban;
+        GameObject _fightOB;
         bool _isBGXunhuan;
         int _fenjiePinzhi;
 
@@ -1134,8 +1136,17 @@ namespace EvlaVia
         {
             LinS.IsInFight = true;
             KaiguanJiemian(false);
-            FightScene.gameObject.SetActive(false);
-            FightScene.gameObject.SetActive(true);
+            // 每场战斗复制一份战斗场景（上一场的模型、行动序号不带入），复制体 Awake 时登记为 FightScene
+            if (_fightMuban == null)
+            {
+                _fightMuban = FightScene;
+            }
+            if (_fightOB != null)
+            {
+                Destroy(_fightOB);
+            }
+            _fightOB = Instantiate(_fightMuban.gameObject, _fightMuban.transform.parent);
+            _fightOB.SetActive(true);
         }
 
         /// <summary>
@@ -1145,6 +1156,12 @@ namespace EvlaVia
         {
             FightInfo fi = LinS.FightInfo;
             FightScene.gameObject.SetActive(false);
+            if (_fightOB != null)
+            {
+                Destroy(_fightOB);
+                _fightOB = null;
+                FightScene = _fightMuban;
+            }
             LinS.IsInFight = false;
             KaiguanJiemian(true);
             if (LinS.NewbieI != 99)

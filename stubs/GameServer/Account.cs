@@ -69,7 +69,8 @@ namespace GameServerStandIn
         public int[] Haogan = Enumerable.Repeat(10, GameData.Menpai.Length).ToArray();
         public int[] Jianzhu = Enumerable.Repeat(1, 13).ToArray();
         public List<int> Tequan = new List<int> { 0, 0 };
-        public int NewbieI = 1, HuiheZong = 1, HuiheZhaomu, MeiriHuihe, QiriInt, QiriDay, JHLInt = 1,
+        // HuiheZhaomu 初始为 -1：新门派第一回合即可普通招募
+        public int NewbieI = 1, HuiheZong = 1, HuiheZhaomu = -1, MeiriHuihe, QiriInt, QiriDay, JHLInt = 1,
             JQMubiao, JQWanchengdu, FBPilaoI;
         public int[] Meiri = new int[12];
         public int[] MeiriLQ = new int[3];
@@ -256,7 +257,14 @@ namespace GameServerStandIn
         /// <summary>True when the equipment key is armor (Jia, Yi).</summary>
         public static bool IsArmor(string equipKey)
         {
-            return ArmorZL.Any(z => equipKey.StartsWith("E" + z));
+            // 去掉末尾编号再比：EJian 不是 EJia
+            return ArmorZL.Any(z => equipKey.TrimEnd('1', '2') == "E" + z);
+        }
+
+        /// <summary>EnumPinzhi index of an equipment key as src/StreamingAssets/Equip.sql has it: E&lt;ZL&gt;1 Green (2), E&lt;ZL&gt;2 Purple (5).</summary>
+        public static int EquipPinzhi(string equipKey)
+        {
+            return equipKey.EndsWith("1") ? 2 : 5;
         }
 
         /// <summary>A new disciple made from an NPC key (pool data when it is there).</summary>

@@ -200,9 +200,10 @@ namespace GameServerStandIn
         private object[] PlayerInfo(Request r)
         {
             Account p = _accounts.FirstOrDefault(x => x.UserId == r.I("PUserId") && x.HasRole);
+            // 查无此人：拒绝（客户端提示没有找到这位玩家）
             if (p == null)
             {
-                return Fail(5);
+                return Fail(2);
             }
             Fighter z = p.Leader;
             return Ok(p.MenpaiName, p.MenpaiEXP, p.Zhuanshi, p.MenpaiShane, z.Name, z.Xishu, z.Zizhi, z.Exp, p.DWFen,
@@ -266,13 +267,13 @@ namespace GameServerStandIn
             {
                 return Fail(5);
             }
+            // 普通招募与客户端相同：距上次招募至少两回合
             if (r.S("ZhaomuType") == "Putong")
             {
-                if (a.HuiheZhaomu >= a.HuiheZong)
+                if (a.HuiheZong - a.HuiheZhaomu < 2)
                 {
                     return Fail(2);
                 }
-                a.HuiheZhaomu = a.HuiheZong;
             }
             else if (r.S("ZhaomuType") == "Yuanbao")
             {
@@ -286,6 +287,8 @@ namespace GameServerStandIn
             {
                 return Fail(5);
             }
+            // 两种招募都重新计算普通招募的等待回合
+            a.HuiheZhaomu = a.HuiheZong;
             string key = GameData.Pool[_random.Next(GameData.Pool.Length)][0];
             Item yx = a.Yingxiongp.FirstOrDefault(y => y.Key == key);
             if (yx != null && yx.N == -1)
@@ -297,20 +300,21 @@ namespace GameServerStandIn
                 yx = new Item(key, 0);
                 a.Yingxiongp.Add(yx);
             }
+            // Count 为本次所得碎片数（客户端 YingxiongpAdd 累加）
             yx.N++;
-            int count = yx.N;
-            bool ok = count >= GameData.NeedCount[GameData.PinzhiOf(key)];
+            bool ok = yx.N >= GameData.NeedCount[GameData.PinzhiOf(key)];
             if (ok)
             {
                 yx.N = -1;
             }
-            return Ok(key, 0, count, a.Yuanbao, ok ? 1 : 0);
+            return Ok(key, 0, 1, a.Yuanbao, ok ? 1 : 0);
         }
 
         private object[] Zhaohuan(Request r, Account a)
         {
             string key = r.S("ZHRenZkey");
-            if (!a.Yingxiongp.Any(y => y.Key == key && y.N == -1) || a.Find(key) != null || a.Dizi.Count >= 12)
+            // 与客户端 TempYXOne 相同：碎片数够了也算已收录
+            if (!a.Yingxiongp.Any(y => y.Key == key && (y.N == -1 || y.N >= GameData.NeedCount[GameData.PinzhiOf(key)])) || a.Find(key) != null || a.Dizi.Count >= 12)
             {
                 return Fail(5);
             }
@@ -356,7 +360,8 @@ namespace GameServerStandIn
         {
             int i = r.I("Zhiwu");
             string key = r.S("RenZKey");
-            if (i < 1 || i > 5 || a.Find(key) == null)
+            // 掌门不兼任其他职务
+            if (i < 1 || i > 5 || key == "Player" || a.Find(key) == null)
             {
                 return Fail(5);
             }
@@ -544,9 +549,9 @@ namespace GameServerStandIn
 
         private object[] PiliangFenjie(Request r, Account a)
         {
-            // 装备品质：E<种类>1 为白（1），E<种类>2 为绿（2）
+            // 按数据表的装备品质（GameData.EquipPinzhi）
             int pinzhi = r.I("PinzhiI");
-            List<Item> all = a.Equips.Where(e => (pinzhi == 1 || pinzhi == 2) && e.Key.EndsWith(pinzhi.ToString())).ToList();
+            List<Item> all = a.Equips.Where(e => GameData.EquipPinzhi(e.Key) == pinzhi).ToList();
             if (all.Count == 0)
             {
                 return Fail(2);
@@ -657,7 +662,8 @@ namespace GameServerStandIn
         {
             Fighter f = a.Find(r.S("RenZKey"));
             string skill = r.S("CanwuSkillZKey");
-            if (f == null || !GameData.SkillKeys.Contains(skill) || f.Skills.Any(s => s.Key == skill))
+            // 只能参悟藏经阁已收录的武功；参悟算作今日行动
+            if (f == null || !a.Cangjingge.Any(c => c.Key == skill && c.N == -1) || f.Skills.Any(s => s.Key == skill))
             {
                 return Fail(5);
             }
@@ -667,6 +673,7 @@ namespace GameServerStandIn
             }
             a.Yanjiudian -= 50;
             f.Skills.Add(new Item(skill, 0));
+            Xingdong(a, f.ZKey);
             return Ok(a.Yanjiudian);
         }
 
@@ -731,7 +738,10 @@ namespace GameServerStandIn
         {
             Fighter f = a.Find(r.S("RenZKey"));
             int xue = r.I("XueI");
-            if (f == null || xue < 0 || xue > 7)
+            // 与客户端相同：黄色品质以上；掌门经脉上限 4000，弟子为品质的立方×30
+            int pinzhi = f == null ? 0 : Array.IndexOf(GameData.Pinzhi, f.Pinzhi);
+            int max = f != null && f.ZKey == "Player" ? 4000 : pinzhi * pinzhi * pinzhi * 30;
+            if (f == null || xue < 0 || xue > 7 || pinzhi < 4 || f.Xue[xue] >= max)
             {
                 return Fail(5);
             }
@@ -740,7 +750,7 @@ namespace GameServerStandIn
                 return Fail(6);
             }
             a.Lingjing -= 200;
-            f.Xue[xue] += 10;
+            f.Xue[xue] = Math.Min(max, f.Xue[xue] + 10);
             return Ok(a.Lingjing, f.Xue[xue]);
         }
 
@@ -816,7 +826,7 @@ namespace GameServerStandIn
             a.Yaobaowu.Add(GameData.Menpai[m]);
             string key = GameData.EquipKeys[m % GameData.EquipKeys.Length];
             a.Equips.Add(new Item(key, 1));
-            Xingdong(a, r.S("RenZKey"));
+            // 与客户端相同：要宝物不算今日行动
             return Ok(key);
         }
 
@@ -857,13 +867,13 @@ namespace GameServerStandIn
                 return Fail(5);
             }
             Xingdong(a, r.S("RenZKey"));
-            int count = Math.Max(0, r.I("XYXFen")) / 10;
-            if (count == 0)
+            // 十分以上偷到一页残页（客户端按一页入账）
+            if (r.I("XYXFen") < 10)
             {
                 return Ok("None", 5);
             }
             string canye = GameData.PickBy(GameData.SkillKeys, r.S("TouxueRenZKey"));
-            AddSuipian(a.Cangjingge, canye, count);
+            AddSuipian(a.Cangjingge, canye, 1);
             return Ok(canye, 5);
         }
 
@@ -940,11 +950,12 @@ namespace GameServerStandIn
             {
                 return Fail(5);
             }
-            if (a.FBPilaoI < cost)
+            // 与客户端相同：精力须大于 0，BOSS 须 30；耗尽为止
+            if (a.FBPilaoI <= 0 || boss && a.FBPilaoI < cost)
             {
                 return Fail(6);
             }
-            a.FBPilaoI -= cost;
+            a.FBPilaoI = Math.Max(0, a.FBPilaoI - cost);
             string e1 = "None", e2 = "None";
             if (r.I("IsWin") == 1)
             {

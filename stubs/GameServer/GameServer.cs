@@ -263,6 +263,15 @@ namespace GameServerStandIn
             return w.ToArray();
         }
 
+        /// <summary>The record of an account by its UserId (null if none), for the host to read or shape a case.</summary>
+        public Account FindAccount(int userId)
+        {
+            lock (_suo)
+            {
+                return _accounts.FirstOrDefault(x => x.UserId == userId);
+            }
+        }
+
         /// <summary>Puts a package on the push queue of an account's live session.</summary>
         private static void Push(Account account, byte[] package)
         {

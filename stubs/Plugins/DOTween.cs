@@ -90,11 +90,8 @@ namespace DG.Tweening
         public Tweener OnComplete(TweenCallback action) { _onComplete = action; return this; }
         public Tweener OnUpdate(TweenCallback action) { _onUpdate = action; return this; }
 
-        /// <summary>Stops the tween where it is.</summary>
-        public void Kill() => Kill(false);
-
         /// <summary>Stops the tween; complete = true first jumps to the end and calls OnComplete.</summary>
-        public void Kill(bool complete)
+        internal void KillNow(bool complete)
         {
             if (!Active) return;
             if (complete)
@@ -135,6 +132,16 @@ namespace DG.Tweening
         }
 
         internal float Snap(float v) => _options.snapping ? (float)Math.Round(v) : v;
+    }
+
+    /// <summary>Kill is an extension, as in DOTween: on a tween that was never made (null) it does nothing.</summary>
+    public static class TweenExtensions
+    {
+        /// <summary>Stops the tween where it is; complete = true first jumps to the end and calls OnComplete.</summary>
+        public static void Kill(this Tweener t, bool complete = false)
+        {
+            t?.KillNow(complete);
+        }
     }
 
     /// <summary>The tween manager: one ticker on the engine stand-in drives every live tween.</summary>
@@ -179,7 +186,7 @@ namespace DG.Tweening
             foreach (Tweener t in _tweens.ToArray())
                 if (t.Active)
                 {
-                    t.Kill();
+                    t.KillNow(false);
                     n++;
                 }
             _tweens.Clear();

@@ -69,9 +69,10 @@ namespace Game.Tests
             Assert.Equal(weili + 6, d.ZBWuqi.Weili);
             Assert.True(d.Zhanli > zhanli);
 
-            // 生命按比例，至少 1
+            // 生命上限按比例，至少 1，生命满
+            hp = d.MaxHP;
             RenFun.GO.RefreshRenD(d, 0.5f);
-            Assert.Equal(d.MaxHP / 2, d.HP);
+            Assert.True(System.Math.Abs(hp / 2 - d.MaxHP) <= 1 && d.HP == d.MaxHP);
             RenFun.GO.RefreshRenD(d, 0f);
             Assert.Equal(1, d.HP);
         }
