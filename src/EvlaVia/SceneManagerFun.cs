@@ -74,7 +74,7 @@ namespace EvlaVia
         public Transform CJParentTS;
         public GameObject CJGridOne;
         public int CJGridCount = 60;
-        /// <summary>战斗场景（也会自行登记）。</summary>
+        /// <summary>战斗场景；战斗中为本场的复制（复制体 Awake 时自行登记）。</summary>
         public FightScene FightScene;
         /// <summary>小游戏模板，每次进入复制一份。</summary>
         public GameManager XYXGameManager;

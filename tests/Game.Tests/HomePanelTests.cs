@@ -67,18 +67,7 @@ namespace Game.Tests
         }
 
         /// <summary>The toasts queued or showing (system and normal lines).</summary>
-        private List<string> Toasts()
-        {
-            List<string> l = new List<string>();
-            foreach (string f in new[] { "_SystemCache", "_TishiCache" })
-            {
-                foreach (object t in (IEnumerable)typeof(OnTishiUI).GetField(f, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_smf.OnTishiUI))
-                {
-                    l.Add((string)t.GetType().GetProperty("Text").GetValue(t));
-                }
-            }
-            return l;
-        }
+        private List<string> Toasts() => Host.Toasts(_smf);
 
         private void Wait(Func<bool> CoDone)
         {

@@ -227,6 +227,20 @@ namespace Game.Tests
             }
             return l;
         }
+
+        /// <summary>The toasts queued or showing on OnTishiUI (system and normal lines).</summary>
+        public static List<string> Toasts(SceneManagerFun CoSMF)
+        {
+            List<string> l = new List<string>();
+            foreach (string f in new[] { "_SystemCache", "_TishiCache" })
+            {
+                foreach (object t in (System.Collections.IEnumerable)typeof(OnTishiUI).GetField(f, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(CoSMF.OnTishiUI))
+                {
+                    l.Add((string)t.GetType().GetProperty("Text").GetValue(t));
+                }
+            }
+            return l;
+        }
     }
 
     /// <summary>The templates BuildSMF hands to the panels: the blank-scene call builds each one blank and inactive, as a prefab.</summary>
@@ -245,5 +259,5 @@ namespace Game.Tests
         public OnJiesuan OnJiesuan;
         public OnTempJisuanOne JiesuanOne;
         public TempJiesuanWupinOne TempJiesuanWupinOne;
-    }
+        }
 }

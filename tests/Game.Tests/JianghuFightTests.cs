@@ -67,14 +67,7 @@ namespace Game.Tests
         /// <summary>The toasts queued or showing.</summary>
         private List<string> Toasts()
         {
-            List<string> l = new List<string>();
-            foreach (string f in new[] { "_SystemCache", "_TishiCache" })
-            {
-                foreach (object t in (IEnumerable)Field<object>(_smf.OnTishiUI, f))
-                {
-                    l.Add((string)t.GetType().GetProperty("Text").GetValue(t));
-                }
-            }
+            List<string> l = Host.Toasts(_smf);
             l.Add(_smf.OnTishiUI.SystemText.text);
             return l;
         }
@@ -142,6 +135,32 @@ namespace Game.Tests
             chat.TempLJChatOne = row.gameObject;
             Wait(() => LinS.IsInLJChat);
             return (lj, chat);
+        }
+
+        /// <summary>The home screen with the ladder panel it opens (the ladder's five name plates with their "Hua" mark).</summary>
+        private (Main, OnJHL) Home()
+        {
+            JHLScene h = StandIn.CreateSceneObject<JHLScene>();
+            Main m = h.Main;
+            m.BGOBList = new List<RectTransform> { new GameObject("BG0").AddComponent<RectTransform>(), new GameObject("BG1").AddComponent<RectTransform>() };
+            m.BGOBList.ForEach(b => b.SetParent(m.transform, false));
+            m.MidOBList = new List<GameObject>();
+            m.KaiguanList = new List<GameObject>();
+            OnJHL jhl = h.JHL;
+            jhl.MingpaiList = Enumerable.Range(0, 5).Select(i =>
+            {
+                GameObject g = new GameObject("Mingpai" + i);
+                g.transform.SetParent(jhl.transform, false);
+                new GameObject("Hua").transform.SetParent(g.transform, false);
+                GameObject t = new GameObject("Name");
+                t.transform.SetParent(g.transform, false);
+                t.AddComponent<Text>();
+                return g;
+            }).ToList();
+            m.JianghulOB = jhl.gameObject;
+            m.gameObject.SetActive(true);
+            StandIn.Frame();
+            return (m, jhl);
         }
 
         private static void Wait(Func<bool> CoDone, int CoFrames = 600)
@@ -283,7 +302,7 @@ namespace Game.Tests
             rival.DWFen = 1337;
             rival.Dizi.Add(GameData.NewDizi("WDaotong"));
             rival.Chuzhan.Add("WDaotong");
-            (Lunjian lj, Chat chat) = LunjianScene();
+            (Lunjian lj, _) = LunjianScene();
             Assert.Equal(("1337", ZFun.GO.GetDuanweiFromFen(1337), "0 / 10"), (lj.TDWFen.text, lj.TDuanwei.text, lj.TCishu.text));
 
             lj.BtnPipei();
@@ -304,6 +323,150 @@ namespace Game.Tests
             Text pm = _smf.OnTishiUI.PMShowOne.GetComponent<Text>();
             Wait(() => pm.text.Contains("段位分升至1357"));
             Assert.Equal(("【青云门】张三：论剑获胜，段位分升至1357", new Color(1f, 142 / 255f, 0f)), (pm.text, pm.color));
+        }
+
+        [Fact]
+        public void J46_DuelRefusalsALostDuelAndTheOwnCard()
+        {
+            Login(a => { a.NewbieI = 20; a.DWFen = 2468; });
+            Rival("论剑对手", "对手派").DWFen = 2468;
+            (Lunjian lj, _) = LunjianScene();
+            lj.BtnPipei();
+            Assert.Contains("需要新手指引第21步才能参加", Toasts());
+            LinS.NewbieI = 21;
+            LinS.TZCishu = 10;
+            lj.BtnPipei();
+            Assert.Contains("今日挑战次数已经耗尽", Toasts());
+            // 服务器记的次数已满
+            LinS.TZCishu = 9;
+            _acc.TZCount = 10;
+            lj.BtnPipei();
+            Wait(() => Toasts().Contains("资源不足"));
+            Assert.False(lj.DaojishiOB.activeSelf);
+
+            _acc.TZCount = 0;
+            lj.BtnPipei();
+            Wait(() => LinS.IsInFight, 200);
+            EndFight(false);
+            Assert.Equal((2458, "2458"), (LinS.DWFen, lj.TDWFen.text));
+
+            lj.BtnMyJHP();
+            Wait(() => _smf.OnPlayerInfo.gameObject.activeSelf);
+            Assert.Equal(("青云门", "张三"), (_smf.OnPlayerInfo.TMPName.text, _smf.OnPlayerInfo.TZJName.text));
+        }
+
+        [Fact]
+        public void J47_ChatRoomCarriesMessagesBothWaysAndLeaves()
+        {
+            Login();
+            (_, Chat chat) = LunjianScene();
+            Assert.True(_acc.InChat);
+            // 另一位玩家进聊天室发言：推送到本机成一行，点它看名片
+            Account rival = Rival("聊天女侠", "对手派");
+            Post(rival.Session.Token, 1200);
+            Post(rival.Session.Token, 1201, "Message", "大家好");
+            Wait(() => JianghuScene.Kids<TempLJChatOne>(chat.DCParentTS).Count == 1);
+            TempLJChatOne r = JianghuScene.Kids<TempLJChatOne>(chat.DCParentTS)[0];
+            Assert.Equal(("<对手派>", "聊天女侠", "大家好", "0转", ZFun.GO.GetDuanweiFromFen(rival.DWFen)), (r.TMPName.text, r.TZJName.text, r.TMessage.text, r.TZhuanshi.text, r.TDuanwei.text));
+            r.BtnMe();
+            Wait(() => _smf.OnPlayerInfo.gameObject.activeSelf);
+            Assert.Equal("对手派", _smf.OnPlayerInfo.TMPName.text);
+            _smf.OnPlayerInfo.gameObject.SetActive(false);
+
+            // 自己发言（距上次发言已过5秒）：输入框清空，自己的一行点了不看名片
+            LinS.LJChatTime = DateTime.MinValue;
+            chat.ChatIPF.text = "你好";
+            chat.BtnSend();
+            Wait(() => chat.ChatIPF.text.Length == 0 && JianghuScene.Kids<TempLJChatOne>(chat.DCParentTS).Count == 2);
+            JianghuScene.Kids<TempLJChatOne>(chat.DCParentTS)[1].BtnMe();
+            StandIn.Frames(30);
+            Assert.False(_smf.OnPlayerInfo.gameObject.activeSelf);
+
+            chat.BtnFanhuiSY();
+            Wait(() => !LinS.IsInLJChat);
+            Assert.Equal(("Main", false), (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name, _acc.InChat));
+        }
+
+        [Fact]
+        public void J47_ChatRefusesLongOrHastyTextAndKeepsThirtyLines()
+        {
+            Login();
+            (_, Chat chat) = LunjianScene();
+            LinS.LJChatTime = DateTime.MinValue;
+            chat.BtnSend();
+            Assert.Equal(DateTime.MinValue, LinS.LJChatTime);
+            chat.ChatIPF.text = new string('长', 26);
+            chat.BtnSend();
+            Assert.Contains("一次输入不要超过25字", Toasts());
+            chat.ChatIPF.text = "第一句";
+            chat.BtnSend();
+            Wait(() => chat.ChatIPF.text.Length == 0 && JianghuScene.Kids<TempLJChatOne>(chat.DCParentTS).Count == 1);
+            chat.ChatIPF.text = "第二句";
+            chat.BtnSend();
+            Assert.Contains("你说话太快了，目前设定间隔5秒", Toasts());
+            StandIn.Frames(30);
+            Assert.Equal(("第二句", 1), (chat.ChatIPF.text, JianghuScene.Kids<TempLJChatOne>(chat.DCParentTS).Count));
+
+            // 第31条进来时最早的一条被移除
+            for (int i = 2; i <= 31; i++)
+            {
+                chat.JieshouMessage(new MessageD { MPName = "派" + i, ZJName = "人", Message = "话" + i, UserId = 1 });
+            }
+            StandIn.Frame();
+            List<TempLJChatOne> rows = JianghuScene.Kids<TempLJChatOne>(chat.DCParentTS);
+            Assert.Equal((30, "话2", "话31"), (rows.Count, rows[0].TMessage.text, rows[29].TMessage.text));
+        }
+
+        [Fact]
+        public void J48_LadderShowsTheTierAndABeatenRungPays()
+        {
+            Login(a => { a.NewbieI = 22; a.JHLInt = 7; });
+            (Main m, OnJHL jhl) = Home();
+            m.MBJianghul();
+            Assert.True(jhl.gameObject.activeSelf);
+            SQLiteHelper sql = new SQLiteHelper();
+            Assert.Equal(Enumerable.Range(6, 5).Select(i => sql.QueryString("NPC", "Name", ZFun.GO.GetJHLZKey(i))), jhl.MingpaiList.Select(g => g.GetComponentInChildren<Text>().text));
+            sql.SQLiteClose();
+            Assert.Equal(new[] { true, false, false, false, false }, jhl.MingpaiList.Select(g => g.transform.Find("Hua").gameObject.activeSelf));
+            RenD seven = RenFun.GO.SCNPCRenD(ZFun.GO.GetJHLZKey(7));
+            Assert.Equal("挑战" + seven.Name, jhl.TiaozhanName.text);
+
+            jhl.BtnTiaozhan();
+            FightInfo fi = LinS.FightInfo;
+            Assert.Equal((EnumFightType.Jianghul, RenFun.PlayerD, seven.ZKey, seven.Level + 14, false), (fi.FightType, fi.PList.Single(), fi.DList.Single().ZKey, fi.DList[0].Level, jhl.gameObject.activeSelf));
+            EndFight(true);
+            Assert.Equal((8, 1700, 10, 1, 110), (LinS.JHLInt, LinS.Tongqian, LinS.Yueli, LinS.Yingxiongling, LinS.Yanjiudian));
+            Assert.Equal(8, _acc.JHLInt);
+            m.MBJianghul();
+            Assert.Equal("挑战" + RenFun.GO.SCNPCRenD(ZFun.GO.GetJHLZKey(8)).Name, jhl.TiaozhanName.text);
+
+            // 输了：不上报，提示失败
+            jhl.BtnTiaozhan();
+            EndFight(false);
+            Assert.Equal((8, 8), (LinS.JHLInt, _acc.JHLInt));
+        }
+
+        [Fact]
+        public void J48_LadderGatesByGuideRebirthAndTheDaysEnd()
+        {
+            Login(a => { a.NewbieI = 21; a.JHLInt = 17; });
+            (Main m, OnJHL jhl) = Home();
+            m.MBJianghul();
+            Assert.Equal((false, "新手指引第22步开启"), (jhl.gameObject.activeSelf, Toasts().Last()));
+            LinS.NewbieI = 22;
+            m.MBJianghul();
+            Assert.Equal((ZFun.GO.GetColorFromPinzhi(EnumPinzhi.Purple, 1f), false), (jhl.MingpaiList[0].GetComponentInChildren<Text>().color, jhl.TNeed.gameObject.activeSelf));
+            foreach ((int jhlInt, int zhuanshi, int need) in new[] { (17, 0, 1), (20, 1, 2), (22, 2, 3), (24, 3, 4) })
+            {
+                (LinS.JHLInt, LinS.Zhuanshi) = (jhlInt, zhuanshi);
+                jhl.BtnTiaozhan();
+                Assert.Equal((true, "此人物需要" + need + "次转世方能挑战"), (jhl.TNeed.gameObject.activeSelf, jhl.TNeed.text));
+                Assert.Contains("需要" + need + "次转世方能挑战", Toasts());
+            }
+            LinS.JHLInt = 26;
+            jhl.BtnTiaozhan();
+            Assert.Contains("今日你的挑战已经全部完成", Toasts());
+            Assert.False(LinS.IsInFight);
         }
 
         /// <summary>Enters Wudangshan, opens the Wudang disciple's menu and taps "偷学"; returns the running mini-game.</summary>
@@ -369,5 +532,12 @@ namespace Game.Tests
             StandIn.Frame();
             Assert.Equal(new[] { "对话" }, JianghuScene.Kids<TempJHRenJiaohuOne>(jh.RenJHParentTS).Select(b => b.GetComponentInChildren<Text>().text));
         }
+    }
+
+    /// <summary>The home screen as the Main scene holds it, with the Jianghu road ladder panel it opens.</summary>
+    public class JHLScene : MonoBehaviour
+    {
+        public Main Main;
+        public OnJHL JHL;
     }
 }

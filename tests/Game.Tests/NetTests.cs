@@ -58,7 +58,9 @@ namespace Game.Tests
         public void PaihangRecordsFillPHExpList()
         {
             Host.Reset();
-            Host.NewAccount("李四", "紫霞派");
+            ActionResult reg = Host.NewAccount("李四", "紫霞派");
+            // 排行只列前 50 名：让这个门派排在最前
+            Host.Server.FindAccount(int.Parse(reg.Get<string>("PassportId")) - 200000).MenpaiEXP = 10000000;
             Assert.NotNull(Host.Call(1042, Host.Param("PHType", "EXP")));
             Assert.Contains(LinS.PHExpList, p => p.MenpaiName == "紫霞派" && p.ZhujueName == "李四");
         }
