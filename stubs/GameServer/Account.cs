@@ -223,16 +223,16 @@ namespace GameServerStandIn
             .SelectMany(z => new[] { "E" + z + "1", "E" + z + "2" }).ToArray();
         public static readonly string[] SkillKeys = new[] { "Neigong", "Qinggong", "Jian", "Bingqi", "Andu", "Quanzhang", "Zhitui" }
             .SelectMany(t => new[] { "S" + t + "1", "S" + t + "2", "S" + t + "3" }).ToArray();
-        /// <summary>Recruitable heroes: key, name, sex, Xishu.</summary>
+        /// <summary>Recruitable heroes: key, name, sex, Xishu, as their NPC rows in src/StreamingAssets/NPC.sql.</summary>
         public static readonly string[][] Pool =
         {
             new[] { "WDaotong", "道童", "M", "1" },
             new[] { "WXiaohunh", "小混混", "M", "0" },
             new[] { "GQuanzhendz", "全真弟子", "M", "1" },
-            new[] { "GQufeiyan", "曲非烟", "F", "3" },
-            new[] { "CZengsi", "曾思", "F", "4" },
+            new[] { "GQufeiyan", "曲飞燕", "F", "1" },
+            new[] { "CZengsi", "曾思", "M", "4" },
             new[] { "YWudangdz", "武当弟子", "M", "1" },
-            new[] { "YTiezhangdz", "铁掌弟子", "M", "0" },
+            new[] { "YTiezhangdz", "铁掌帮众", "M", "0" },
             new[] { "PRenwox", "任我行", "M", "0" },
         };
 
