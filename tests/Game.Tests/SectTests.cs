@@ -353,6 +353,12 @@ namespace Game.Tests
             LinS.Tongqian = 100;
             m.BtnShengji(0);
             Assert.Contains("你的铜钱不够，需要450", Toasts());
+            // 40级以上付银票（50级：50+75）
+            LinS.JianzhuLevelDic[EnumJianzhu.Zhengdian] = 50;
+            LinS.Yinpiao = 100;
+            LinS.Yingxiongling = 1000;
+            m.BtnShengji(0);
+            Assert.Contains("你的银票不够，需要125", Toasts());
             LinS.JQMubiao = EnumMubiao.Jichu;
             LinS.JianzhuLevelDic[EnumJianzhu.Zhengdian] = 1;
             LinS.Tongqian = 1000;
