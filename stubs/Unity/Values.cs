@@ -90,7 +90,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static int frameCount => StandIn.FrameNo;
     }
 
     /// <summary>Keys, mouse and touches that the host set for this frame (StandIn.PressKey ...).</summary>
@@ -138,9 +137,6 @@ namespace UnityEngine
     public class Random
     {
         static System.Random _rng = new System.Random();
-
-        /// <summary>Seeds the generator (repeatable runs).</summary>
-        public static void InitState(int seed) => _rng = new System.Random(seed);
 
         /// <summary>An int in [min, max); min when max &lt;= min.</summary>
         public static int Range(int min, int max) => max > min ? _rng.Next(min, max) : min;
