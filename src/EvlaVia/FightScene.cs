@@ -461,7 +461,7 @@ namespace EvlaVia
                     {
                         _isKongshouJuezhao = true;
                     }
-                    // When both skills qualify, actors with the Zhijian or Zhitui aptitude use the
+                    // When both skills qualify, actors with the Quanzhang or Zhitui aptitude use the
                     // bare-hand skill and everyone else uses the weapon skill, so at most one flag
                     // stays set.
                     if (_isWuqiJuezhao && _isKongshouJuezhao)

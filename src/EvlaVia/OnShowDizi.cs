@@ -1182,8 +1182,9 @@ namespace EvlaVia
                             break;
                         }
                     }
-                    //出战名单里也去掉（服务器已去掉）
+                    //出战名单、职务里也去掉（服务器已去掉）
                     LinS.ChuzhanDiziList.RemoveAll(d => d.ZKey == _nowDizi.ZKey);
+                    LinS.ZhiwuList = LinS.ZhiwuList.ConvertAll(z => z == _nowDizi.ZKey ? "-1" : z);
 
                     SMF.ShowTishi(_nowDizi.Name + "神色惨淡的离开了门派。", EnumTishiType.Zhongyao);
                     // This screen and the main disciple panel are closed because the disciple they

@@ -23,9 +23,7 @@ namespace EvlaVia
         /// </summary>
         public void GetAllData()
         {
-            ActionParam _ap = new ActionParam();
-            _ap["HashV"] = SignaVerify.GetKeyMd5();
-            Net.Instance.Send(1006, OnGetAllDataCB, _ap);
+            Net.Instance.Send(1006, OnGetAllDataCB);
         }
 
         private void OnGetAllDataCB(ActionResult actionResult)
@@ -426,7 +424,8 @@ namespace EvlaVia
                 _d.Tianfu = TianfuFun.GO.SCTianfuD(a[8]);
             }
             _d.Zhuanshi = int.Parse(a[9]);
-            if (_d.ZKey == "Player")
+            _d.IsPlayer = _d.ZKey == "Player";
+            if (_d.IsPlayer)
             {
                 // 掌门头像与模型按性别和擅长系
                 _d.PICZKey = _d.MoxingZKey = GetZhujueZKey(_d.IsMan, _d.XishuType);

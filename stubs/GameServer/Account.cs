@@ -71,7 +71,7 @@ namespace GameServerStandIn
         public List<int> Tequan = new List<int> { 0, 0 };
         // HuiheZhaomu 初始为 -1：新门派第一回合即可普通招募
         public int NewbieI = 1, HuiheZong = 1, HuiheZhaomu = -1, MeiriHuihe, QiriInt, QiriDay, JHLInt = 1,
-            JQMubiao, JQWanchengdu, FBPilaoI;
+            JQMubiao, JQWanchengdu, FBPilaoI, PilaoHuihe;
         public int[] Meiri = new int[12];
         public int[] MeiriLQ = new int[3];
         public string[] Zhiwu = { "Player", "-1", "-1", "-1", "-1", "-1" };
@@ -91,6 +91,17 @@ namespace GameServerStandIn
         public int DengluDay
         {
             get { return (DateTime.Today - Created).Days + 1; }
+        }
+
+        /// <summary>Energy for the Jianghu on entering a place: 100, once a turn (next turn sets it to 0).</summary>
+        public int Pilao()
+        {
+            if (PilaoHuihe != HuiheZong)
+            {
+                FBPilaoI = 100;
+                PilaoHuihe = HuiheZong;
+            }
+            return FBPilaoI;
         }
 
         /// <summary>The leader ("Player") or a disciple by key; null if there is none.</summary>
@@ -235,6 +246,12 @@ namespace GameServerStandIn
             new[] { "YTiezhangdz", "铁掌帮众", "M", "0" },
             new[] { "PRenwox", "任我行", "M", "0" },
         };
+
+        /// <summary>A name as it can travel inside the joined strings: the separators | , # ; ^ become full-width.</summary>
+        public static string Name(string s)
+        {
+            return s.Replace('|', '｜').Replace(',', '，').Replace('#', '＃').Replace(';', '；').Replace('^', '＾');
+        }
 
         /// <summary>EnumPinzhi index from an NPC key's first letter.</summary>
         public static int PinzhiOf(string npcKey)

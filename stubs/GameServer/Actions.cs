@@ -70,7 +70,7 @@ namespace GameServerStandIn
                 case 1031: return Chuzhan(r, a);
                 case 1033: return Songli(r, a);
                 case 1034: return Yaobaowu(r, a);
-                case 1035: return a.Find(r.S("RenZKey")) == null ? Fail(5) : Ok(a.FBPilaoI = 100);
+                case 1035: return a.Find(r.S("RenZKey")) == null ? Fail(5) : Ok(a.Pilao());
                 case 1039: return Zhaohuan(r, a);
                 case 1040: return Chongxue(r, a);
                 case 1041: return Qiandao(a);
@@ -166,8 +166,8 @@ namespace GameServerStandIn
             {
                 return Fail(5);
             }
-            a.MenpaiName = r.S("MenpaiName");
-            Fighter f = new Fighter { ZKey = "Player", Name = r.S("RoleName"), Sex = sex, Pinzhi = "Purple", Xishu = xishu, Zizhi = 60 };
+            a.MenpaiName = GameData.Name(r.S("MenpaiName"));
+            Fighter f = new Fighter { ZKey = "Player", Name = GameData.Name(r.S("RoleName")), Sex = sex, Pinzhi = "Purple", Xishu = xishu, Zizhi = 60 };
             f.Skills.Add(new Item("SNeigong1", 0));
             f.Skills.Add(new Item("SQinggong1", 0));
             f.Skills.Add(new Item("S" + GameData.Xishu[xishu] + "1", 0));
@@ -337,10 +337,6 @@ namespace GameServerStandIn
                 {
                     a.Zhiwu[i] = "-1";
                 }
-            }
-            foreach (string e in new[] { d.Weapon, d.Armor }.Where(e => e != "None"))
-            {
-                a.Equips.Add(ParseItem(e));
             }
             return Ok();
         }

@@ -196,9 +196,6 @@ namespace DG.Tweening
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
             => Make(null, duration, () => { float a = getter(); return p => setter(a + (endValue - a) * p); });
 
-        public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
-            => Make(null, duration, () => { int a = getter(); return p => setter((int)Math.Round(a + (endValue - a) * p)); });
-
         public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
             => Make(null, duration, () => { Vector3 a = getter(); return p => setter(a + (endValue - a) * p); });
 

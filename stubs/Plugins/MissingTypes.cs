@@ -7,25 +7,12 @@ namespace DuloGames.UI
 
     public class UISlotCooldown : MonoBehaviour { }
 
-    public class UISpellInfo
-    {
-        public int ID;
-        public string Name;
-        public float Cooldown;
-    }
+    public class UISpellInfo { }
 
-    public class UIItemInfo
-    {
-        public int ID;
-        public string Name;
-    }
+    public class UIItemInfo { }
 }
 
 namespace DigitalOpus.MB.Core
 {
-    public class ShaderTextureProperty
-    {
-        public string name;
-        public bool isNormalMap;
-    }
+    public class ShaderTextureProperty { }
 }

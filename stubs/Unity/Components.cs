@@ -241,14 +241,13 @@ namespace UnityEngine.UI
         public string text { get { return _text; } set { _text = value ?? string.Empty; } }
     }
 
-    /// <summary>value stays within [minValue, maxValue].</summary>
+    /// <summary>value stays within [0, maxValue].</summary>
     public class Slider : Selectable
     {
-        float _min, _max = 1f, _value;
+        float _max = 1f, _value;
 
-        public float minValue { get { return _min; } set { _min = value; this.value = _value; } }
         public float maxValue { get { return _max; } set { _max = value; this.value = _value; } }
-        public float value { get { return _value; } set { _value = Math.Clamp(value, _min, Math.Max(_min, _max)); } }
+        public float value { get { return _value; } set { _value = Math.Clamp(value, 0f, Math.Max(0f, _max)); } }
     }
 
     public class ScrollRect : MonoBehaviour

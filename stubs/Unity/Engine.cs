@@ -63,8 +63,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly RectTransform _transform;
         [NonSerialized] internal bool _activeSelf = true, _wasActive, _keep, _asset;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -202,11 +200,6 @@ namespace UnityEngine
                 if (co._owner == this && ReferenceEquals(co._routine, routine)) co._done = true;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine._owner == this) routine._done = true;
-        }
-
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -303,10 +296,7 @@ namespace UnityEngine
     }
 
     /// <summary>Result of Resources.UnloadUnusedAssets; done at once.</summary>
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     /// <summary>A running coroutine.</summary>
     public sealed class Coroutine : YieldInstruction
@@ -362,7 +352,7 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets()
         {
             StandIn.Assets.Clear();
-            return new AsyncOperation { isDone = true };
+            return new AsyncOperation();
         }
     }
 
@@ -375,8 +365,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     /// <summary>

@@ -38,11 +38,7 @@ namespace UnityEngine
         public override string ToString() => string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
 
-    public struct Vector4
-    {
-        public float x, y, z, w;
-        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-    }
+    public struct Vector4 { }
 
     /// <summary>A rotation, kept as its Euler angles.</summary>
     public struct Quaternion
@@ -206,11 +202,10 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
     }
 
-    /// <summary>A landscape 1920x1080 screen.</summary>
+    /// <summary>A landscape screen 1920 wide.</summary>
     public class Screen
     {
         public static int width { get; internal set; } = 1920;
-        public static int height { get; internal set; } = 1080;
     }
 
     public class SystemInfo
@@ -245,13 +240,5 @@ namespace UnityEngine.Assertions
     public class AssertionException : Exception
     {
         public AssertionException(string message) : base(message) { }
-    }
-
-    public static class Assert
-    {
-        public static void IsTrue(bool condition, string message = null)
-        {
-            if (!condition) throw new AssertionException(message ?? "Assertion failed. Value was False");
-        }
     }
 }

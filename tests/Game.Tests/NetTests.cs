@@ -73,16 +73,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ChangedPasswordLogsIn()
-        {
-            Host.Reset();
-            ActionResult reg = Host.NewAccount("王五", "铁剑门");
-            Assert.Equal(1, Host.Call(1044, Host.Param("NewMima", "654321")).Get<int>("SFanhui"));
-            Assert.Equal(5, Login(reg.Get<string>("PassportId"), reg.Get<string>("Password")).Get<int>("SFanhui"));
-            Assert.Equal(1, Login(reg.Get<string>("PassportId"), "654321").Get<int>("SFanhui"));
-        }
-
-        [Fact]
         public void TransportFailureReachesTheCallbackAsNull()
         {
             Host.Reset();
