@@ -2656,7 +2656,7 @@ namespace EvlaVia
                 {
                     if (RGong.ZBTeji.ZKey == "TQiguang" || RGong.ZBTeji.ZKey == "THubo")
                     {
-                        mFanalyze *= 0.15f;
+                        mFanalyze *= 1.15f;
                     }
                 }
                 if (RFang.ZBTeji != null)

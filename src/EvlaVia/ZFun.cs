@@ -555,10 +555,10 @@ namespace EvlaVia
             switch (CoZKey)
             {
                 case "TFoguang": return "每回合行动前恢复15%最大生命";
-                case "THubo": return "出手造成的伤害降为15%";
+                case "THubo": return "出手造成的伤害提高15%";
                 case "TJiujie": return "受到攻击时，对手的威力提高50%";
                 case "TLongxiang": return "受到的伤害降低20%";
-                case "TQiguang": return "出手造成的伤害降为15%；受到的伤害降低15%";
+                case "TQiguang": return "出手造成的伤害提高15%；受到的伤害降低15%";
                 case "TQingcheng": return "受到攻击时，对手的暴击率降低30%";
                 case "TShengguang": return "受到攻击时，对手的暴击率降低20%";
                 case "TTiandi": return "未被暴击时，招架率提高40%";

@@ -230,10 +230,14 @@ namespace Game.Tests
         }
 
         /// <summary>One plain hit of 甲 (level 12, acts first) on 乙 (level 10), under the given buffs: damage, log colour.</summary>
-        static (int, Color) FirstHit(SceneManagerFun smf, EnumBuff[] gong, EnumBuff[] fang, EnumFightType type = EnumFightType.None)
+        static (int, Color) FirstHit(SceneManagerFun smf, EnumBuff[] gong, EnumBuff[] fang, EnumFightType type = EnumFightType.None, string teji = null)
         {
             RenD p = Ren(true, "Player", "甲", 12), d = Ren(false, "WDaotong", "乙", 10);
             FightScene fs = Fight(smf, type, new[] { p }, d);
+            if (teji != null)
+            {
+                p.ZBTeji = SkillFun.GO.SCSkillD(teji);
+            }
             Buffs(p, gong);
             Buffs(d, fang);
             Assert.True(StandIn.RunUntil(() => d.HP < d.MaxHP, 100, 0.1f));
@@ -323,6 +327,8 @@ namespace Game.Tests
             Assert.Equal(77, FirstHit(smf, new[] { EnumBuff.BiZhong, EnumBuff.BiBao, EnumBuff.Mishi }, new[] { EnumBuff.BiZhaojia, EnumBuff.Wuli }).Item1);
             // 暴击时不再判招架
             Assert.Equal(123, FirstHit(smf, new[] { EnumBuff.BiZhong, EnumBuff.BiBao }, new[] { EnumBuff.BiZhaojia }).Item1);
+            // 特技【左右互搏】出手伤害提高15%
+            Assert.Equal(88, FirstHit(smf, new[] { EnumBuff.BiZhong, EnumBuff.Mishi }, new[] { EnumBuff.Wuli }, EnumFightType.None, "THubo").Item1);
             // 门派3级：伤害 ×0.7 = 53，一般战斗里己方一击至少约120，江湖路等不帮
             LinS.MenpaiLevel = 3;
             Assert.InRange(FirstHit(smf, new[] { EnumBuff.BiZhong, EnumBuff.Mishi }, new[] { EnumBuff.Wuli }).Item1, 115, 125);
