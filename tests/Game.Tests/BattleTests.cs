@@ -210,19 +210,7 @@ namespace Game.Tests
         }
 
         /// <summary>Live, active children of a parent carrying T.</summary>
-        static List<T> Kids<T>(Transform parent) where T : Component
-        {
-            List<T> l = new List<T>();
-            for (int i = 0; i < parent.childCount; i++)
-            {
-                GameObject g = parent.GetChild(i).gameObject;
-                if (g != null && g.activeSelf && g.GetComponent<T>() != null)
-                {
-                    l.Add(g.GetComponent<T>());
-                }
-            }
-            return l;
-        }
+        static List<T> Kids<T>(Transform parent) where T : Component => JianghuScene.Kids<T>(parent);
 
         static IReadOnlyList<string> Triggers(RenD who)
         {
