@@ -58,13 +58,7 @@ namespace Game.Tests
         }
 
         /// <summary>Changes the account record, then loads it again as login does (1006).</summary>
-        private void Reload(Action<Account> CoChange)
-        {
-            CoChange(_acc);
-            LinS.IsDengluDataOK = false;
-            RenFun.GO.GetAllData();
-            Assert.True(StandIn.RunUntil(() => LinS.IsDengluDataOK));
-        }
+        private void Reload(Action<Account> CoChange) => Host.Reload(_acc, CoChange);
 
         /// <summary>The toasts queued or showing (system and normal lines).</summary>
         private List<string> Toasts() => Host.Toasts(_smf);

@@ -89,13 +89,7 @@ namespace Game.Tests
         }
 
         /// <summary>Changes the account record, then loads it again as login does (1006).</summary>
-        private void Reload(Action<Account> CoChange)
-        {
-            CoChange(_acc);
-            LinS.IsDengluDataOK = false;
-            RenFun.GO.GetAllData();
-            Wait(() => LinS.IsDengluDataOK);
-        }
+        private void Reload(Action<Account> CoChange) => Host.Reload(_acc, CoChange);
 
         private GameObject[] Cards()
         {

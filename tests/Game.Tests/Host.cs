@@ -228,6 +228,15 @@ namespace Game.Tests
             return l;
         }
 
+        /// <summary>Changes an account's record on the server, then loads it again as login does (1006).</summary>
+        public static void Reload(Account CoAcc, Action<Account> CoChange)
+        {
+            CoChange(CoAcc);
+            LinS.IsDengluDataOK = false;
+            RenFun.GO.GetAllData();
+            Assert.True(StandIn.RunUntil(() => LinS.IsDengluDataOK));
+        }
+
         /// <summary>The toasts queued or showing on OnTishiUI (system and normal lines).</summary>
         public static List<string> Toasts(SceneManagerFun CoSMF)
         {

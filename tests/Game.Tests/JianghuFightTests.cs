@@ -26,10 +26,7 @@ namespace Game.Tests
             _acc = Host.Server.FindAccount(LinS.UserId);
             if (CoShape != null)
             {
-                CoShape(_acc);
-                LinS.IsDengluDataOK = false;
-                RenFun.GO.GetAllData();
-                Wait(() => LinS.IsDengluDataOK);
+                Host.Reload(_acc, CoShape);
             }
         }
 

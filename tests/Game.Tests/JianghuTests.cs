@@ -188,15 +188,10 @@ namespace Game.Tests
         {
             _smf = Host.LoggedIn();
             FightHost.Build(_smf);
-            // 默认值的静态字段不随 LinS 的静态初始化重置
-            LinS.IsInJianghu = LinS.IsInFight = LinS.IsJishaFight = false;
             _acc = Host.Server.FindAccount(LinS.UserId);
             if (CoShape != null)
             {
-                CoShape(_acc);
-                LinS.IsDengluDataOK = false;
-                RenFun.GO.GetAllData();
-                Assert.True(StandIn.RunUntil(() => LinS.IsDengluDataOK));
+                Host.Reload(_acc, CoShape);
             }
             _smf.LoadScene("Jianghu");
             _jh = JianghuScene.Build();

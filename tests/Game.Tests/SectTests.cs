@@ -40,10 +40,7 @@ namespace Game.Tests
         /// <summary>Changes the account record, then loads it again as login does (1006) and refills the warehouse.</summary>
         private void Reload(Action<Account> CoChange)
         {
-            CoChange(_acc);
-            LinS.IsDengluDataOK = false;
-            RenFun.GO.GetAllData();
-            Assert.True(StandIn.RunUntil(() => LinS.IsDengluDataOK));
+            Host.Reload(_acc, CoChange);
             _smf.WPSCWupin();
         }
 
