@@ -1,5 +1,5 @@
 // Stands in for the client networking framework's Net: sends requests over HTTP on a background task and
-// hands the replies, and the server's pushes, to the request classes on the main thread in a later frame.
+// hands the replies to the request classes on the main thread in the next frame, and the server's pushes as they are polled.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -26,6 +26,7 @@ public class Net : MonoBehaviour
     private readonly ConcurrentQueue<HttpPackage> _arrived = new ConcurrentQueue<HttpPackage>();
     private readonly ConcurrentQueue<SocketPackage> _pushes = new ConcurrentQueue<SocketPackage>();
     private readonly List<HttpPackage> _waiting = new List<HttpPackage>();
+    private readonly List<KeyValuePair<int, Task>> _posts = new List<KeyValuePair<int, Task>>();
     private string _session;
     private int _frame;
     private float _nextPoll;
@@ -48,7 +49,7 @@ public class Net : MonoBehaviour
 
     /// <summary>
     /// Sends action actionId: creates the class "Action" + id, lets it write its parameters and posts
-    /// them. On a later frame the class decodes the reply and callback gets GetResponseData(); a
+    /// them. On the next frame the class decodes the reply and callback gets GetResponseData(); a
     /// transport failure or an undecodable reply gives null. showLoading: the caller shows a loading
     /// tip, so failures are logged as errors rather than warnings.
     /// </summary>
@@ -72,7 +73,7 @@ public class Net : MonoBehaviour
             string url = NetWriter.Url;
             string body = writer.ToBody();
             string session = _session;
-            Task.Run(() => Post(package, url, body, session));
+            _posts.Add(new KeyValuePair<int, Task>(_frame, Task.Run(() => Post(package, url, body, session))));
         }
         catch (Exception e)
         {
@@ -139,6 +140,9 @@ public class Net : MonoBehaviour
 
     private void Update()
     {
+        // 本帧之前发出的请求都在本帧得到回复（或超时的失败），与机器快慢无关
+        Task.WaitAll(_posts.Where(p => p.Key < _frame).Select(p => p.Value).ToArray());
+        _posts.RemoveAll(p => p.Key < _frame);
         HttpPackage package;
         while (_arrived.TryDequeue(out package))
         {

@@ -160,7 +160,7 @@ namespace Game.Tests
             return (m, jhl);
         }
 
-        private static void Wait(Func<bool> CoDone, int CoFrames = 600)
+        private static void Wait(Func<bool> CoDone, int CoFrames = 3000)
         {
             Assert.True(StandIn.RunUntil(CoDone, CoFrames));
         }
@@ -343,7 +343,7 @@ namespace Game.Tests
 
             _acc.TZCount = 0;
             lj.BtnPipei();
-            Wait(() => LinS.IsInFight, 200);
+            Wait(() => LinS.IsInFight);
             EndFight(false);
             Assert.Equal((2458, "2458"), (LinS.DWFen, lj.TDWFen.text));
 

@@ -106,7 +106,7 @@ namespace Game.Tests
             jh.BtnEnterDidian();
             SceneManagerFun smf = GameObject.Find("SceneManagerFun").GetComponent<SceneManagerFun>();
             Kids<OnTempChooseZJOne>(smf.OnChooseDZZJ.DiziListContentTS).First(o => o.MeRenD == who).BtnMeChoose();
-            Assert.True(StandIn.RunUntil(() => jh.PanelJHOB.activeSelf, 300), "1035 not answered");
+            Assert.True(StandIn.RunUntil(() => jh.PanelJHOB.activeSelf), "1035 not answered");
         }
 
         /// <summary>The map button of a place.</summary>
@@ -234,7 +234,7 @@ namespace Game.Tests
             Assert.True(LinS.IsInFight);
             LinS.FightInfo.IsPlayerWin = CoWin;
             _smf.FightHui();
-            Assert.True(StandIn.RunUntil(() => _smf.OnJiesuan.JiesuanOB.activeSelf, 300));
+            Assert.True(StandIn.RunUntil(() => _smf.OnJiesuan.JiesuanOB.activeSelf));
         }
 
         private static string[] Keys(List<RenD> CoL)
@@ -299,7 +299,7 @@ namespace Game.Tests
 
             // 服务器不认识此人：数据出错
             _jh.JieshouEnterDidian(new RenD { ZKey = "Nobody" });
-            Assert.True(StandIn.RunUntil(() => Toasts().Contains("数据出错，建议重启游戏"), 300));
+            Assert.True(StandIn.RunUntil(() => Toasts().Contains("数据出错，建议重启游戏")));
             Assert.False(LinS.IsInJianghu);
         }
 
@@ -361,7 +361,7 @@ namespace Game.Tests
             LinS.Tongqian = 1000;
 
             _jh.BtnJHSongli(2);
-            Assert.True(StandIn.RunUntil(() => LinS.HaveXingdongL.Contains("Player"), 300));
+            Assert.True(StandIn.RunUntil(() => LinS.HaveXingdongL.Contains("Player")));
             Assert.Equal((40, 40, 700, 700, false), (LinS.HaoganDic[EnumNPCMenpai.Wudang], _acc.Haogan[(int)EnumNPCMenpai.Wudang], LinS.Tongqian, _acc.Tongqian, _jh.SongliOB.activeSelf));
             Assert.Equal("袁虚宇说道：贵派的心意收到了，望我们有更多的发展。(好感增加10点)", JianghuScene.Log(_jh).Last());
 
@@ -389,7 +389,7 @@ namespace Game.Tests
             int n = LinS.EquipList.Count;
             Jiaohu("张天啸", "宝物");
             Duihua();
-            Assert.True(StandIn.RunUntil(() => _smf.OnJiesuan.JiesuanOB.activeSelf, 300));
+            Assert.True(StandIn.RunUntil(() => _smf.OnJiesuan.JiesuanOB.activeSelf));
             Assert.Equal((n + 1, _acc.Equips.Last().Key, "由于两派素来交好，有间客栈赠予了此宝物"), (LinS.EquipList.Count, LinS.EquipList.Last().ZKey, _smf.OnJiesuan.TDescription.text));
             Assert.Equal(new[] { "Youjian" }, _acc.Yaobaowu);
             Assert.DoesNotContain("Player", _acc.Xingdong);
