@@ -220,7 +220,7 @@ namespace EvlaVia
             if (actionResult != null)
             {
 
-                if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+                if (actionResult.Get<int>("SFanhui") == 3)
                 {
                     SMF.LoadScene("Denglu");
                 }

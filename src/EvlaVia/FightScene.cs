@@ -1272,7 +1272,8 @@ namespace EvlaVia
                     // log line is written for the whole move.
                     for (int i = 0; i < _ROBFangList.Count; i++)
                     {
-                        _GFD = JisuanGF(RGong, _ROBFangList[i].GetComponent<OnFightRen>().MeRenD);
+                        RFang = _ROBFangList[i].GetComponent<OnFightRen>().MeRenD;
+                        _GFD = JisuanGF(RGong, RFang);
                         if (_GFD.IsMingzhong)
                         {
                             if (_GongJuezhao.Type == EnumJuezhaoType.DEBUFF)
@@ -2046,8 +2047,7 @@ namespace EvlaVia
                 }
             }
             // These bonuses read RGong and RFang, not the CoGD and CoFD parameters. They agree
-            // only because every caller passes RGong as the attacker, and the area path passes
-            // each list member as defender while RFang stays the last single target.
+            // because every caller passes RGong as the attacker and RFang as the defender.
             if (RGong.Tianfu.Type1 == EnumFujiaSX.Mingzhong)
             {
                 mFT += RGong.Tianfu.Value1;

@@ -393,13 +393,12 @@ namespace EvlaVia
 				if (actionResult.Get<int>("SFanhui") == 1)
 				{
                     AudioController.Play("Chenggong1");
-					// A value of 0 or below from the server leaves the local currency unchanged
-					// instead of zeroing it.
-					if (actionResult.Get<int>("Tongqian") > 0)
+					// A negative value from the server leaves the local currency unchanged.
+					if (actionResult.Get<int>("Tongqian") >= 0)
 					{
 						LinS.Tongqian = actionResult.Get<int>("Tongqian");
 					}
-					if (actionResult.Get<int>("Yinpiao") > 0)
+					if (actionResult.Get<int>("Yinpiao") >= 0)
 					{
 						LinS.Yinpiao = actionResult.Get<int>("Yinpiao");
 					}
@@ -559,7 +558,7 @@ namespace EvlaVia
             string CoLength = string.Empty;
             // The head count is DiziList.Count + 1, which counts the player as well. It is
             // zero-padded to two digits, so 8 disciples show "09" and 9 disciples show "10".
-            if (LinS.DiziList.Count < 10)
+            if (LinS.DiziList.Count + 1 < 10)
             {
                 CoLength = "0" + (LinS.DiziList.Count + 1);
             }

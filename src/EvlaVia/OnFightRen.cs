@@ -41,8 +41,7 @@ namespace EvlaVia
             _HPBar.Value = CoD.HP;
             _HPBar.FaceCamera = SMF.FightScene.FightCamera;
 
-            // Mana starts at MaxHP, not MaxMana; AddMana later clamps it to MaxMana.
-            CoD.Mana = CoD.MaxHP;
+            CoD.Mana = CoD.MaxMana;
 
             _HPBar.Height = 12f;
             _HPBar.Width = 100f;

@@ -150,9 +150,8 @@ namespace EvlaVia
             }
             TShouluCJG.text = NumInt.ToString();
 
-            // The Cangjinge label reads the Neixiu building level.
             TZhengdian.text = LinS.JianzhuLevelDic[EnumJianzhu.Zhengdian].ToString();
-            TCangjinge.text = LinS.JianzhuLevelDic[EnumJianzhu.Neixiu].ToString();
+            TCangjinge.text = LinS.JianzhuLevelDic[EnumJianzhu.Cangjing].ToString();
             TYanwu.text = LinS.JianzhuLevelDic[EnumJianzhu.Yanwu].ToString();
             TLilian.text = LinS.JianzhuLevelDic[EnumJianzhu.Lilian].ToString();
             TJiuguan.text = LinS.JianzhuLevelDic[EnumJianzhu.Jiuguan].ToString();
@@ -177,8 +176,7 @@ namespace EvlaVia
             {
                 TTequan2.text = "无";
             }
-            // The third label also reads TequanList[1], so it always shows the same as the second.
-            if (LinS.TequanList[1] == 1)
+            if (LinS.TequanList[2] == 1)
             {
                 TTequan3.text = "有";
             }

@@ -98,20 +98,20 @@ namespace EvlaVia
         {
             AudioController.Play("Button2");
 
-            if(CoI == 1 && LinS.MeiriLQ[0] == 1)
+            if(CoI == 0 && LinS.MeiriLQ[0] == 1)
             {
                 TBtn1.text = "今日已领取";
                 DownBtn1.interactable = false;
             }
-            if (CoI == 2 && LinS.MeiriLQ[1] == 1)
+            if (CoI == 1 && LinS.MeiriLQ[1] == 1)
             {
-                TBtn1.text = "今日已领取";
-                DownBtn1.interactable = false;
+                TBtn2.text = "今日已领取";
+                DownBtn2.interactable = false;
             }
-            if (CoI == 3 && LinS.MeiriLQ[2] == 1)
+            if (CoI == 2 && LinS.MeiriLQ[2] == 1)
             {
-                TBtn1.text = "今日已领取";
-                DownBtn1.interactable = false;
+                TBtn3.text = "今日已领取";
+                DownBtn3.interactable = false;
             }
             int Huoyue = 0;
             for (int i = 0; i < LinS.MeiriI.Count; i++)

@@ -443,8 +443,8 @@ namespace EvlaVia
 				valueC += LinS.HaoganDic[EnumNPCMenpai.Guangming];
 				valueC += LinS.HaoganDic[EnumNPCMenpai.Kunlun];
 				T4Zheng.text = valueA.ToString();
-				T4Xie.text = valueC.ToString();
-				T4Zhongli.text = valueB.ToString();
+				T4Xie.text = valueB.ToString();
+				T4Zhongli.text = valueC.ToString();
 				// Sect names are ranked by goodwill, highest first, to list the top three; this
 				// needs at least three entries in HaoganDic.
 				List<TupleSP<EnumNPCMenpai, int>> BaseL = new List<TupleSP<EnumNPCMenpai, int>>();
@@ -486,9 +486,9 @@ namespace EvlaVia
 				}
 				T5WXCount.text = valueA.ToString();
 				float ratio = 0f;
-				// Collection percent is measured against a fixed 135 skills (235 heroes below). It
+				// Collection percent is measured against a fixed 235 skills (135 heroes below). It
 				// is capped at 98, and anything under 1% shows a text label instead.
-				ratio = (float)valueA / 135f;
+				ratio = (float)valueA / 235f;
 				int percent = (int)(ratio * 100f);
 				if (percent > 98)
 				{
@@ -523,7 +523,7 @@ namespace EvlaVia
 				T5WXQiansan.text = names;
 				T5RWCount.text = valueB.ToString();
 				ratio = 0f;
-				ratio = (float)valueB / 235f;
+				ratio = (float)valueB / 135f;
 				percent = (int)(ratio * 100f);
 				if (percent > 98)
 				{

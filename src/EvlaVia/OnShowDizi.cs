@@ -175,14 +175,14 @@ namespace EvlaVia
             }
             
             // Counts the meridians that have reached their threshold. For the player the threshold
-            // is a fixed 8000. For a disciple it is Pinzhi cubed times 30, for example Pinzhi 4
+            // is a fixed 4000. For a disciple it is Pinzhi cubed times 30, for example Pinzhi 4
             // gives 4*4*4*30 = 1920.
             int _tempI = 0;
             if (CoD.IsPlayer == true)
             {
                 foreach (var _temp in CoD.XueDic)
                 {
-                    if (_temp.Value >= 8000)
+                    if (_temp.Value >= 4000)
                     {
                         _tempI++;
                     }

@@ -68,7 +68,7 @@ namespace GameServerStandIn
             MenpaiShane, Yanjiudian = 100, Tiekuang = 100, Pige = 100, Zhuanshi, DWFen = 1000, TZCount;
         public int[] Haogan = Enumerable.Repeat(10, GameData.Menpai.Length).ToArray();
         public int[] Jianzhu = Enumerable.Repeat(1, 13).ToArray();
-        public List<int> Tequan = new List<int> { 0, 0 };
+        public List<int> Tequan = new List<int> { 0, 0, 0 };
         // HuiheZhaomu 初始为 -1：新门派第一回合即可普通招募
         public int NewbieI = 1, HuiheZong = 1, HuiheZhaomu = -1, MeiriHuihe, QiriInt, QiriDay, JHLInt = 1,
             JQMubiao, JQWanchengdu, FBPilaoI, PilaoHuihe;

@@ -5,7 +5,7 @@
 // All numbers are ints (LitJson must read them as int). 1056 carries the keys that Main.OnMainTongbuCB reads
 // (MenpaiEXP, Tongqian, Yinpiao, Yuanbao, Yingxiongling, Yueli, Lingjing, MenpaiShane, Yanjiudian, Tiekuang, Pige,
 // Zhuanshi, HaoganS, DWFen, TZCount, JianzhuLevelS, TequanS, ZhujueEXP: see src/EvlaVia/Main.cs for their exact
-// shapes). 1006 carries the same keys plus:
+// shapes; TequanS is the three privilege flags 0/1 joined '|' → LinS.TequanList). 1006 carries the same keys plus:
 // - UserId i, MenpaiName s, NewbieI i, HuiheZong i, HuiheZhaomu i (→ LinS.HuiheDic[Zong/Zhaomu]), MeiriHuihe i,
 //   QiriQiandaoInt i, QiriQiandaoDay i, DengluDay i, JHLInt i, JQMubiao i (EnumMubiao value), JQWanchengdu i,
 //   FBPilaoI i

@@ -200,7 +200,10 @@ namespace Game.Tests
         {
             foreach (EnumBuff b in buffs)
             {
-                FightHost.Model(who).MeAddBuff(BuffFun.GO.SCBuffD(b));
+                // 整场不退
+                BuffD buff = BuffFun.GO.SCBuffD(b);
+                buff.ChixuHuihe = 99;
+                FightHost.Model(who).MeAddBuff(buff);
             }
         }
 
@@ -296,6 +299,7 @@ namespace Game.Tests
             Assert.Equal(new[] { x, y }, fs._allOB.Select(o => o.GetComponent<OnFightRen>().MeRenD));
             Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<OnFightRen>().Length);
             Assert.True(fs.ToFSudu2.isOn && !fs.ToFSudu1.isOn && LinS.FightSudu == 2.5f);
+            Assert.Equal((x.MaxHP, x.MaxMana), (x.HP, x.Mana));
             Assert.True(StandIn.RunUntil(() => Triggers(y).Count + Triggers(x).Count == 1, 100, 0.1f));
             Assert.Single(Triggers(y));
             StandIn.PressKey(KeyCode.F5);
@@ -353,6 +357,23 @@ namespace Game.Tests
             Assert.True(StandIn.RunUntil(() => d2.HP != hp, 20, 0.1f));
             Assert.Equal(Math.Min(d2.MaxHP, hp + (int)(d2.MaxHP * 0.2f)), d2.HP);
             Assert.Equal("乙收掌调息，【调息归元】，伤势好了大半。", Log(fs).Last().text);
+            StandIn.PressKey(KeyCode.F4);
+            Assert.True(FightHost.RunToEnd(5));
+
+            // 全体绝招【横扫千军】：各人按自身算伤，身负【九劫之身】的丙受伤更重
+            RenD d3 = Ren(false, "WDaotong", "乙", 10, "Purple", "SNeigong1^200;SBingqi2^2000", "0;-1;-1;1;-1");
+            RenD p3 = Ren(true, "Player", "甲", 10), q3 = Ren(true, "WDaotong", "丙", 10);
+            fs = Fight(smf, EnumFightType.None, new[] { p3, q3 }, d3);
+            d3.JialiJilv = 0;
+            q3.ZBTeji = SkillFun.GO.SCSkillD("TJiujie");
+            Buffs(d3, EnumBuff.BiZhong, EnumBuff.Mishi);
+            Buffs(p3, EnumBuff.Wuli);
+            Buffs(q3, EnumBuff.Wuli);
+            Assert.True(StandIn.RunUntil(() => Triggers(d3).Count == 3, 400, 0.1f));
+            Assert.Equal("Spell", Triggers(d3).Last());
+            (int p, int q) before = (p3.HP, q3.HP);
+            Assert.True(StandIn.RunUntil(() => p3.HP != before.p && q3.HP != before.q, 20, 0.1f));
+            Assert.True(before.q - q3.HP > before.p - p3.HP, (before.q - q3.HP) + " vs " + (before.p - p3.HP));
         }
         #endregion
 

@@ -158,6 +158,13 @@ namespace Game.Tests
             Idle();
             Assert.Equal(0, _acc.MeiriLQ[1]);
             Assert.DoesNotContain("资源不足", Toasts());
+
+            // 只领过第二档：点第三档不动第一档的按钮
+            Reload(a => { a.MeiriLQ[0] = 0; a.MeiriLQ[1] = 1; });
+            _p.Meiri.BtnCloseMe();
+            _p.Meiri.gameObject.SetActive(true);
+            _p.Meiri.BtnLingqu(2);
+            Assert.True(_p.Meiri.DownBtn1.interactable);
         }
 
         [Fact]

@@ -311,13 +311,15 @@ namespace Game.Tests
         [Fact]
         public void J08_EachGoalFillsItsOwnCard()
         {
-            Open();
+            // 收录两位英雄：2/135 算 1%；三门武功 3/235 也是 1%
+            Open(a => a.Yingxiongp.AddRange(new[] { new Item("WDaotong", -1), new Item("GQufeiyan", -1) }));
             OnNewDay nd = _h.NewDay;
-            var goals = new (int goal, GameObject card, Text t, string want, string title)[]
+            // 正派六门、邪派五门、中立两门各自合计好感
+            var goals = new (int goal, GameObject card, Func<string> shown, string want, string title)[]
             {
-                (1, nd.Show2OB, nd.T2ZMEXP, "1", "弟子成长，增长战力"),
-                (3, nd.Show4OB, nd.T4Zheng, "60", "门派交互，立足江湖"),
-                (4, nd.Show5OB, nd.T5WXCount, "3", "英雄秘籍，偏爱收藏"),
+                (1, nd.Show2OB, () => nd.T2ZMEXP.text, "1", "弟子成长，增长战力"),
+                (3, nd.Show4OB, () => nd.T4Zheng.text + " " + nd.T4Xie.text + " " + nd.T4Zhongli.text, "60 50 20", "门派交互，立足江湖"),
+                (4, nd.Show5OB, () => nd.T5WXCount.text + " " + nd.T5WXWancheng.text + " " + nd.T5RWWancheng.text, "3 1% 1%", "英雄秘籍，偏爱收藏"),
             };
             foreach (var g in goals)
             {
@@ -328,7 +330,7 @@ namespace Game.Tests
                 _m.BtnNextHuihe();
                 _m.NowanConfirm();
                 Wait(() => g.card.activeSelf);
-                Assert.Equal((g.want, g.title), (g.t.text, nd.MBTitle.text));
+                Assert.Equal((g.want, g.title), (g.shown(), nd.MBTitle.text));
                 Assert.Single(Cards().Take(5), x => x.activeSelf);
             }
             Wait(() => nd.Show8OB.activeSelf);
@@ -367,15 +369,15 @@ namespace Game.Tests
                 a.Zhiwu[1] = "WDaotong";
                 a.MenpaiEXP = 1700;
                 a.MenpaiShane = -3;
-                a.Jianzhu[(int)EnumJianzhu.Neixiu] = 7;
-                a.Tequan = new List<int> { 1, 0 };
+                a.Jianzhu[(int)EnumJianzhu.Cangjing] = 7;
+                a.Tequan = new List<int> { 1, 0, 1 };
             });
             _m.MBInfoMenpai();
             OnInfoMenpai im = _h.InfoMenpai;
             Assert.Equal(("5", "1700", "2500", "负神-3"), (im.TLevel.text, im.TEXP.text, im.TEXPNeed.text, im.TShane.text));
             Assert.Equal(("张三", "道童", "无", "无"), (im.TZJName.text, im.TFuzhangmen.text, im.TZuoHufa.text, im.TZhifazl.text));
             Assert.Equal(("7", "1", "3", "0"), (im.TCangjinge.text, im.TZhengdian.text, im.TShouluCJG.text, im.TShouluYXP.text));
-            Assert.Equal(("有", "无", "无"), (im.TTequan1.text, im.TTequan2.text, im.TTequan3.text));
+            Assert.Equal(("有", "无", "有"), (im.TTequan1.text, im.TTequan2.text, im.TTequan3.text));
             Assert.Equal(ZFun.GO.GetDuanweiFromFen(1000), im.TDuanwei.text);
             im.BtnCloseMe();
             // 重开时按当前数值重填

@@ -184,6 +184,21 @@ namespace Game.Tests
             Assert.Equal("账号密码有误", Xitong());
             Assert.False(PlayerPrefs.HasKey("Dbdzm1Passport"));
             Assert.NotEqual("Main", SceneManager.GetActiveScene().name);
+
+            // 客户端版本过旧：服务器答 4，提示更新
+            GameServer server = Host.Server;
+            string banben = server.Banben;
+            try
+            {
+                server.Banben = "V0.9";
+                d.BtnDenglu();
+                Assert.True(StandIn.RunUntil(() => Xitong() != "账号密码有误"));
+                Assert.Equal("客户端异常，或者需要更新客户端", Xitong());
+            }
+            finally
+            {
+                server.Banben = banben;
+            }
         }
 
         [Fact]

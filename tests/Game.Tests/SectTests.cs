@@ -300,6 +300,11 @@ namespace Game.Tests
             Assert.Contains("此条经脉已经通窍，无需冲穴了", Toasts());
             sd.BtnCloseChongxue();
             Assert.False(sd.ChongxueOB.activeSelf);
+
+            // 掌门的经脉到 4000 即通窍
+            Reload(a => a.Leader.Xue[0] = 4000);
+            _smf.ShowDizi(RenFun.PlayerD);
+            Assert.Equal("1", sd.DiziTongxue.text);
         }
 
         [Fact]
@@ -362,13 +367,15 @@ namespace Game.Tests
             m.BtnShengji(1);
             Assert.Contains("所有建筑不能超过正殿的等级", Toasts());
 
+            // 服务器上正好 200：升级后余 0，本地也取 0
+            _acc.Tongqian = 200;
             m.BtnShengji(0);
             Assert.True(_smf.YanshiOB.activeSelf);
             Wait(() => m.ZhengdianLevel.text == "2");
-            Assert.Equal(800, LinS.Tongqian);
+            Assert.Equal(0, LinS.Tongqian);
             Assert.Equal(2, _acc.Jianzhu[0]);
             Assert.Equal(ZFun.GO.GetJianzhuName(EnumJianzhu.Zhengdian) + "升级", _smf.OnTishiUI.DaTishiTextDa.text);
-            Assert.Equal("800", m.TTongqian.text);
+            Assert.Equal("0", m.TTongqian.text);
 
             m.BtnCloseJuti();
             Assert.False(m.UIJianzhuBG.activeSelf);
@@ -401,6 +408,11 @@ namespace Game.Tests
             Assert.False(_smf.OnChooseDZZJ.gameObject.activeSelf);
             Assert.Equal(Dizi("WDaotong").Name, m.ZhiwuTList[3].text);
             Assert.Equal("WDaotong", _acc.Zhiwu[3]);
+
+            // 九名弟子连掌门共十人
+            Reload(a => a.Dizi.AddRange(new[] { "WHdh", "WHongrenx", "WHongreny", "WHuangtianl", "WHuitu", "WJianhudz", "WLeimeng" }.Select(GameData.NewDizi)));
+            m.TGZhengdian(1);
+            Assert.Equal("10", m.TMPXXRenshu.text);
         }
 
         [Fact]
