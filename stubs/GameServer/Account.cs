@@ -234,17 +234,25 @@ namespace GameServerStandIn
             .SelectMany(z => new[] { "E" + z + "1", "E" + z + "2" }).ToArray();
         public static readonly string[] SkillKeys = new[] { "Neigong", "Qinggong", "Jian", "Bingqi", "Andu", "Quanzhang", "Zhitui" }
             .SelectMany(t => new[] { "S" + t + "1", "S" + t + "2", "S" + t + "3" }).ToArray();
-        /// <summary>Recruitable heroes: key, name, sex, Xishu, as their NPC rows in src/StreamingAssets/NPC.sql.</summary>
+        /// <summary>Recruitable heroes: key, name, sex, Xishu, talent, as their NPC rows in src/StreamingAssets/NPC.sql.</summary>
         public static readonly string[][] Pool =
         {
-            new[] { "WDaotong", "道童", "M", "1" },
-            new[] { "WXiaohunh", "小混混", "M", "0" },
-            new[] { "GQuanzhendz", "全真弟子", "M", "1" },
-            new[] { "GQufeiyan", "曲飞燕", "F", "1" },
-            new[] { "CZengsi", "曾思", "M", "4" },
-            new[] { "YWudangdz", "武当弟子", "M", "1" },
-            new[] { "YTiezhangdz", "铁掌帮众", "M", "0" },
-            new[] { "PRenwox", "任我行", "M", "0" },
+            new[] { "WDaotong", "道童", "M", "1", "None" },
+            new[] { "WXiaohunh", "小混混", "M", "0", "None" },
+            new[] { "GQuanzhendz", "全真弟子", "M", "1", "None" },
+            new[] { "GQufeiyan", "曲飞燕", "F", "1", "None" },
+            new[] { "CZengsi", "曾思", "M", "4", "TF4" },
+            new[] { "YWudangdz", "武当弟子", "M", "1", "TF5" },
+            new[] { "YTiezhangdz", "铁掌帮众", "M", "0", "TF6" },
+            new[] { "PRenwox", "任我行", "M", "0", "TF6" },
+        };
+        /// <summary>The sect of each Jianghu person (EnumNPCMenpai name or "None"), as their JHRen rows in src/StreamingAssets/JHRen.sql.</summary>
+        public static readonly Dictionary<string, string> JHRenMenpai = new Dictionary<string, string>
+        {
+            { "PTXiaoer", "None" }, { "PTShuoshu", "None" }, { "YZhangtianx", "Youjian" }, { "YXiangyou", "Youjian" },
+            { "GWanzhens", "Longmen" }, { "GZhaozix", "None" }, { "PTXiangke", "None" }, { "OYuanxuy", "Wudang" },
+            { "YZhangsongx", "Wudang" }, { "YWudangdz", "Wudang" }, { "PTLiehu", "None" }, { "WXiaohunh", "None" },
+            { "WHdh", "None" }, { "YLieduohen", "None" }, { "CMujunz", "None" },
         };
 
         /// <summary>A name as it can travel inside the joined strings: the separators | , # ; ^ become full-width.</summary>
@@ -287,11 +295,11 @@ namespace GameServerStandIn
         /// <summary>A new disciple made from an NPC key (pool data when it is there).</summary>
         public static Fighter NewDizi(string npcKey)
         {
-            string[] row = Pool.FirstOrDefault(p => p[0] == npcKey) ?? new[] { npcKey, npcKey, "M", (PinzhiOf(npcKey) % 5).ToString() };
+            string[] row = Pool.FirstOrDefault(p => p[0] == npcKey) ?? new[] { npcKey, npcKey, "M", (PinzhiOf(npcKey) % 5).ToString(), "None" };
             int pinzhi = PinzhiOf(npcKey);
             int tier = pinzhi <= 2 ? 1 : pinzhi <= 4 ? 2 : 3;
             int xishu = int.Parse(row[3]);
-            Fighter f = new Fighter { ZKey = npcKey, Name = row[1], Sex = row[2], Pinzhi = Pinzhi[pinzhi], Xishu = xishu, Zizhi = 10 + 10 * pinzhi };
+            Fighter f = new Fighter { ZKey = npcKey, Name = row[1], Sex = row[2], Pinzhi = Pinzhi[pinzhi], Xishu = xishu, Zizhi = 10 + 10 * pinzhi, Tianfu = row[4] };
             f.Skills.Add(new Item("SNeigong" + tier, 0));
             f.Skills.Add(new Item("S" + Xishu[xishu] + tier, 0));
             f.Set[0] = 0;

@@ -863,6 +863,13 @@ namespace GameServerStandIn
                 return Fail(5);
             }
             Xingdong(a, r.S("RenZKey"));
+            // 被偷者所属门派的好感降低答复的 5；无门派则不降
+            string menpai;
+            int m = MenpaiIndex(GameData.JHRenMenpai.TryGetValue(r.S("TouxueRenZKey"), out menpai) ? menpai : "None");
+            if (m >= 0)
+            {
+                a.Haogan[m] -= 5;
+            }
             // 十分以上偷到一页残页（客户端按一页入账）
             if (r.I("XYXFen") < 10)
             {

@@ -509,6 +509,8 @@ namespace Game.Tests
             Wait(() => _smf.OnJiesuan.JiesuanOB.activeSelf);
             string key = GameData.PickBy(GameData.SkillKeys, "YWudangdz");
             Assert.Equal((false, haogan - 5, "Player"), (LinS.IsInXYX, LinS.HaoganDic[EnumNPCMenpai.Wudang], LinS.HaveXingdongL.Single()));
+            // 记录里武当的好感同样降了
+            Assert.Equal(haogan - 5, _acc.Haogan[(int)EnumNPCMenpai.Wudang]);
             Assert.Equal(_acc.Cangjingge.Single(c => c.Key == key).N, LinS.CangjinggeList.Single(t => t.Data.ZKey == key).Count);
             Assert.Contains("Player", _acc.Xingdong);
         }

@@ -109,6 +109,8 @@ namespace Game.Tests
             List<OnTempAllDiziOne> rows = Rows<OnTempAllDiziOne>(ad.AllDiziParentTS);
             Assert.Equal(new[] { "Player", "YWudangdz", "GQuanzhendz", "WDaotong" }, rows.Select(r => r.MeRenD.ZKey));
             Assert.Same(RenFun.PlayerD, rows[0].MeRenD);
+            // 新弟子带着 NPC 表里的天赋（武当弟子 TF5）
+            Assert.Equal("剑心通明", rows[1].RenTianfuName.text);
             rows[1].BtnMe();
             Assert.True(_smf.OnShowDizi.gameObject.activeSelf);
             Assert.Equal(Dizi("YWudangdz").Name, _smf.OnShowDizi.DiziName.text);
