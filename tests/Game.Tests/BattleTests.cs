@@ -220,10 +220,10 @@ namespace Game.Tests
             return FightHost.Model(who).GetComponent<Animator>().Triggers;
         }
 
-        /// <summary>One plain hit of 甲 (level 12, acts first) on 乙 (level 10), under the given buffs: damage, log colour.</summary>
-        static (int, Color) FirstHit(SceneManagerFun smf, EnumBuff[] gong, EnumBuff[] fang, EnumFightType type = EnumFightType.None, string teji = null)
+        /// <summary>One plain hit of 甲 (level 12, acts first; a bare-hand skill "key^exp" if given) on 乙 (level 10), under the given buffs: damage, log colour.</summary>
+        static (int, Color) FirstHit(SceneManagerFun smf, EnumBuff[] gong, EnumBuff[] fang, EnumFightType type = EnumFightType.None, string teji = null, string kongshou = null)
         {
-            RenD p = Ren(true, "Player", "甲", 12), d = Ren(false, "WDaotong", "乙", 10);
+            RenD p = Ren(true, "Player", "甲", 12, "White", kongshou ?? "", kongshou == null ? "-1;-1;-1;-1;-1" : "-1;-1;-1;-1;0"), d = Ren(false, "WDaotong", "乙", 10);
             FightScene fs = Fight(smf, type, new[] { p }, d);
             if (teji != null)
             {
@@ -321,6 +321,8 @@ namespace Game.Tests
             Assert.Equal(123, FirstHit(smf, new[] { EnumBuff.BiZhong, EnumBuff.BiBao }, new[] { EnumBuff.BiZhaojia }).Item1);
             // 特技【左右互搏】出手伤害提高15%
             Assert.Equal(88, FirstHit(smf, new[] { EnumBuff.BiZhong, EnumBuff.Mishi }, new[] { EnumBuff.Wuli }, EnumFightType.None, "THubo").Item1);
+            // 1级上乘拳掌【大力金刚掌】：威力 1600/10 + 附加 6，无趁手兵器 ×0.7，再乘甲乙拳掌系数之比，不比空手的 77 弱
+            Assert.Equal(94, FirstHit(smf, new[] { EnumBuff.BiZhong, EnumBuff.Mishi }, new[] { EnumBuff.Wuli }, EnumFightType.None, null, "SQuanzhang3^0").Item1);
             // 门派3级：伤害 ×0.7 = 53，一般战斗里己方一击至少约120，江湖路等不帮
             LinS.MenpaiLevel = 3;
             Assert.InRange(FirstHit(smf, new[] { EnumBuff.BiZhong, EnumBuff.Mishi }, new[] { EnumBuff.Wuli }).Item1, 115, 125);
