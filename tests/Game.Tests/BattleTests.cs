@@ -531,6 +531,11 @@ namespace Game.Tests
             Contact(ball, c.BLOCK.GetComponent<Collider>());
             Assert.True(gm.ZuiZhongOB.activeSelf);
             Assert.Equal(("60", "60", "60", "Nozuobi60"), (gm.ZuiZhongScore.text, ui.bestText.text, ui.lastText.text, LinS.XYXScore));
+            // 隐形方块（形状已销毁）照样退场、销毁
+            c.SetInvisible();
+            StandIn.Frame();
+            c.DOAnimOut(0f);
+            Assert.True(StandIn.RunUntil(() => c == null, 20));
             gm.BtnCloseXYX();
             StandIn.Frame();
             Assert.True(gm == null && !LinS.IsInXYX);

@@ -82,28 +82,31 @@ namespace TalroDor.JumpJumpJump
 
         /// <summary>
         /// Checks BLOCK, then TURN_LEFT, and otherwise returns TURN_RIGHT, even when no shape is
-        /// active.
+        /// active; null once SetInvisible has destroyed the shapes.
         /// </summary>
         private Renderer currentRenderer
         {
             get
             {
-                if (BLOCK.activeInHierarchy)
+                if (BLOCK && BLOCK.activeInHierarchy)
                 {
                     return BLOCK.GetComponent<Renderer>();
                 }
-                if (TURN_LEFT.activeInHierarchy)
+                if (TURN_LEFT && TURN_LEFT.activeInHierarchy)
                 {
                     return TURN_LEFT.GetComponent<Renderer>();
                 }
-                return TURN_RIGHT.GetComponent<Renderer>();
+                return TURN_RIGHT ? TURN_RIGHT.GetComponent<Renderer>() : null;
             }
         }
+        /// <summary>
+        /// The current shape's collider, or the invisible child's once the shapes are destroyed.
+        /// </summary>
         private Collider currentCollider
         {
             get
             {
-                return currentRenderer.GetComponent<Collider>();
+                return currentRenderer ? currentRenderer.GetComponent<Collider>() : invisible.GetComponent<Collider>();
             }
         }
 
