@@ -131,6 +131,7 @@ namespace EvlaVia
             {
                 CoD.FujiaSXDIC.Add(KV.Key, (KV.Value*TmpRatio)*CoD.Level);
             }
+            CoD.Jiazhi = (int)CoD.Pinzhi * (int)CoD.Pinzhi * (CoD.Level/2);
 
             return CoD;
         }
@@ -171,6 +172,7 @@ namespace EvlaVia
             {
                 CoD.FujiaSXDIC.Add(KV.Key, (KV.Value * TmpRatio) * CoD.Level);
             }
+            CoD.Jiazhi = (int)CoD.Pinzhi * (int)CoD.Pinzhi * (CoD.Level/2);
 
             return CoD;
         }

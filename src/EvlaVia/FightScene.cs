@@ -2060,16 +2060,11 @@ namespace EvlaVia
             {
                 mFT -= RFang.Tianfu.Value1;
             }
-            // A guaranteed-hit buff on the attacker forces 1, but the defender's guaranteed-dodge
-            // buff is checked next and wins by forcing 0. Both can later be raised by the 0.72
-            // floor.
+            // A guaranteed-hit buff on the attacker forces 1; the defender's guaranteed-dodge buff
+            // is checked after the 0.72 floor and the bonuses below and wins by forcing 0.
             if (ZFun.GO.IsBuffListHave(_ROBGong.GetComponent<OnFightRen>().MeBuffList, EnumBuff.BiZhong))
             {
                 mFT = 1;
-            }
-            if (ZFun.GO.IsBuffListHave(mOB.GetComponent<OnFightRen>().MeBuffList, EnumBuff.BiShan))
-            {
-                mFT = 0;
             }
 
             if (RGong.IsPlayer || RGong.IsPlayerDizi)
@@ -2082,8 +2077,8 @@ namespace EvlaVia
                 mFT -= 0.2f;
             }
 
-            // This floor runs after the buff overrides, so the final hit chance is never below
-            // 72%, even under a forced-dodge buff.
+            // This floor runs after the guaranteed-hit buff, so without a forced-dodge buff the
+            // final hit chance is never below 72%.
             if (mFT < 0.72f)
             {
                 mFT = 0.72f;
@@ -2106,6 +2101,10 @@ namespace EvlaVia
                         mFT += 0.1f;
                     }
                 }
+            }
+            if (ZFun.GO.IsBuffListHave(mOB.GetComponent<OnFightRen>().MeBuffList, EnumBuff.BiShan))
+            {
+                mFT = 0;
             }
 
             // The roll is on 0–1000, so the chance has a resolution of 0.1%. Any value of 1 or
@@ -2222,9 +2221,9 @@ namespace EvlaVia
                     {
                         mFT = 0.6f;
                     }
-                    if (RGong.Tianfu.Type1 == EnumFujiaSX.Zhaojia)
+                    if (RFang.Tianfu.Type1 == EnumFujiaSX.Zhaojia)
                     {
-                        mFT += RGong.Tianfu.Value1;
+                        mFT += RFang.Tianfu.Value1;
                     }
                     // Both of these checks read the defender's buffs. Wuli is checked after
                     // BiZhaojia and so wins, but TTiandi can still add 0.4 afterwards.

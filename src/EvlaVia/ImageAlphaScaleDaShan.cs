@@ -22,7 +22,9 @@ namespace EvlaVia
         void OnEnable()
         {
             // Reset first so re-enabling starts from full size and opacity, not from wherever the
-            // last tween stopped.
+            // last tween stopped, and a loop still running from before is killed.
+            transform.DOKill();
+            _meImage.DOKill();
             transform.localScale = Vector3.one;
             _meImage.color = Color.white;
             FTXFun();

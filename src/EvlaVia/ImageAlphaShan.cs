@@ -20,6 +20,7 @@ namespace EvlaVia
 
         void OnEnable()
         {
+            _meImage.DOKill();
             _meImage.color = Color.white;
             FTXFun();
         }

@@ -13,6 +13,7 @@ namespace EvlaVia
     {
         void OnEnable()
         {
+            transform.DOKill();
             transform.localScale = Vector3.one;
             FTXFun();
         }

@@ -431,6 +431,7 @@ namespace EvlaVia {
             if (_nowJHRenD.Shenfen == EnumJHShenfen.Putong) {
                 RenJiaohuName.text = CoJHD.PTName;
                 RenJiaohuDes.text = CoJHD.PTDes;
+                RenJiaohuLevel.gameObject.SetActive(true);
                 RenJiaohuLevel.text = CoD.Level.ToString();
             } else {
                 RenJiaohuName.text = CoD.Name;

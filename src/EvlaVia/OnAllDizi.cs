@@ -64,8 +64,8 @@ namespace EvlaVia
 
 		private void OnEnable()
 		{
-			// Each opening starts on the sect tab with the confirm button hidden.
-			BtnConfirmChangeOB.SetActive(false);
+			// Each opening starts on the sect tab; the confirm button stays shown while a lineup edit is unsent.
+			BtnConfirmChangeOB.SetActive(_isChanged);
 			TGDizi(0);
 		}
 

@@ -162,6 +162,7 @@ namespace EvlaVia
             WupinInfoCailiaoOB.SetActive(true);
 
             WupinName.text = CoD.Name; //名称
+            WupinName.color = ZFun.GO.GetColorFromPinzhi(CoD.Pinzhi, 1f); //颜色
             WupinDescription.text = CoD.Description; //描述
 
             CLType.text = ZFun.GO.GetItemTypeName(CoD.Type);

@@ -64,6 +64,7 @@ namespace EvlaVia
         /// <param name="CoD"></param>
         public void ZInit (SkillD CoD,bool CoIsCangjing)
         {
+            _nowJuezhaoDList.Clear();
             CJSName.text = CoD.Name;
             // GetColorFromPinzhi is called here without the alpha argument that the item panel
             // passes.
@@ -173,7 +174,6 @@ namespace EvlaVia
                 // This list is rebuilt on each show so the index a button passes matches the slot
                 // it sits in. It needs at least as many slot objects as the skill has special
                 // moves.
-                _nowJuezhaoDList.Clear();
                 for (int i = 0; i <CoD.JuezhaoList.Count; i++)
                 {
                     CJSJuezhaoOBList[i].SetActive(true);
@@ -199,7 +199,7 @@ namespace EvlaVia
         {
             AudioController.Play("Button1");
             // Ignores button indices past the current number of special moves, for example a slot
-            // left over from an inner or light-foot skill, for which the list is not refilled.
+            // left over from an inner or light-foot skill, for which the list is left empty.
             if (CoI >= _nowJuezhaoDList.Count)
             {
                 return;

@@ -13,7 +13,8 @@ namespace EvlaVia
     {
         void OnEnable()
         {
-            // Restart from full size on each enable.
+            // Restart from full size on each enable, without the loop left from before.
+            transform.DOKill();
             transform.localScale = Vector3.one;
             AniAction();
         }

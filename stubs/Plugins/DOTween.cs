@@ -61,7 +61,7 @@ namespace DG.Tweening
     /// </summary>
     public class Tweener
     {
-        readonly UnityEngine.Object _target;
+        internal readonly UnityEngine.Object _target;
         readonly bool _hasTarget;
         readonly Func<Action<float>> _begin; // null: nothing to move (a delayed call)
         Action<float> _apply;
@@ -193,6 +193,19 @@ namespace DG.Tweening
             return n;
         }
 
+        /// <summary>Kills the live tweens on this target; answers how many.</summary>
+        internal static int Kill(UnityEngine.Object target)
+        {
+            int n = 0;
+            foreach (Tweener t in _tweens.ToArray())
+                if (t.Active && ReferenceEquals(t._target, target))
+                {
+                    t.KillNow(false);
+                    n++;
+                }
+            return n;
+        }
+
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
             => Make(null, duration, () => { float a = getter(); return p => setter(a + (endValue - a) * p); });
 
@@ -219,6 +232,9 @@ namespace DG.Tweening
     /// <summary>The DO* shortcuts the scripts call.</summary>
     public static class ShortcutExtensions
     {
+        /// <summary>Kills the live tweens on this component, where they are.</summary>
+        public static int DOKill(this Component target) => DOTween.Kill(target);
+
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration)
             => DOTween.Vector(t, () => t.position, v => t.position = v, endValue, duration);
 

@@ -376,6 +376,15 @@ namespace Game.Tests
             (int p, int q) before = (p3.HP, q3.HP);
             Assert.True(StandIn.RunUntil(() => p3.HP != before.p && q3.HP != before.q, 20, 0.1f));
             Assert.True(before.q - q3.HP > before.p - p3.HP, (before.q - q3.HP) + " vs " + (before.p - p3.HP));
+            StandIn.PressKey(KeyCode.F4);
+            Assert.True(FightHost.RunToEnd(5));
+
+            // 【凌空步】必闪：乙一下也不被普通攻击打中
+            RenD p4 = Ren(true, "Player", "甲", 12), d4 = Ren(false, "WDaotong", "乙", 10);
+            Fight(smf, EnumFightType.None, new[] { p4 }, d4);
+            Buffs(d4, EnumBuff.BiShan);
+            Assert.True(StandIn.RunUntil(() => Triggers(p4).Count == 6, 400, 0.1f));
+            Assert.Equal(d4.MaxHP, d4.HP);
         }
         #endregion
 

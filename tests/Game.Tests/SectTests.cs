@@ -149,6 +149,10 @@ namespace Game.Tests
             Assert.False(up.RenOB.activeSelf);
             Assert.Equal(3, LinS.ChuzhanDiziList.Count);
             Assert.Equal(2, Rows<OnTempCZDiziListOne>(ad.CZDiziListParentTS).Count);
+            // 未确认就关上再打开：确认按钮仍在
+            ad.BtnCloseDizi();
+            _smf.MainDiziOB.SetActive(true);
+            Assert.True(ad.BtnConfirmChangeOB.activeSelf);
             ad.BtnConfirmChange();
             Wait(() => !ad.BtnConfirmChangeOB.activeSelf);
             Assert.Equal(LinS.ChuzhanDiziList.Select(d => d.ZKey), _acc.Chuzhan);
@@ -594,6 +598,8 @@ namespace Game.Tests
             Assert.Equal(95, LinS.Yinpiao);
             Assert.Equal(90, LinS.Pige);
             Assert.Equal(2, _acc.Equips[0].N);
+            // 绿色2级：价值 2×2×(2/2) = 4
+            Assert.Equal(4, LinS.EquipList.Find(e => e.ZKey == "EJia1").Jiazhi);
             _smf.BtnFenjie();
             Wait(() => !si.gameObject.activeSelf);
             Assert.Equal(540, LinS.Lingjing);
