@@ -106,7 +106,8 @@ namespace TalroDor.JumpJumpJump
         {
             get
             {
-                return currentRenderer ? currentRenderer.GetComponent<Collider>() : invisible.GetComponent<Collider>();
+                Renderer r = currentRenderer;
+                return r ? r.GetComponent<Collider>() : invisible.GetComponent<Collider>();
             }
         }
 
