@@ -102,16 +102,19 @@ namespace EvlaVia
             {
                 TBtn1.text = "今日已领取";
                 DownBtn1.interactable = false;
+                return;
             }
             if (CoI == 1 && LinS.MeiriLQ[1] == 1)
             {
                 TBtn2.text = "今日已领取";
                 DownBtn2.interactable = false;
+                return;
             }
             if (CoI == 2 && LinS.MeiriLQ[2] == 1)
             {
                 TBtn3.text = "今日已领取";
                 DownBtn3.interactable = false;
+                return;
             }
             int Huoyue = 0;
             for (int i = 0; i < LinS.MeiriI.Count; i++)
