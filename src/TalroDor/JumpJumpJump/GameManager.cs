@@ -345,7 +345,7 @@ namespace TalroDor.JumpJumpJump
 
                     break;
                 case 5:
-                    playerSpeed = .20f;
+                    playerSpeed = .26f;
                     break;
                 case 6:
                     playerSpeed = .25f;
@@ -356,7 +356,7 @@ namespace TalroDor.JumpJumpJump
 
                     break;
                 case 8:
-                    playerSpeed = .15f;
+                    playerSpeed = .22f;
 
                     break;
                 case 9:
