@@ -182,23 +182,19 @@ namespace DG.Tweening
         /// <summary>Kills every live tween; answers how many.</summary>
         public static int KillAll()
         {
-            int n = 0;
-            foreach (Tweener t in _tweens.ToArray())
-                if (t.Active)
-                {
-                    t.KillNow(false);
-                    n++;
-                }
+            int n = Kill(t => true);
             _tweens.Clear();
             return n;
         }
 
         /// <summary>Kills the live tweens on this target; answers how many.</summary>
-        internal static int Kill(UnityEngine.Object target)
+        internal static int Kill(UnityEngine.Object target) => Kill(t => ReferenceEquals(t._target, target));
+
+        static int Kill(Predicate<Tweener> match)
         {
             int n = 0;
             foreach (Tweener t in _tweens.ToArray())
-                if (t.Active && ReferenceEquals(t._target, target))
+                if (t.Active && match(t))
                 {
                     t.KillNow(false);
                     n++;
