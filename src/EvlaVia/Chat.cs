@@ -49,22 +49,22 @@ namespace EvlaVia
             // returns to the login scene, 5 and 6 show system tips, and 1 is success. A null
             // result is ignored.
             if (actionResult == null) { return; }
-            if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+            if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
             {
                 SMF.LoadScene("Denglu");
                 return;
             }
-            else if (actionResult.Get<int>("SFanhui") == 5)
+            else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
             {
                 SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                 return;
             }
-            else if (actionResult.Get<int>("SFanhui") == 6)
+            else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
             {
                 SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                 return;
             }
-            else if (actionResult.Get<int>("SFanhui") == 1)
+            else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
             {
                 // The chat flag is cleared before leaving for Main.
                 LinS.IsInLJChat = false;
@@ -83,22 +83,22 @@ namespace EvlaVia
         private void OnEnterChatCB(ActionResult actionResult)
         {
             if (actionResult == null) { return; }
-            if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+            if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
             {
                 SMF.LoadScene("Denglu");
                 return;
             }
-            else if (actionResult.Get<int>("SFanhui") == 5)
+            else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
             {
                 SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                 return;
             }
-            else if (actionResult.Get<int>("SFanhui") == 6)
+            else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
             {
                 SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                 return;
             }
-            else if (actionResult.Get<int>("SFanhui") == 1)
+            else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
             {
                 LinS.IsInLJChat = true;
             }
@@ -130,22 +130,22 @@ namespace EvlaVia
         private void OnFasongCB(ActionResult actionResult)
         {
             if (actionResult == null) { return; }
-            if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+            if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
             {
                 SMF.LoadScene("Denglu");
                 return;
             }
-            else if (actionResult.Get<int>("SFanhui") == 5)
+            else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
             {
                 SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                 return;
             }
-            else if (actionResult.Get<int>("SFanhui") == 6)
+            else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
             {
                 SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                 return;
             }
-            else if (actionResult.Get<int>("SFanhui") == 1)
+            else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
             {
                 // Input is cleared only on success, so rejected text stays in the box for another
                 // try.

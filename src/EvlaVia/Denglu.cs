@@ -68,19 +68,19 @@ namespace EvlaVia
         {
             if (actionResult != null)
             {
-                if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSFanhui.Kehuduan || actionResult.Get<int>("SFanhui") == (int)EnumSFanhui.Tingfu)
                 {
                     SMF.ShowTishi("游戏更新维护，停服中。", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 5)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSFanhui.DataCuowu)
                 {
                     SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 6)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSFanhui.ZiyuanBugou)
                 {
                     SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 1)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSFanhui.Chenggong1)
                 {
                     TNowV.text = LinS.VBanben;
                     TNewV.text = actionResult.Get<string>("BanbenV");
@@ -166,19 +166,19 @@ namespace EvlaVia
             SMF.ShowLoadingTishi(false);
             if (actionResult != null)
             {
-                if (actionResult.Get<int>("SFanhui") == 3)
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSFanhui.Tingfu)
                 {
                     SMF.ShowTishi("目前更新维护中", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 4)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSFanhui.Kehuduan)
                 {
                     SMF.ShowTishi("客户端异常，或者需要更新客户端", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 2)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSFanhui.Shibai1)
                 {
                     SMF.ShowTishi("每次注册需要最长等待十分钟才能再次注册", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 1)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSFanhui.Chenggong1)
                 {
                     LinS.Passport = actionResult.Get<string>("PassportId");
                     LinS.Password = actionResult.Get<string>("Password");
@@ -220,27 +220,27 @@ namespace EvlaVia
             if (actionResult != null)
             {
 
-                if (actionResult.Get<int>("SFanhui") == 3)
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSFanhui.Tingfu)
                 {
                     SMF.LoadScene("Denglu");
                 }
-                else if (actionResult.Get<int>("SFanhui") == 5)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSFanhui.DataCuowu)
                 {
                     SMF.ShowTishi("账号密码有误", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 6)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSFanhui.ZiyuanBugou)
                 {
                     SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 4)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSFanhui.Kehuduan)
                 {
                     SMF.ShowTishi("客户端异常，或者需要更新客户端", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 2)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSFanhui.Shibai1)
                 {
                     SMF.ShowTishi("此账号已在线上", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 1)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSFanhui.Chenggong1)
                 {
                     if (actionResult.Get<int>("GuideID") == 1005)
                     {

@@ -236,16 +236,16 @@ namespace EvlaVia {
             if (actionResult != null) {
                 // Server codes: 3 or 4 send the player back to the login scene, 5 is a data error,
                 // 6 means too few resources, 1 is success. Any other value changes nothing.
-                if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3) {
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin) {
                     //数据库验证出错，强制退出
                     SMF.LoadScene("Denglu");
-                } else if (actionResult.Get<int>("SFanhui") == 5) {
+                } else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai) {
                     SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                     return;
-                } else if (actionResult.Get<int>("SFanhui") == 6) {
+                } else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu) {
                     SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                     return;
-                } else if (actionResult.Get<int>("SFanhui") == 1) {
+                } else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success) {
                     LinS.FBPilaoI = actionResult.Get<int>("FBPilaoI");
 
                     //和日常聊天相关
@@ -962,16 +962,16 @@ namespace EvlaVia {
         }
         private void OnJHSongliCB(ActionResult actionResult) {
             if (actionResult != null) {
-                if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3) {
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin) {
                     //数据库验证出错，强制退出
                     SMF.LoadScene("Denglu");
-                } else if (actionResult.Get<int>("SFanhui") == 5) {
+                } else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai) {
                     SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                     return;
-                } else if (actionResult.Get<int>("SFanhui") == 6) {
+                } else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu) {
                     SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                     return;
-                } else if (actionResult.Get<int>("SFanhui") == 1) {
+                } else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success) {
                     AudioController.Play("Lianzhi");
                     _isHaveSL = true;
 
@@ -1090,16 +1090,16 @@ namespace EvlaVia {
         }
         private void OnYaoBaowuCB(ActionResult actionResult) {
             if (actionResult != null) {
-                if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3) {
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin) {
                     //数据库验证出错，强制退出
                     SMF.LoadScene("Denglu");
-                } else if (actionResult.Get<int>("SFanhui") == 5) {
+                } else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai) {
                     SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                     return;
-                } else if (actionResult.Get<int>("SFanhui") == 6) {
+                } else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu) {
                     SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                     return;
-                } else if (actionResult.Get<int>("SFanhui") == 1) {
+                } else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success) {
                     string aaZKey = actionResult.Get<string>("BaowuZKey");
                     //每派只给一次，本次登录内也记下
                     LinS.HaveYaobaowuList.Add(_nowJHRenD.Menpai);

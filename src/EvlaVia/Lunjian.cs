@@ -116,15 +116,15 @@ namespace EvlaVia
                 // Result codes 3 and 4 mean the account is logged in elsewhere, so the player is
                 // sent back to the login scene. Codes 5, 6 and 2 only show a notice. Any other
                 // code is ignored.
-                if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)//异地登录
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)//异地登录
                 {
                     SMF.LoadScene("Denglu");
                 }
-                else if (actionResult.Get<int>("SFanhui") == 5)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
                 {
                     SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 6)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
                 {
                     SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                 }
@@ -132,7 +132,7 @@ namespace EvlaVia
                 {
                     SMF.ShowTishi("获取匹配对手失败，阁下已无敌手，目前玩家过少", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 1)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
                 {
                     // A new FightInfo replaces the previous one. The player side is the main
                     // character first, followed by the deployed disciples in their list order.

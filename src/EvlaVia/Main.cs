@@ -191,7 +191,7 @@ namespace EvlaVia
             // Only code 1 is handled. Any other reply, or a null one, leaves local data unchanged.
             if (actionResult != null)
             {
-                if (actionResult.Get<int>("SFanhui") == 1)
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
                 {
                     string returnS = actionResult.Get<string>("ResultS");
                     // ResultS is compressed. It is unpacked and then parsed into JSON before any

@@ -374,23 +374,23 @@ namespace EvlaVia
             {
 				// The SFanhui codes shared by these callbacks are: 3 or 4 return to the login
 				// scene, 5 is a data error, 6 means not enough resources, and 1 is success.
-				if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+				if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
 				{
 					SMF.LoadScene("Denglu");
 					return;
 				}
-				if (actionResult.Get<int>("SFanhui") == 5)
+				if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
 				{
 					SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
 					return;
 				}
-				if (actionResult.Get<int>("SFanhui") == 6)
+				if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
 				{
                     AudioController.Play("Shibai1");
 					SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
 					return;
 				}
-				if (actionResult.Get<int>("SFanhui") == 1)
+				if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
 				{
                     AudioController.Play("Chenggong1");
 					// A negative value from the server leaves the local currency unchanged.
@@ -706,17 +706,17 @@ namespace EvlaVia
         {
             if (actionResult != null)
             {
-				if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+				if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
 				{
 					SMF.LoadScene("Denglu");
 					return;
 				}
-				if (actionResult.Get<int>("SFanhui") == 5)
+				if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
 				{
 					SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
 					return;
 				}
-				if (actionResult.Get<int>("SFanhui") == 6)
+				if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
 				{
 					SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
 					return;
@@ -727,7 +727,7 @@ namespace EvlaVia
                     SMF.ShowTishi("未到招募回合", EnumTishiType.Xitong);
                     return;
                 }
-				if (actionResult.Get<int>("SFanhui") == 1)
+				if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
 				{
 					string DiziZKey = actionResult.Get<string>("DiziZKey");
 					bool IsHave = false;
@@ -894,22 +894,22 @@ namespace EvlaVia
 		{
             if (actionResult != null)
 			{
-				if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+				if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
 				{
 					SMF.LoadScene("Denglu");
 					return;
 				}
-				if (actionResult.Get<int>("SFanhui") == 5)
+				if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
 				{
 					SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
 					return;
 				}
-				if (actionResult.Get<int>("SFanhui") == 6)
+				if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
 				{
 					SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
 					return;
 				}
-				if (actionResult.Get<int>("SFanhui") == 1)
+				if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
 				{
 					// A new instance is built from the key rather than adding _nowSZMDizi itself.
 					// The roster is changed only after the server confirms.

@@ -233,19 +233,19 @@ namespace EvlaVia
 			if (actionResult != null)
 			{
 				// Codes 3 and 4 send the player back to the login scene.
-				if (actionResult.Get<Int32>("SFanhui") == 4 || actionResult.Get<Int32>("SFanhui") == 3)
+				if (actionResult.Get<Int32>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<Int32>("SFanhui") == (int)EnumSF.UnLogin)
 				{
 					SMF.LoadScene("Denglu");
 				}
-				else if (actionResult.Get<Int32>("SFanhui") == 5)
+				else if (actionResult.Get<Int32>("SFanhui") == (int)EnumSF.PanDuanShiBai)
 				{
 					SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
 				}
-				else if (actionResult.Get<Int32>("SFanhui") == 6)
+				else if (actionResult.Get<Int32>("SFanhui") == (int)EnumSF.BuZu)
 				{
 					SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
 				}
-				else if (actionResult.Get<Int32>("SFanhui") == 1)
+				else if (actionResult.Get<Int32>("SFanhui") == (int)EnumSF.Success)
 				{
 					// Only code 1 clears the pending edit. Any code not listed leaves the confirm
 					// button shown.

@@ -167,19 +167,19 @@ namespace EvlaVia
 			{
 				// SFanhui 3 or 4 sends the player back to the login scene; 5 and 6 show a message;
 				// only 1 applies the result, and any other value does nothing.
-				if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+				if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
 				{
 					SMF.LoadScene("Denglu");
 				}
-				else if (actionResult.Get<int>("SFanhui") == 5)
+				else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
 				{
 					SMF.ShowTishi("数据出错，建议重启游戏");
 				}
-				else if (actionResult.Get<int>("SFanhui") == 6)
+				else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
 				{
 					SMF.ShowTishi("资源不足");
 				}
-				else if (actionResult.Get<int>("SFanhui") == 1)
+				else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
 				{
 					LinS.HaveXingdongL.Clear();
 					LinS.IsInJianghu = false;
@@ -269,19 +269,19 @@ namespace EvlaVia
 		{
 			if (actionResult != null)
 			{
-				if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+				if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
 				{
 					SMF.LoadScene("Denglu");
 				}
-				else if (actionResult.Get<int>("SFanhui") == 5)
+				else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
 				{
 					SMF.ShowTishi("数据出错，建议重启游戏");
 				}
-				else if (actionResult.Get<int>("SFanhui") == 6)
+				else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
 				{
 					SMF.ShowTishi("资源不足");
 				}
-				else if (actionResult.Get<int>("SFanhui") == 1)
+				else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
 				{
 					LinS.JQMubiao = (EnumMubiao)_nowChoose;
 					// A newly chosen goal starts with progress at zero.

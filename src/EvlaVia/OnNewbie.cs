@@ -187,19 +187,19 @@ namespace EvlaVia
         {
             if (actionResult != null)
             {
-                if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
                 {
                     SMF.LoadScene("Denglu");
                 }
-                else if (actionResult.Get<int>("SFanhui") == 5)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
                 {
                     SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 6)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
                 {
                     SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 1)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
                 {
                     // This check runs before NewbieI is replaced, so "NewBie23" plays on finishing
                     // step 22 whatever the server returns as the next step.

@@ -68,19 +68,19 @@ namespace EvlaVia
 		{
 			if (actionResult != null)
 			{
-				if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+				if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
 				{
 					SMF.LoadScene("Denglu");
 				}
-				else if (actionResult.Get<int>("SFanhui") == 5)
+				else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
 				{
 					SMF.ShowTishi("数据出错，建议重启游戏");
 				}
-				else if (actionResult.Get<int>("SFanhui") == 6)
+				else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
 				{
 					SMF.ShowTishi("资源不足");
 				}
-				else if (actionResult.Get<int>("SFanhui") == 1)
+				else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
 				{
 					// Currency values from the server replace the local ones instead of being
 					// added to them.

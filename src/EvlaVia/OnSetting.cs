@@ -102,15 +102,15 @@ namespace EvlaVia
         {
             if (actionResult == null) return;
 
-            if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+            if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
             {
                 SMF.LoadScene("Denglu");
             }
-            else if (actionResult.Get<int>("SFanhui") == 5)
+            else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
             {
                 SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
             }
-            else if (actionResult.Get<int>("SFanhui") == 6)
+            else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
             {
                 SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
             }
@@ -118,7 +118,7 @@ namespace EvlaVia
             {
                 SMF.ShowTishi("数据出错，请重启游戏后再次修改", EnumTishiType.Xitong);
             }
-            else if (actionResult.Get<int>("SFanhui") == 1)
+            else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
             {
 
                 SMF.ShowTishi("密码修改成功，建议截图保存", EnumTishiType.Zhongyao);

@@ -592,19 +592,19 @@ namespace EvlaVia
             // changes nothing.
             if (actionResult != null)
             {
-                if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
                 {
                     SMF.LoadScene("Denglu");
                 }
-                else if (actionResult.Get<int>("SFanhui") == 5)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
                 {
                     SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 6)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
                 {
                     SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 1)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
                 {
                     // Pending choices are committed to the disciple only here, after the server
                     // accepts. The summary texts are then rebuilt from the committed values.
@@ -795,19 +795,19 @@ namespace EvlaVia
         {
             if (actionResult != null)
             {
-                if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
                 {
                     SMF.LoadScene("Denglu");
                 }
-                else if (actionResult.Get<int>("SFanhui") == 5)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
                 {
                     SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 6)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
                 {
                     SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 1)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
                 {
                     // The order matters. The old item goes back into the bag before the slot is
                     // overwritten, and only then is the new item removed from the bag. Doing it
@@ -904,19 +904,19 @@ namespace EvlaVia
         {
             if (actionResult != null)
             {
-                if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
                 {
                     SMF.LoadScene("Denglu");
                 }
-                else if (actionResult.Get<int>("SFanhui") == 5)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
                 {
                     SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 6)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
                 {
                     SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 1)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
                 {
                     if (_isNowWeapon)
                     {
@@ -1070,19 +1070,19 @@ namespace EvlaVia
         {
             if (actionResult != null)
             {
-                if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
                 {
                     SMF.LoadScene("Denglu");
                 }
-                else if (actionResult.Get<int>("SFanhui") == 5)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
                 {
                     SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 6)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
                 {
                     SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 1)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
                 {
                     AudioController.Play("LevelUp");
                     // Crystal count and meridian EXP are taken from the server reply rather than
@@ -1158,19 +1158,19 @@ namespace EvlaVia
         {
             if (actionResult != null)
             {
-                if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
                 {
                     SMF.LoadScene("Denglu");
                 }
-                else if (actionResult.Get<int>("SFanhui") == 5)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
                 {
                     SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 6)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
                 {
                     SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                 }
-                else if (actionResult.Get<int>("SFanhui") == 1)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
                 {
                     // Walks backwards and stops at the first match, so only one entry with this
                     // ZKey is removed.

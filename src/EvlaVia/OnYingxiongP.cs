@@ -214,22 +214,22 @@ namespace EvlaVia
             {
                 // Reply codes 3 and 4 send the player back to the login scene; 5 is a data error;
                 // 6 is not enough resources; 1 is success.
-                if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
                 {
                     SMF.LoadScene("Denglu");
                     return;
                 }
-                else if (actionResult.Get<int>("SFanhui") == 5)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
                 {
                     SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                     return;
                 }
-                else if (actionResult.Get<int>("SFanhui") == 6)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
                 {
                     SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                     return;
                 }
-                else if (actionResult.Get<int>("SFanhui") == 1)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
                 {
                     // The disciple list is only updated after the server confirms success.
                     LinS.DiziList.Add(RenFun.GO.SCPlayerDiziFromS(string.Empty, true, _nowShowRenD.ZKey));

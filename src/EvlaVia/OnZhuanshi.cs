@@ -93,22 +93,22 @@ namespace EvlaVia
         {
             if (actionResult != null)
             {
-                if (actionResult.Get<int>("SFanhui") == 4 || actionResult.Get<int>("SFanhui") == 3)
+                if (actionResult.Get<int>("SFanhui") == (int)EnumSF.repeatLogin || actionResult.Get<int>("SFanhui") == (int)EnumSF.UnLogin)
                 {
                     SMF.LoadScene("Denglu");
                     return;
                 }
-                else if (actionResult.Get<int>("SFanhui") == 5)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.PanDuanShiBai)
                 {
                     SMF.ShowTishi("数据出错，建议重启游戏", EnumTishiType.Xitong);
                     return;
                 }
-                else if (actionResult.Get<int>("SFanhui") == 6)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.BuZu)
                 {
                     SMF.ShowTishi("资源不足", EnumTishiType.Xitong);
                     return;
                 }
-                else if (actionResult.Get<int>("SFanhui") == 1)
+                else if (actionResult.Get<int>("SFanhui") == (int)EnumSF.Success)
                 {
                     // On success the rebirth animation starts, then the rebirth count and sect
                     // experience come from the server, and the player's experience and all

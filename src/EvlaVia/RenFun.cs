@@ -29,11 +29,11 @@ namespace EvlaVia
         private void OnGetAllDataCB(ActionResult actionResult)
         {
             int _fanhui = actionResult == null ? 0 : actionResult.Get<int>("SFanhui");
-            if (_fanhui != 1)
+            if (_fanhui != (int)EnumSF.Success)
             {
                 // 3、4 掉线回登录；其余（含无回复）提示数据出错
                 SceneManagerFun SMF = GameObject.Find("SceneManagerFun").GetComponent<SceneManagerFun>();
-                if (_fanhui == 3 || _fanhui == 4)
+                if (_fanhui == (int)EnumSF.UnLogin || _fanhui == (int)EnumSF.repeatLogin)
                 {
                     SMF.LoadScene("Denglu");
                 }

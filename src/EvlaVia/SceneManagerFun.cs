@@ -414,7 +414,7 @@ namespace EvlaVia
             {
                 ShowTishi("没有找到这位玩家", EnumTishiType.Xitong);
             }
-            if (f != 1)
+            if (f != (int)EnumSF.Success)
             {
                 return;
             }
@@ -447,7 +447,7 @@ namespace EvlaVia
 
         void OnMeiriAddCB(ActionResult actionResult)
         {
-            if (Fanhui(actionResult) != 1)
+            if (Fanhui(actionResult) != (int)EnumSF.Success)
             {
                 return;
             }
@@ -689,7 +689,7 @@ namespace EvlaVia
 
         void OnFenjieCB(ActionResult actionResult)
         {
-            if (Fanhui(actionResult) != 1)
+            if (Fanhui(actionResult) != (int)EnumSF.Success)
             {
                 return;
             }
@@ -740,7 +740,7 @@ namespace EvlaVia
             {
                 ShowTishi("没有可以分解的装备", EnumTishiType.Xitong);
             }
-            if (f != 1)
+            if (f != (int)EnumSF.Success)
             {
                 return;
             }
@@ -791,7 +791,7 @@ namespace EvlaVia
 
         void OnQianghuaCB(ActionResult actionResult)
         {
-            if (Fanhui(actionResult) != 1)
+            if (Fanhui(actionResult) != (int)EnumSF.Success)
             {
                 return;
             }
@@ -875,7 +875,7 @@ namespace EvlaVia
 
         void OnHechengCB(ActionResult actionResult)
         {
-            if (Fanhui(actionResult) == 1)
+            if (Fanhui(actionResult) == (int)EnumSF.Success)
             {
                 int count = actionResult.Get<int>("Count");
                 SetCailiaoCount(_czCailiao, count);
@@ -889,7 +889,7 @@ namespace EvlaVia
 
         void OnShiyongCB(ActionResult actionResult)
         {
-            if (Fanhui(actionResult) == 1)
+            if (Fanhui(actionResult) == (int)EnumSF.Success)
             {
                 SetCailiaoCount(_czCailiao, -1);
                 ShowTishi("成功收录" + _czCailiao.ValueName, EnumTishiType.Zhongyao);
@@ -1012,7 +1012,7 @@ namespace EvlaVia
 
         void OnGaiZhiwuCB(ActionResult actionResult)
         {
-            if (Fanhui(actionResult) != 1)
+            if (Fanhui(actionResult) != (int)EnumSF.Success)
             {
                 return;
             }
@@ -1086,7 +1086,7 @@ namespace EvlaVia
 
         void OnCanwuCB(ActionResult actionResult)
         {
-            if (Fanhui(actionResult) != 1)
+            if (Fanhui(actionResult) != (int)EnumSF.Success)
             {
                 return;
             }
@@ -1112,7 +1112,7 @@ namespace EvlaVia
             {
                 ShowTishi("该弟子今日已经完成行动", EnumTishiType.Xitong);
             }
-            return f == 1;
+            return f == (int)EnumSF.Success;
         }
 
         //记为已行动，展示结果
@@ -1223,7 +1223,7 @@ namespace EvlaVia
 
         void OnFightHuiCB(ActionResult actionResult)
         {
-            if (Fanhui(actionResult) != 1)
+            if (Fanhui(actionResult) != (int)EnumSF.Success)
             {
                 return;
             }
@@ -1429,7 +1429,7 @@ namespace EvlaVia
 
         void OnTouxueCB(ActionResult actionResult)
         {
-            if (Fanhui(actionResult) != 1)
+            if (Fanhui(actionResult) != (int)EnumSF.Success)
             {
                 return;
             }
@@ -1448,7 +1448,7 @@ namespace EvlaVia
 
         void OnYanwuCB(ActionResult actionResult)
         {
-            if (Fanhui(actionResult) != 1)
+            if (Fanhui(actionResult) != (int)EnumSF.Success)
             {
                 return;
             }
@@ -1535,15 +1535,15 @@ namespace EvlaVia
                 return 0;
             }
             int f = CoAR.Get<int>("SFanhui");
-            if (f == 3 || f == 4)
+            if (f == (int)EnumSF.UnLogin || f == (int)EnumSF.repeatLogin)
             {
                 LoadScene("Denglu");
             }
-            else if (f == 5)
+            else if (f == (int)EnumSF.PanDuanShiBai)
             {
                 ShowTishi(Cuowu, EnumTishiType.Xitong);
             }
-            else if (f == 6)
+            else if (f == (int)EnumSF.BuZu)
             {
                 ShowTishi("资源不足", EnumTishiType.Xitong);
             }
