@@ -319,7 +319,7 @@ namespace EvlaVia
                 // Example: at level 10 the cost is 200 + 10*25 = 450. When JQMubiao is 0 it is 180
                 // + 10*20 = 380.
                 int needTongqian = 200 + _nowJianzhuLevel * 25;
-                if ((int)LinS.JQMubiao == 0)
+                if (LinS.JQMubiao == EnumMubiao.Jichu)
                 {
                     needTongqian = 180 + _nowJianzhuLevel * 20;
                 }
@@ -335,7 +335,7 @@ namespace EvlaVia
                 // and when JQMubiao is 0 it is 40 + 65 = 105. At level 41 with JQMubiao 0, 40 +
                 // 53.3 gives 93.
                 int needYinpiao = (int)(50 + _nowJianzhuLevel * 1.5f);
-                if ((int)LinS.JQMubiao == 0)
+                if (LinS.JQMubiao == EnumMubiao.Jichu)
                 {
                     needYinpiao = (int)(40 + _nowJianzhuLevel * 1.3f);
                 }

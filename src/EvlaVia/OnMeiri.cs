@@ -41,7 +41,7 @@ namespace EvlaVia
                 TCountList[CoI].text = LinS.MeiriI[CoI] + "";
                 // Items at indices 5, 7, 9, 10 and 11 count double. For example, 4 at index 0 and
                 // 3 at index 5 give a total of 4 + 6 = 10.
-                if (CoI == 5 || CoI == 7 || CoI == 9 || CoI == 10 || CoI == 11)
+                if (CoI == (int)EnumMeiriT.Songli || CoI == (int)EnumMeiriT.Boss || CoI == (int)EnumMeiriT.Chongxue || CoI == (int)EnumMeiriT.Lunjian || CoI == (int)EnumMeiriT.Qianghua)
                 {
                     _zongI += LinS.MeiriI[CoI] * 2;
                 }
@@ -119,7 +119,7 @@ namespace EvlaVia
             int Huoyue = 0;
             for (int i = 0; i < LinS.MeiriI.Count; i++)
             {
-                if (i == 5 || i == 7 || i == 9 || i == 10 || i == 11)
+                if (i == (int)EnumMeiriT.Songli || i == (int)EnumMeiriT.Boss || i == (int)EnumMeiriT.Chongxue || i == (int)EnumMeiriT.Lunjian || i == (int)EnumMeiriT.Qianghua)
                 {
                     Huoyue += LinS.MeiriI[i] * 2;
                 }

@@ -955,7 +955,7 @@ namespace EvlaVia
 
             // Meridian training is open only from Pinzhi 4 upward. Below that, a message is shown
             // and the panel stays closed.
-            if ((int)_nowDizi.Pinzhi < 4)
+            if (_nowDizi.Pinzhi < EnumPinzhi.Yellow)
             {
                 SMF.ShowTishi("黄色品质以上的弟子才可以冲穴", EnumTishiType.Xitong);
                 return;

@@ -286,7 +286,7 @@ namespace EvlaVia
         /// </summary>
         public int GetJianzhuUpEXP(int CoLevel)
         {
-            bool isDazhe = (int)LinS.JQMubiao == 0;
+            bool isDazhe = LinS.JQMubiao == EnumMubiao.Jichu;
             if (CoLevel <= 40)
             {
                 return isDazhe ? 180 + CoLevel * 20 : 200 + CoLevel * 25;
