@@ -54,17 +54,17 @@ namespace EvlaVia
             // Dictionary.Add throw.
             if (SQ.QueryString("Equip", "Fujia1Type", CoZKey) != "None")
             {
-                EquipIns.FujiaSXDICOrigin.Add((EnumFujiaSX)System.Enum.Parse(typeof(EnumFujiaSX), SQ.QueryString("Equip", "Fujia1Type", CoZKey)), (float)SQ.QueryInt("Equip", "Fujia1Value", CoZKey));
+                EquipIns.FujiaSXDICOrigin.Add((EnumFujiaSX)System.Enum.Parse(typeof(EnumFujiaSX), SQ.QueryString("Equip", "Fujia1Type", CoZKey)), SQ.QueryInt("Equip", "Fujia1Value", CoZKey));
             }
 
             if (SQ.QueryString("Equip", "Fujia2Type", CoZKey) != "None")
             {
-                EquipIns.FujiaSXDICOrigin.Add((EnumFujiaSX)System.Enum.Parse(typeof(EnumFujiaSX), SQ.QueryString("Equip", "Fujia2Type", CoZKey)), (float)SQ.QueryInt("Equip", "Fujia2Value", CoZKey));
+                EquipIns.FujiaSXDICOrigin.Add((EnumFujiaSX)System.Enum.Parse(typeof(EnumFujiaSX), SQ.QueryString("Equip", "Fujia2Type", CoZKey)), SQ.QueryInt("Equip", "Fujia2Value", CoZKey));
             }
 
             if (SQ.QueryString("Equip", "Fujia3Type", CoZKey) != "None")
             {
-                EquipIns.FujiaSXDICOrigin.Add((EnumFujiaSX)System.Enum.Parse(typeof(EnumFujiaSX), SQ.QueryString("Equip", "Fujia3Type", CoZKey)), (float)SQ.QueryInt("Equip", "Fujia3Value", CoZKey));
+                EquipIns.FujiaSXDICOrigin.Add((EnumFujiaSX)System.Enum.Parse(typeof(EnumFujiaSX), SQ.QueryString("Equip", "Fujia3Type", CoZKey)), SQ.QueryInt("Equip", "Fujia3Value", CoZKey));
             }
 
             // The multiplier steps with level: 1 for 1 to 5, 1.5 for 6 to 10, 3 for 11 to 14, 4.5

@@ -100,7 +100,7 @@ namespace EvlaVia
                 //create
                 GameObject ob_tra2 = Instantiate(LvOB, WeizhiList[nowI]);
                 ob_tra2.SetActive(true);
-                ((RectTransform)ob_tra2.GetComponent<RectTransform>()).localPosition = Vector3.zero;
+                ob_tra2.GetComponent<RectTransform>().localPosition = Vector3.zero;
                 ob_tra2.GetComponent<OnFightTouchIcon>().ZInit(this, WeizhiList[nowI]);
 
             }
@@ -110,7 +110,7 @@ namespace EvlaVia
                 //create
                 GameObject ob_tra2 = Instantiate(RedOB, WeizhiList[nowI]);
                 ob_tra2.SetActive(true);
-                ((RectTransform)ob_tra2.GetComponent<RectTransform>()).localPosition = Vector3.zero;
+                ob_tra2.GetComponent<RectTransform>().localPosition = Vector3.zero;
                 ob_tra2.GetComponent<OnFightTouchIcon>().ZInit(this, WeizhiList[nowI]);
             }
 

@@ -1152,7 +1152,7 @@ namespace EvlaVia
             }
             // The bonus is 0.15% per level, shown as a float. Example: level 20 gives "3 %" and
             // level 7 gives "1.05 %".
-            ZhuzaoTigaoJilv.text = ((float)LinS.JianzhuLevelDic[EnumJianzhu.Zhuzao] * 0.15f).ToString() + " %";
+            ZhuzaoTigaoJilv.text = (LinS.JianzhuLevelDic[EnumJianzhu.Zhuzao] * 0.15f).ToString() + " %";
         }
 
         public void TGZhuzao(int CoI)
@@ -1191,7 +1191,7 @@ namespace EvlaVia
             {
                 ZhizaoIcon.overrideSprite = Resources.Load<Sprite>("Other/Yinpiao");
             }
-            ZhizaoTigaoJilv.text = ((float)LinS.JianzhuLevelDic[EnumJianzhu.Zhizao] * 0.15f).ToString() + " %";
+            ZhizaoTigaoJilv.text = (LinS.JianzhuLevelDic[EnumJianzhu.Zhizao] * 0.15f).ToString() + " %";
         }
 
         public void TGZhizao(int CoI)

@@ -203,7 +203,7 @@ namespace EvlaVia
 					_PJLevel = actionResult.Get<int>("PJLevel");
 					// Income multiplier from average disciple level, rounded to two places and
 					// shown as a percent; e.g. PJLevel 10 gives 0.87, shown as 87.
-					_Shouyi = 0.8f + (float)_PJLevel * 0.007f;
+					_Shouyi = 0.8f + _PJLevel * 0.007f;
 					_Shouyi = (float)System.Math.Round(_Shouyi, 2) * 100f;
 					SMF.RefreshData();
 					// A goal that has reached 100 sends the player to pick a new one; otherwise
@@ -488,7 +488,7 @@ namespace EvlaVia
 				float ratio = 0f;
 				// Collection percent is measured against a fixed 235 skills (135 heroes below). It
 				// is capped at 98, and anything under 1% shows a text label instead.
-				ratio = (float)valueA / 235f;
+				ratio = valueA / 235f;
 				int percent = (int)(ratio * 100f);
 				if (percent > 98)
 				{
@@ -523,7 +523,7 @@ namespace EvlaVia
 				T5WXQiansan.text = names;
 				T5RWCount.text = valueB.ToString();
 				ratio = 0f;
-				ratio = (float)valueB / 135f;
+				ratio = valueB / 135f;
 				percent = (int)(ratio * 100f);
 				if (percent > 98)
 				{

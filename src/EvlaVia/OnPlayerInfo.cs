@@ -23,7 +23,7 @@ namespace EvlaVia
 			int menpaiLevel = ZFun.GO.GetMenpaiLevel(CoD.MenpaiEXP);
 			// Protagonist level is the square root of EXP/50, clamped to between 1 and 100; e.g.
 			// 5000 EXP gives 10.
-			int zhujueLevel = (int)Math.Pow((float)CoD.ZhujueEXP / 50f, 0.5);
+			int zhujueLevel = (int)Math.Pow(CoD.ZhujueEXP / 50f, 0.5);
 			if (zhujueLevel < 1)
 			{
 				zhujueLevel = 1;

@@ -223,7 +223,7 @@ namespace EvlaVia
             //set his skill
             if (CoD.ZBNeigong.ZKey != string.Empty && CoD.ZBNeigong.Name.Length > 0)
             {
-                DiziZBNeigong.text = CoD.ZBNeigong.Name.ToString();
+                DiziZBNeigong.text = CoD.ZBNeigong.Name;
             }
             else
             {
@@ -232,7 +232,7 @@ namespace EvlaVia
 
             if (CoD.ZBQinggong.ZKey != string.Empty && CoD.ZBQinggong.Name.Length > 0)
             {
-                DiziZBQinggong.text = CoD.ZBQinggong.Name.ToString();
+                DiziZBQinggong.text = CoD.ZBQinggong.Name;
             }
             else
             {
@@ -241,7 +241,7 @@ namespace EvlaVia
 
             if (CoD.ZBTeji.ZKey != string.Empty && CoD.ZBTeji.Name.Length > 0)
             {
-                DiziZBTeji.text = CoD.ZBTeji.Name.ToString();
+                DiziZBTeji.text = CoD.ZBTeji.Name;
             }
             else
             {
@@ -250,7 +250,7 @@ namespace EvlaVia
 
             if (CoD.ZBWuqi.ZKey != string.Empty && CoD.ZBWuqi.Name.Length > 0)
             {
-                DiziZBWuqi.text = CoD.ZBWuqi.Name.ToString();
+                DiziZBWuqi.text = CoD.ZBWuqi.Name;
             }
             else
             {
@@ -259,7 +259,7 @@ namespace EvlaVia
 
             if (CoD.ZBKongshou.ZKey != string.Empty && CoD.ZBKongshou.Name.Length > 0)
             {
-                DiziZBKongshou.text = CoD.ZBKongshou.Name.ToString();
+                DiziZBKongshou.text = CoD.ZBKongshou.Name;
             }
             else
             {
@@ -618,7 +618,7 @@ namespace EvlaVia
 
                     if (_nowDizi.ZBNeigong.ZKey != string.Empty && _nowDizi.ZBNeigong.Name.Length > 0)
                     {
-                        DiziZBNeigong.text = _nowDizi.ZBNeigong.Name.ToString();
+                        DiziZBNeigong.text = _nowDizi.ZBNeigong.Name;
                     }
                     else
                     {
@@ -627,7 +627,7 @@ namespace EvlaVia
 
                     if (_nowDizi.ZBQinggong.ZKey != string.Empty && _nowDizi.ZBQinggong.Name.Length > 0)
                     {
-                        DiziZBQinggong.text = _nowDizi.ZBQinggong.Name.ToString();
+                        DiziZBQinggong.text = _nowDizi.ZBQinggong.Name;
                     }
                     else
                     {
@@ -636,7 +636,7 @@ namespace EvlaVia
 
                     if (_nowDizi.ZBTeji.ZKey != string.Empty && _nowDizi.ZBTeji.Name.Length > 0)
                     {
-                        DiziZBTeji.text = _nowDizi.ZBTeji.Name.ToString();
+                        DiziZBTeji.text = _nowDizi.ZBTeji.Name;
                     }
                     else
                     {
@@ -645,7 +645,7 @@ namespace EvlaVia
 
                     if (_nowDizi.ZBWuqi.ZKey != string.Empty && _nowDizi.ZBWuqi.Name.Length > 0)
                     {
-                        DiziZBWuqi.text = _nowDizi.ZBWuqi.Name.ToString();
+                        DiziZBWuqi.text = _nowDizi.ZBWuqi.Name;
                     }
                     else
                     {
@@ -654,7 +654,7 @@ namespace EvlaVia
 
                     if (_nowDizi.ZBKongshou.ZKey != string.Empty && _nowDizi.ZBKongshou.Name.Length > 0)
                     {
-                        DiziZBKongshou.text = _nowDizi.ZBKongshou.Name.ToString();
+                        DiziZBKongshou.text = _nowDizi.ZBKongshou.Name;
                     }
                     else
                     {
@@ -1017,7 +1017,7 @@ namespace EvlaVia
                     break;
             }
 
-            TMaiAddV.text = ZFun.GO.GetXueValue(CoX, (int)_tempExp).ToString();
+            TMaiAddV.text = ZFun.GO.GetXueValue(CoX, _tempExp).ToString();
 
             TMaiLingjing.text = LinS.Lingjing.ToString();
         }

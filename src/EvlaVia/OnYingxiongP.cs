@@ -98,7 +98,7 @@ namespace EvlaVia
 
             for (int i = 0; i < doData.Count; i++)
             {
-                GameObject go = (GameObject)GameObject.Instantiate(TempYXOne, YXSvParentTS);
+                GameObject go = GameObject.Instantiate(TempYXOne, YXSvParentTS);
                 go.SetActive(true);
                 go.GetComponent<TempYXOne>().ZInit(doData[i].Data, this, doData[i].Count);
             }

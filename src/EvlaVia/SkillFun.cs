@@ -133,19 +133,19 @@ namespace EvlaVia
             if (sh.QueryString("Skill", "Fujia1Type", CoZKey) != "None")
             {
                 // Two Fujia slots with the same type make Add throw on the duplicate key.
-                nD.FujiaSXDICOrigin.Add((EnumFujiaSX)Enum.Parse(typeof(EnumFujiaSX), sh.QueryString("Skill", "Fujia1Type", CoZKey)), (float)sh.QueryInt("Skill", "Fujia1Value", CoZKey));
+                nD.FujiaSXDICOrigin.Add((EnumFujiaSX)Enum.Parse(typeof(EnumFujiaSX), sh.QueryString("Skill", "Fujia1Type", CoZKey)), sh.QueryInt("Skill", "Fujia1Value", CoZKey));
             }
             if (sh.QueryString("Skill", "Fujia2Type", CoZKey) != "None")
             {
-                nD.FujiaSXDICOrigin.Add((EnumFujiaSX)Enum.Parse(typeof(EnumFujiaSX), sh.QueryString("Skill", "Fujia2Type", CoZKey)), (float)sh.QueryInt("Skill", "Fujia2Value", CoZKey));
+                nD.FujiaSXDICOrigin.Add((EnumFujiaSX)Enum.Parse(typeof(EnumFujiaSX), sh.QueryString("Skill", "Fujia2Type", CoZKey)), sh.QueryInt("Skill", "Fujia2Value", CoZKey));
             }
             if (sh.QueryString("Skill", "Fujia3Type", CoZKey) != "None")
             {
-                nD.FujiaSXDICOrigin.Add((EnumFujiaSX)Enum.Parse(typeof(EnumFujiaSX), sh.QueryString("Skill", "Fujia3Type", CoZKey)), (float)sh.QueryInt("Skill", "Fujia3Value", CoZKey));
+                nD.FujiaSXDICOrigin.Add((EnumFujiaSX)Enum.Parse(typeof(EnumFujiaSX), sh.QueryString("Skill", "Fujia3Type", CoZKey)), sh.QueryInt("Skill", "Fujia3Value", CoZKey));
             }
             foreach (KeyValuePair<EnumFujiaSX, float> v in nD.FujiaSXDICOrigin)
             {
-                nD.FujiaSXDIC.Add(v.Key, v.Value * (float)nD.Level);
+                nD.FujiaSXDIC.Add(v.Key, v.Value * nD.Level);
             }
             //绝招
             if (sh.QueryString("Skill", "Juezhao1", CoZKey) != "None")
@@ -197,7 +197,7 @@ namespace EvlaVia
             }
             foreach (KeyValuePair<EnumFujiaSX, float> v in CoD.FujiaSXDICOrigin)
             {
-                CoD.FujiaSXDIC.Add(v.Key, v.Value * (float)CoD.Level);
+                CoD.FujiaSXDIC.Add(v.Key, v.Value * CoD.Level);
             }
             return CoD;
         }
