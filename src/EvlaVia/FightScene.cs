@@ -398,7 +398,6 @@ namespace EvlaVia
         private void FightQian()
         {
             float mF = 0;
-            int kI = 0;
             _xdLS = 0;
             RGong = _allRenList[_nowXDI];
             _nowXDRenD = RGong;
@@ -1388,8 +1387,7 @@ namespace EvlaVia
                     // × 3 = 240.
                     if (_GFD.DuociNum > 0)
                     {
-                        int mDM = _GFD.Value * _GFD.DuociNum;
-                        _ROBFang.GetComponent<OnFightRen>().AddHP(-mDM);
+                        _ROBFang.GetComponent<OnFightRen>().AddHP(-(_GFD.Value * _GFD.DuociNum));
                     }
                     else
                     {
@@ -1644,7 +1642,7 @@ namespace EvlaVia
                 }
                 // The defender may have been destroyed on death, so Unity's overloaded null check
                 // guards the tween.
-                if (_ROBFang && _ROBFang != null)
+                if (_ROBFang != null)
                 {
                     _ROBFang.transform.DOLocalMove(Vector3.zero, 0.2f * _fightSudu);
                 }

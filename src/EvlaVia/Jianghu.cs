@@ -71,9 +71,6 @@ namespace EvlaVia {
         private int _songliI = 0; //送礼类型，1，2，3，4
         private bool _isHaveSL = false; //是否已经送礼过
 
-        private static Dictionary<string, int> kw;
-        private static Dictionary<string, int> kx;
-
         void Awake() {
             // The scene manager object must exist with that exact name. This screen registers
             // itself on it so other code can call back into it.
@@ -739,8 +736,7 @@ namespace EvlaVia {
                     // generated copy of itself with 30% odds. Bosses always fight alone.
                     if (_nowRenD.IsBoss == false && UnityEngine.Random.Range(0, 100) < 30) {
                         //非BOSS类型，生成敌方二号角色
-                        RenD nnRenD = RenFun.GO.SCNPCRenD(_nowRenD.ZKey);
-                        LinS.FightInfo.DList.Add(nnRenD);
+                        LinS.FightInfo.DList.Add(RenFun.GO.SCNPCRenD(_nowRenD.ZKey));
                     }
                     if (_nowRenD.IsBoss) {
                         LinS.FightInfo.IsJishaBoss = true;
@@ -1104,8 +1100,7 @@ namespace EvlaVia {
                     //每派只给一次，本次登录内也记下
                     LinS.HaveYaobaowuList.Add(_nowJHRenD.Menpai);
                     List<EquipD> aaEDList = new List<EquipD>();
-                    EquipD aaD = EquipFun.GO.SCEquip(aaZKey, 1);
-                    aaEDList.Add(aaD);
+                    aaEDList.Add(EquipFun.GO.SCEquip(aaZKey, 1));
                     // The server picks the treasure key, and one item of it is generated and shown
                     // on the result screen.
                     SMF.OnJiesuan.ZInit(null, "由于两派素来交好，" + ZFun.GO.GetMenpaiName(_nowJHRenD.Menpai) + "赠予了此宝物", EnumJiesuanRen.NanQian, aaEDList);

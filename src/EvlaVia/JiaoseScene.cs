@@ -86,8 +86,7 @@ namespace EvlaVia
         {
             #region 显示武器              
 
-            RenD TempRenD = new RenD();
-            TempRenD = RenFun.GO.SCPlayerDiziFromS(string.Empty, true, CoZkey);
+            RenD TempRenD = RenFun.GO.SCPlayerDiziFromS(string.Empty, true, CoZkey);
             string SkillNameListS = string.Empty;
             Debug.Log("------玩家新招弟子--------");
             Debug.Log(TempRenD.Name + " " + TempRenD.Pinzhi + " " + TempRenD.XishuType + " " + TempRenD.Tianfu.Name + " 资质 " +

@@ -173,7 +173,7 @@ namespace EvlaVia
                     SMF.WanchengNewbie(15);
                 }
             }
-            if (SMF.OnTishiUI != null && SMF.OnTishiUI != null)
+            if (SMF.OnTishiUI != null)
             {
                 SMF.OnTishiUI.JCPaoma();
             }

@@ -102,22 +102,21 @@ namespace EvlaVia
 			ShowChuzhanOB.SetActive(false);
 			ZFun.GO.ClearZiOB(AllDiziParentTS);
 
-			RenD[] tempArray = LinS.DiziList.ToArray();
 			//按品阶排序
-			List<RenD> tepmList = new List<RenD>(tempArray);
+			List<RenD> tempList = new List<RenD>(LinS.DiziList.ToArray());
 			// Highest grade first. List.Sort is unstable, so disciples of equal grade may come out
 			// in any order.
-			tepmList.Sort(delegate(RenD a, RenD b) { return b.Pinzhi.CompareTo(a.Pinzhi); });
+			tempList.Sort(delegate(RenD a, RenD b) { return b.Pinzhi.CompareTo(a.Pinzhi); });
 			//把掌门插到list第一个位置
-			tepmList.Insert(0, RenFun.PlayerD);
+			tempList.Insert(0, RenFun.PlayerD);
 
 			// The leader is inserted after sorting, so it always heads the list whatever its
 			// grade.
-			for (int i = 0; i < tepmList.Count; i++)
+			for (int i = 0; i < tempList.Count; i++)
 			{
 				GameObject tempOB = Instantiate(TempAllDiziOne, AllDiziParentTS);
 				tempOB.SetActive(true);
-				tempOB.GetComponent<OnTempAllDiziOne>().ZInit(tepmList[i]);
+				tempOB.GetComponent<OnTempAllDiziOne>().ZInit(tempList[i]);
 			}
 		}
 
@@ -162,16 +161,15 @@ namespace EvlaVia
 			ZFun.GO.ClearZiOB(CZDiziListParentTS);
 			NoDiziOB.SetActive(false);
 
-			RenD[] tempArray = LinS.DiziList.ToArray();
 			//按品阶排序
-			List<RenD> tepmList = new List<RenD>(tempArray);
-			tepmList.Sort(delegate(RenD a, RenD b) { return b.Pinzhi.CompareTo(a.Pinzhi); });
+			List<RenD> tempList = new List<RenD>(LinS.DiziList.ToArray());
+			tempList.Sort(delegate(RenD a, RenD b) { return b.Pinzhi.CompareTo(a.Pinzhi); });
 
 			bool tempIsChoose = false;
-			for (int i = 0; i < tepmList.Count; i++)
+			for (int i = 0; i < tempList.Count; i++)
 			{
 				// Disciples already in the lineup are left out of the pickable list.
-				if (LinS.ChuzhanDiziList.Contains(tepmList[i]))
+				if (LinS.ChuzhanDiziList.Contains(tempList[i]))
 				{
 					continue;
 				}
@@ -179,7 +177,7 @@ namespace EvlaVia
 				tempIsChoose = true;
 				GameObject tempOB = Instantiate(TempCZDiziListOne, CZDiziListParentTS);
 				tempOB.SetActive(true);
-				tempOB.GetComponent<OnTempCZDiziListOne>().ZInit(tepmList[i]);
+				tempOB.GetComponent<OnTempCZDiziListOne>().ZInit(tempList[i]);
 			}
 
 			// This is also shown when the sect has no disciples at all.

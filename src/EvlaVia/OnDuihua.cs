@@ -56,9 +56,6 @@ namespace EvlaVia
 
         bool _isZhuxianDuihua;
 
-        private static Dictionary<string, int> jk;
-        private static Dictionary<string, int> jl;
-
         private void Awake()
         {
             SMF = GameObject.Find("SceneManagerFun").GetComponent<SceneManagerFun>();

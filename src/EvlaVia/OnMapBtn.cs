@@ -30,7 +30,7 @@ namespace EvlaVia
                 LockOB.SetActive(true);
                 // The level label is created once and reused. Unity's overloaded null check also
                 // treats a destroyed object as null, so the label is rebuilt in that case.
-                if (!LevelOB || LevelOB == null)
+                if (LevelOB == null)
                 {
                     // Needs a prefab at Resources/Other/TKaiLevel with a Text component on its
                     // root.
@@ -43,7 +43,7 @@ namespace EvlaVia
                 GetComponent<Button>().interactable = true;
                 GetComponent<CanvasGroup>().alpha = 1;
                 LockOB.SetActive(false);
-                if (LevelOB && LevelOB != null)
+                if (LevelOB != null)
                 {
                     LevelOB.SetActive(false);
                 }

@@ -187,8 +187,7 @@ namespace EvlaVia
 					LinS.IsInXYX = false;
 					LinS.FBPilaoI = 0;
 					LinS.HuiheJHCount = 0;
-					int huihe = actionResult.Get<int>("HuiheI");
-					LinS.HuiheDic[EnumHuihe.Zong] = huihe;
+					LinS.HuiheDic[EnumHuihe.Zong] = actionResult.Get<int>("HuiheI");
 					LinS.MeiriHuihe = actionResult.Get<int>("MeiriHuihe");
 					// Turns used today out of a daily limit of 30; e.g. MeiriHuihe 12 gives 18
 					// turns left.

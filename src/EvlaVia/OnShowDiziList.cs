@@ -66,8 +66,7 @@ namespace EvlaVia
                 // The clone is parented after being activated; the order of rows in the content
                 // follows the order of SetParent calls.
                 NowOB.transform.SetParent(DiziListContentTS);
-                OnTempDiziListOne NowTemp = NowOB.GetComponent<OnTempDiziListOne>();
-                NowTemp.ZInit(RenFun.PlayerD, CoIsChoose);
+                NowOB.GetComponent<OnTempDiziListOne>().ZInit(RenFun.PlayerD, CoIsChoose);
             }
 
             for (int i = 0; i < CoList.Count; i++)
@@ -75,8 +74,7 @@ namespace EvlaVia
                 GameObject NowOB = Instantiate(TempDiziListOne);
                 NowOB.SetActive(true);
                 NowOB.transform.SetParent(DiziListContentTS);
-                OnTempDiziListOne NowTemp = NowOB.GetComponent<OnTempDiziListOne>();
-                NowTemp.ZInit(CoList[i], CoIsChoose);
+                NowOB.GetComponent<OnTempDiziListOne>().ZInit(CoList[i], CoIsChoose);
             }
         }
         #endregion
