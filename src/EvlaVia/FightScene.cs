@@ -116,8 +116,8 @@ namespace EvlaVia
             }
 
             // The first music track plays in about 60% of fights.
-            float mM = UnityEngine.Random.Range(0f, 100f);
-            if (mM <= 60)
+            float mFSuiji = UnityEngine.Random.Range(0f, 100f);
+            if (mFSuiji <= 60)
             {
                 AudioController.PlayMusic("F1", 1, 0, 0);
             }
@@ -229,20 +229,20 @@ namespace EvlaVia
                  return b.Sudu.CompareTo(a.Sudu);
              });
             ZFun.GO.ClearZiOB(XDParentTS);
-            bool mS = false;
+            bool mIsPlayerSide = false;
             for (int i = 0; i < _allRenList.Count; i++)
             {
                 GameObject mOB = Instantiate(TempXDOne, XDParentTS);
                 mOB.SetActive(true);
                 if (_allRenList[i].IsPlayer || _allRenList[i].IsPlayerDizi)
                 {
-                    mS = true;
+                    mIsPlayerSide = true;
                 }
                 else
                 {
-                    mS = false;
+                    mIsPlayerSide = false;
                 }
-                mOB.GetComponent<OnTempXingdongOne>().ZInit(_allRenList[i], i, mS);
+                mOB.GetComponent<OnTempXingdongOne>().ZInit(_allRenList[i], i, mIsPlayerSide);
             }
 
             FightQian();
@@ -258,24 +258,24 @@ namespace EvlaVia
                 return b.Sudu.CompareTo(a.Sudu);
             });
             ZFun.GO.ClearZiOB(XDParentTS);
-            bool mS = false;
+            bool mIsPlayerSide = false;
             for (int i = 0; i < _allRenList.Count; i++)
             {
                 GameObject mOB = Instantiate(TempXDOne, XDParentTS);
                 mOB.SetActive(true);
                 if (_allRenList[i].IsPlayer || _allRenList[i].IsPlayerDizi)
                 {
-                    mS = true;
+                    mIsPlayerSide = true;
                 }
                 else
                 {
-                    mS = false;
+                    mIsPlayerSide = false;
                 }
-                mOB.GetComponent<OnTempXingdongOne>().ZInit(_allRenList[i], i, mS);
+                mOB.GetComponent<OnTempXingdongOne>().ZInit(_allRenList[i], i, mIsPlayerSide);
             }
 
             AddFightChatOne(" ");
-            StartCoroutine(IEEnterFighgtQianWait());
+            StartCoroutine(IEEnterFightQianWait());
         }
         /// <summary>
         /// Ends the current actor's turn. After the last actor in order, buffs tick, the order is
@@ -300,26 +300,26 @@ namespace EvlaVia
             else //行动后移一步 然后等下一回合后 刷新
             {
                 ZFun.GO.ClearZiOB(XDParentTS);
-                bool mS = false;
-                bool mSo = true;
+                bool mIsPlayerSide = false;
+                bool mIsXDOK = true;
                 for (int i = 0; i < _allRenList.Count; i++)
                 {
                     GameObject mOB = Instantiate(TempXDOne, XDParentTS);
                     mOB.SetActive(true);
                     if (_allRenList[i].IsPlayer || _allRenList[i].IsPlayerDizi)
                     {
-                        mS = true;
+                        mIsPlayerSide = true;
                     }
                     else
                     {
-                        mS = false;
+                        mIsPlayerSide = false;
                     }
 
-                    mOB.GetComponent<OnTempXingdongOne>().ZInit(_allRenList[i], i, mS);
-                    mOB.GetComponent<OnTempXingdongOne>().SetXingdong(mSo);
+                    mOB.GetComponent<OnTempXingdongOne>().ZInit(_allRenList[i], i, mIsPlayerSide);
+                    mOB.GetComponent<OnTempXingdongOne>().SetXingdong(mIsXDOK);
                     if (_nowXDRenD == _allRenList[i])
                     {
-                        mSo = false;
+                        mIsXDOK = false;
 
                         // This wraps to 0 only when the actor is last in the list, and that case
                         // is already caught above.
@@ -334,11 +334,11 @@ namespace EvlaVia
                     }
                 }
                 AddFightChatOne(" ");
-                StartCoroutine(IEEnterFighgtQianWait());
+                StartCoroutine(IEEnterFightQianWait());
 
             }
         }
-        IEnumerator IEEnterFighgtQianWait()
+        IEnumerator IEEnterFightQianWait()
         {
             yield return new WaitForSeconds(0.2f);
             FightQian();
@@ -397,7 +397,7 @@ namespace EvlaVia
         /// </summary>
         private void FightQian()
         {
-            float mF = 0;
+            float mFSuiji = 0;
             _xdLS = 0;
             RGong = _allRenList[_nowXDI];
             _nowXDRenD = RGong;
@@ -479,8 +479,8 @@ namespace EvlaVia
                 }
                 else
                 {
-                    mF = UnityEngine.Random.Range(0f, 100f);
-                    if (mF < (RGong.JialiJilv * 100f))//发动加力
+                    mFSuiji = UnityEngine.Random.Range(0f, 100f);
+                    if (mFSuiji < (RGong.JialiJilv * 100f))//发动加力
                     {
                         _xdLS += 1;
                         _isJiali = true;
@@ -830,9 +830,9 @@ namespace EvlaVia
             HuaOB.SetActive(true);
             HuaOB.GetComponent<FightTouch>().ZInit(CoI, RGong.Name, _MainSkillS.Name, _GongJuezhao.Name);
         }
-        private void ShowTouchFTX(bool CoIsSucess)
+        private void ShowTouchFTX(bool CoIsSuccess)
         {
-            if (CoIsSucess)
+            if (CoIsSuccess)
             {
                 FTXChenggong.Play();
             }
@@ -1068,7 +1068,7 @@ namespace EvlaVia
             // The spin tween is slowed to 3% speed at the moment of impact, which holds the camera
             // nearly still during the hit effects.
             XuanzhuanTW.timeScale = 0.03f;
-            bool mS = false;
+            bool mIsSpellFang = false;
 
             if (_GongJuezhao.Type == EnumJuezhaoType.HuifuHP || _GongJuezhao.Type == EnumJuezhaoType.HuifuMana)
             {
@@ -1356,14 +1356,14 @@ namespace EvlaVia
                         default:
                             break;
                     }
-                    mS = true;
+                    mIsSpellFang = true;
                     StartCoroutine(IESpellFang());
                 }
             }
 
             // Single-target attacks check for death inside IESpellFang; every other path checks
             // here.
-            if (!mS)
+            if (!mIsSpellFang)
             {
                 StartCoroutine(IEPanduanDeath());
             }
@@ -1993,9 +1993,9 @@ namespace EvlaVia
         {
             GongFangD mD = new GongFangD();
             GameObject mOB = GetOBFromRenD(CoFD);
-            float mF = 0;
-            float mFO = 0;
-            float mFT = 0;
+            float mFGong = 0;
+            float mFFang = 0;
+            float mFJilv = 0;
             //首先判断命中数
             float mFDengji = (CoGD.Level - CoFD.Level) / 2f;
             if (mFDengji > 10)
@@ -2006,29 +2006,29 @@ namespace EvlaVia
             {
                 mFDengji = -10;
             }
-            mFT = 0f;
-            mF = (CoGD.Mingzhong);
-            mFO = (CoFD.Shanbi);
-            if (mF < 1)
+            mFJilv = 0f;
+            mFGong = (CoGD.Mingzhong);
+            mFFang = (CoFD.Shanbi);
+            if (mFGong < 1)
             {
-                mF = 1;
+                mFGong = 1;
             }
-            if (mFO < 1)
+            if (mFFang < 1)
             {
-                mFO = 1;
+                mFFang = 1;
             }
             // The hit chance starts from the accuracy-to-evasion ratio minus 0.7 and is clamped to
             // 0.4–1. For example, Mingzhong 170 against Shanbi 100 gives 1.7 − 0.7 = 1.0 before
             // the level term is added.
-            mFT = (mF / mFO) - 0.7f;
-            mFT += 0.04f * mFDengji;
-            if (mFT < 0.4f)
+            mFJilv = (mFGong / mFFang) - 0.7f;
+            mFJilv += 0.04f * mFDengji;
+            if (mFJilv < 0.4f)
             {
-                mFT = 0.4f;
+                mFJilv = 0.4f;
             }
-            if (mFT > 1)
+            if (mFJilv > 1)
             {
-                mFT = 1f;
+                mFJilv = 1f;
             }
             // The skill's hit bonus counts in full only when the equipped weapon matches the
             // skill; otherwise it counts at half. For example, WGMingzhong 20 adds 0.20 with a
@@ -2037,49 +2037,49 @@ namespace EvlaVia
             {
                 if (_IsWeaponDuiSkill)
                 {
-                    mFT += _MainSkillS.WGMingzhong / 100f;
+                    mFJilv += _MainSkillS.WGMingzhong / 100f;
                 }
                 else
                 {
-                    mFT += (_MainSkillS.WGMingzhong) / 200f;
+                    mFJilv += (_MainSkillS.WGMingzhong) / 200f;
                 }
             }
             // These bonuses read RGong and RFang, not the CoGD and CoFD parameters. They agree
             // because every caller passes RGong as the attacker and RFang as the defender.
             if (RGong.Tianfu.Type1 == EnumFujiaSX.Mingzhong)
             {
-                mFT += RGong.Tianfu.Value1;
+                mFJilv += RGong.Tianfu.Value1;
             }
             if (RGong.Tianfu.Type2 == EnumFujiaSX.Mingzhong)
             {
-                mFT += RGong.Tianfu.Value2;
+                mFJilv += RGong.Tianfu.Value2;
             }
             if (RFang.Tianfu.Type1 == EnumFujiaSX.Shanbi)
             {
-                mFT -= RFang.Tianfu.Value1;
+                mFJilv -= RFang.Tianfu.Value1;
             }
             // A guaranteed-hit buff on the attacker forces 1; the defender's guaranteed-dodge buff
             // is checked after the 0.72 floor and the bonuses below and wins by forcing 0.
             if (ZFun.GO.IsBuffListHave(_ROBGong.GetComponent<OnFightRen>().MeBuffList, EnumBuff.BiZhong))
             {
-                mFT = 1;
+                mFJilv = 1;
             }
 
             if (RGong.IsPlayer || RGong.IsPlayerDizi)
             {
                 int mIJZ = LinS.JianzhuLevelDic[EnumJianzhu.Henglian];
-                mFT += mIJZ * 0.2f / 100f;
+                mFJilv += mIJZ * 0.2f / 100f;
             }
             if (RFang.ZBTeji != null && RFang.ZBTeji.ZKey == "TXiaoao")
             {
-                mFT -= 0.2f;
+                mFJilv -= 0.2f;
             }
 
             // This floor runs after the guaranteed-hit buff, so without a forced-dodge buff the
             // final hit chance is never below 72%.
-            if (mFT < 0.72f)
+            if (mFJilv < 0.72f)
             {
-                mFT = 0.72f;
+                mFJilv = 0.72f;
             }
             // In fight types other than these four, the player side gets an extra hit bonus while
             // the sect level is low: +0.15 below level 5 and +0.10 below level 10.
@@ -2092,22 +2092,22 @@ namespace EvlaVia
                 {
                     if(LinS.MenpaiLevel < 5)
                     {
-                        mFT += 0.15f;
+                        mFJilv += 0.15f;
                     }
                     else if (LinS.MenpaiLevel < 10)
                     {
-                        mFT += 0.1f;
+                        mFJilv += 0.1f;
                     }
                 }
             }
             if (ZFun.GO.IsBuffListHave(mOB.GetComponent<OnFightRen>().MeBuffList, EnumBuff.BiShan))
             {
-                mFT = 0;
+                mFJilv = 0;
             }
 
             // The roll is on 0–1000, so the chance has a resolution of 0.1%. Any value of 1 or
             // more always hits.
-            if (UnityEngine.Random.Range(0f, 1000f) < (mFT * 1000))
+            if (UnityEngine.Random.Range(0f, 1000f) < (mFJilv * 1000))
             {
                 mD.IsMingzhong = true;
             }
@@ -2137,59 +2137,59 @@ namespace EvlaVia
                 //命中后 判断暴击 招架
                 if (mD.IsMingzhong)
             {
-                mF = (CoGD.Baoji);
-                mFO = (CoFD.Yubao);
-                if (mF < 1)
+                mFGong = (CoGD.Baoji);
+                mFFang = (CoFD.Yubao);
+                if (mFGong < 1)
                 {
-                    mF = 1;
+                    mFGong = 1;
                 }
-                if (mFO < 1)
+                if (mFFang < 1)
                 {
-                    mFO = 1;
+                    mFFang = 1;
                 }
                 // The critical chance is the ratio minus 1, clamped to 0–0.6. For example, Baoji
                 // 150 against Yubao 100 gives 0.5; equal stats give 0.
-                mFT = (mF / mFO) - 1;
-                if(mFT < 0)
+                mFJilv = (mFGong / mFFang) - 1;
+                if(mFJilv < 0)
                 {
-                    mFT = 0f;
+                    mFJilv = 0f;
                 }
-                if (mFT > 0.6f)
+                if (mFJilv > 0.6f)
                 {
-                    mFT = 0.6f;
+                    mFJilv = 0.6f;
                 }
                 if (RGong.Tianfu.Type1 == EnumFujiaSX.Baoji)
                 {
-                    mFT += RGong.Tianfu.Value1;
+                    mFJilv += RGong.Tianfu.Value1;
                 }
                 if (RFang.Tianfu.Type1 == EnumFujiaSX.Yubao)
                 {
-                    mFT -= RFang.Tianfu.Value1;
+                    mFJilv -= RFang.Tianfu.Value1;
                 }
                 // Mishi is checked after BiBao, so Mishi wins if the attacker carries both. The
                 // trait modifiers below are applied after both buffs, so they can move a forced 0
                 // or 1 again.
                 if (ZFun.GO.IsBuffListHave(_ROBGong.GetComponent<OnFightRen>().MeBuffList, EnumBuff.BiBao))
                 {
-                    mFT = 1;
+                    mFJilv = 1;
                 }
                 if (ZFun.GO.IsBuffListHave(_ROBGong.GetComponent<OnFightRen>().MeBuffList, EnumBuff.Mishi))
                 {
-                    mFT = 0f;
+                    mFJilv = 0f;
                 }
                 if (RGong.ZBTeji != null && RGong.ZBTeji.ZKey == "TXuanhan")
                 {
-                    mFT += 0.15f;
+                    mFJilv += 0.15f;
                 }
                 if (RFang.ZBTeji != null && RFang.ZBTeji.ZKey == "TShengguang")
                 {
-                    mFT -= 0.2f;
+                    mFJilv -= 0.2f;
                 }
                 if (RFang.ZBTeji != null && RFang.ZBTeji.ZKey == "TQingcheng")
                 {
-                    mFT -= 0.3f;
+                    mFJilv -= 0.3f;
                 }
-                if (UnityEngine.Random.Range(0f, 1000f) < (mFT * 1000))
+                if (UnityEngine.Random.Range(0f, 1000f) < (mFJilv * 1000))
                 {
                     mD.IsBaoji = true;
                 }
@@ -2200,44 +2200,44 @@ namespace EvlaVia
                 {
                     // The parry chance uses the attacker's accuracy against the defender's parry
                     // stat, clamped to 0–0.6, and then buffs and traits are applied.
-                    mF = (CoGD.Mingzhong);
-                    mFO = (CoFD.Zhaojia);
-                    if (mF < 1)
+                    mFGong = (CoGD.Mingzhong);
+                    mFFang = (CoFD.Zhaojia);
+                    if (mFGong < 1)
                     {
-                        mF = 1;
+                        mFGong = 1;
                     }
-                    if (mFO < 1)
+                    if (mFFang < 1)
                     {
-                        mFO = 1;
+                        mFFang = 1;
                     }
-                    mFT = (mF / mFO) - 1;
-                    if (mFT < 0)
+                    mFJilv = (mFGong / mFFang) - 1;
+                    if (mFJilv < 0)
                     {
-                        mFT = 0f;
+                        mFJilv = 0f;
                     }
-                    if (mFT > 0.6f)
+                    if (mFJilv > 0.6f)
                     {
-                        mFT = 0.6f;
+                        mFJilv = 0.6f;
                     }
                     if (RFang.Tianfu.Type1 == EnumFujiaSX.Zhaojia)
                     {
-                        mFT += RFang.Tianfu.Value1;
+                        mFJilv += RFang.Tianfu.Value1;
                     }
                     // Both of these checks read the defender's buffs. Wuli is checked after
                     // BiZhaojia and so wins, but TTiandi can still add 0.4 afterwards.
                     if (ZFun.GO.IsBuffListHave(mOB.GetComponent<OnFightRen>().MeBuffList, EnumBuff.BiZhaojia))
                     {
-                        mFT = 1;
+                        mFJilv = 1;
                     }
                     if (ZFun.GO.IsBuffListHave(mOB.GetComponent<OnFightRen>().MeBuffList, EnumBuff.Wuli))
                     {
-                        mFT = 0f;
+                        mFJilv = 0f;
                     }
                     if (RFang.ZBTeji != null && RFang.ZBTeji.ZKey == "TTiandi")
                     {
-                        mFT += 0.4f;
+                        mFJilv += 0.4f;
                     }
-                    if (UnityEngine.Random.Range(0f, 1000f) < (mFT * 1000))
+                    if (UnityEngine.Random.Range(0f, 1000f) < (mFJilv * 1000))
                     {
                         mD.IsZhaojia = true;
                     }
@@ -2417,15 +2417,15 @@ namespace EvlaVia
                         default:
                             break;
                     }
-                    mF = (mFGSX);
-                    mFO = (mFFSX);
-                    if (mF < 1)
+                    mFGong = (mFGSX);
+                    mFFang = (mFFSX);
+                    if (mFGong < 1)
                     {
-                        mF = 1;
+                        mFGong = 1;
                     }
-                    if (mFO < 1)
+                    if (mFFang < 1)
                     {
-                        mFO = 1;
+                        mFFang = 1;
                     }
                     if (mFGSX < 1)
                     {
@@ -2466,17 +2466,17 @@ namespace EvlaVia
                 // weapon alone gives 1.5, armour alone gives 0.7, and neither gives 1.
                 if (mIsZQW && mIsFJW)
                 {
-                    mF = (RGong.ZBWeapon.MainShuxing);
-                    mFO = (RFang.ZBArmor.MainShuxing);
-                    if (mF < 1)
+                    mFGong = (RGong.ZBWeapon.MainShuxing);
+                    mFFang = (RFang.ZBArmor.MainShuxing);
+                    if (mFGong < 1)
                     {
-                        mF = 1;
+                        mFGong = 1;
                     }
-                    if (mFO < 1)
+                    if (mFFang < 1)
                     {
-                        mFO = 1;
+                        mFFang = 1;
                     }
-                    mFQixie = (mF / mFO);
+                    mFQixie = (mFGong / mFFang);
                     if (mFQixie > 1.5f)
                     {
                         mFQixie = 1.5f;
@@ -2588,95 +2588,95 @@ namespace EvlaVia
 
                 // The final damage is the product of every factor times 0.7. For example, 160 × 1
                 // × 1 × 1 × 1 × 1 × 1 × 1 × 1 × 0.7 = 112.
-                float mFanalyze = mFWeili * mFXiangguan * mFQixie * mFJiali * mFHuti * mFZhaojia * mFBaoji * mFMianshang * mFZhuanshi * 0.7f;
+                float mFShanghai = mFWeili * mFXiangguan * mFQixie * mFJiali * mFHuti * mFZhaojia * mFBaoji * mFMianshang * mFZhuanshi * 0.7f;
 
                 // The level gap multiplies damage by steps: above 20 gives ×2, above 10 ×1.4,
                 // above 5 ×1.2, between −4 and 5 ×1, and it falls to ×0.25 at a gap of −20 or
                 // below.
-                int mIT = (RGong.Level - RFang.Level);
-                if (mIT > 20)
+                int mIDengji = (RGong.Level - RFang.Level);
+                if (mIDengji > 20)
                 {
-                    mFanalyze *= 2f;
+                    mFShanghai *= 2f;
                 }
-                else if (mIT > 10)
+                else if (mIDengji > 10)
                 {
-                    mFanalyze *= 1.4f;
+                    mFShanghai *= 1.4f;
                 }
-                else if (mIT > 5)
+                else if (mIDengji > 5)
                 {
-                    mFanalyze *= 1.2f;
+                    mFShanghai *= 1.2f;
                 }
-                else if (mIT > -5)
+                else if (mIDengji > -5)
                 {
-                    mFanalyze *= 1f;
+                    mFShanghai *= 1f;
                 }
-                else if (mIT > -10)
+                else if (mIDengji > -10)
                 {
-                    mFanalyze *= 0.7f;
+                    mFShanghai *= 0.7f;
                 }
-                else if (mIT > -20)
+                else if (mIDengji > -20)
                 {
-                    mFanalyze *= 0.5f;
+                    mFShanghai *= 0.5f;
                 }
                 else
                 {
-                    mFanalyze *= 0.25f;
+                    mFShanghai *= 0.25f;
                 }
                 if (RGong.Tianfu.Type1 == EnumFujiaSX.ZuizhongDamage)
                 {
-                    mFanalyze *= (1f + RGong.Tianfu.Value1);
+                    mFShanghai *= (1f + RGong.Tianfu.Value1);
                 }
                 if (RGong.IsPlayer || RGong.IsPlayerDizi)
                 {
                     int mIJZ = LinS.JianzhuLevelDic[EnumJianzhu.Henglian];
-                    mFanalyze *= (1f+0.2f*mIJZ/100);
+                    mFShanghai *= (1f+0.2f*mIJZ/100);
                 }
                 // Results under 15 are replaced by a random 10–20, and results over 2000 by
                 // 2050–2100. The trait and sect-level scaling below is applied after these bounds
                 // and can still move the value outside them.
-                if (mFanalyze < 15)
+                if (mFShanghai < 15)
                 {
-                    mFanalyze = UnityEngine.Random.Range(10f, 20f);
+                    mFShanghai = UnityEngine.Random.Range(10f, 20f);
                 }
-                if (mFanalyze > 2000)
+                if (mFShanghai > 2000)
                 {
-                    mFanalyze = 2000 + UnityEngine.Random.Range(50f, 100f);
+                    mFShanghai = 2000 + UnityEngine.Random.Range(50f, 100f);
                 }
                 if (RFang.ZBTeji != null)
                 {
                     if (RFang.ZBTeji.ZKey == "TLongxiang" || RFang.ZBTeji.ZKey == "TWuwo")
                     {
-                        mFanalyze *= 0.8f;
+                        mFShanghai *= 0.8f;
                     }
                 }
                 if (RGong.ZBTeji != null)
                 {
                     if (RGong.ZBTeji.ZKey == "TQiguang" || RGong.ZBTeji.ZKey == "THubo")
                     {
-                        mFanalyze *= 1.15f;
+                        mFShanghai *= 1.15f;
                     }
                 }
                 if (RFang.ZBTeji != null)
                 {
                     if (RFang.ZBTeji.ZKey == "TQiguang")
                     {
-                        mFanalyze *= 0.85f;
+                        mFShanghai *= 0.85f;
                     }
                 }
                 if (RFang.ZBTeji != null)
                 {
                     if (RFang.ZBTeji.ZKey == "TYinyang")
                     {
-                        mFanalyze *= 0.75f;
+                        mFShanghai *= 0.75f;
                     }
                 }
                 if (LinS.MenpaiLevel < 10)
                 {
-                    mFanalyze *= 0.7f;
+                    mFShanghai *= 0.7f;
                 }
                 else if (LinS.MenpaiLevel < 20)
                 {
-                    mFanalyze *= 0.85f;
+                    mFShanghai *= 0.85f;
                 }
                 // In fight types other than these four, at sect level 6 or below, player hits are
                 // raised to about 120 or 140 at least, and enemy hits are capped at about 80 or
@@ -2690,16 +2690,16 @@ namespace EvlaVia
                     {
                         if(RGong.IsPlayerDizi || RGong.IsPlayer)
                         {
-                            if (mFanalyze < 120)
+                            if (mFShanghai < 120)
                             {
-                                mFanalyze = UnityEngine.Random.Range(115f, 125f);
+                                mFShanghai = UnityEngine.Random.Range(115f, 125f);
                             }
                         }
                         else
                         {
-                            if (mFanalyze > 80)
+                            if (mFShanghai > 80)
                             {
-                                mFanalyze = UnityEngine.Random.Range(70f, 80f);
+                                mFShanghai = UnityEngine.Random.Range(70f, 80f);
                             }
                         }
                     }
@@ -2707,16 +2707,16 @@ namespace EvlaVia
                     {
                         if(RGong.IsPlayerDizi || RGong.IsPlayer)
                         {
-                            if (mFanalyze < 140)
+                            if (mFShanghai < 140)
                             {
-                                mFanalyze = UnityEngine.Random.Range(135f, 145f);
+                                mFShanghai = UnityEngine.Random.Range(135f, 145f);
                             }
                         }
                         else
                         {
-                            if (mFanalyze > 150)
+                            if (mFShanghai > 150)
                             {
-                                mFanalyze = UnityEngine.Random.Range(140f, 160f);
+                                mFShanghai = UnityEngine.Random.Range(140f, 160f);
                             }
                         }
                     }
@@ -2730,8 +2730,8 @@ namespace EvlaVia
                         case EnumJuezhaoType.AddDamage:
                             // AddDamage scales by 1 + 1.6 × Shuxing. For example, Shuxing 0.5
                             // gives ×1.8.
-                            mFanalyze *= (1f + _GongJuezhao.Shuxing * 1.6f);
-                            mD.Value = (int)mFanalyze;
+                            mFShanghai *= (1f + _GongJuezhao.Shuxing * 1.6f);
+                            mD.Value = (int)mFShanghai;
                             break;
                         // A DEBUFF move carries only the debuff and leaves Value at 0.
                         case EnumJuezhaoType.DEBUFF:
@@ -2741,15 +2741,15 @@ namespace EvlaVia
                             // For Duoci, Value is the damage of one strike. The caller multiplies
                             // it by DuociNum.
                             mD.DuociNum = (int)_GongJuezhao.Shuxing;
-                            mD.Value = (int)mFanalyze;
+                            mD.Value = (int)mFShanghai;
                             break;
                         case EnumJuezhaoType.HPBi:
                             // These add a share of the attacker's own maximum HP or mana. For
                             // example, MaxHP 1000 × 0.1 adds 100.
-                            mD.Value = (int)(mFanalyze + RGong.MaxHP * _GongJuezhao.Shuxing);
+                            mD.Value = (int)(mFShanghai + RGong.MaxHP * _GongJuezhao.Shuxing);
                             break;
                         case EnumJuezhaoType.ManaBi:
-                            mD.Value = (int)(mFanalyze + RGong.MaxMana * _GongJuezhao.Shuxing);
+                            mD.Value = (int)(mFShanghai + RGong.MaxMana * _GongJuezhao.Shuxing);
                             break;
                         default:
                             break;
@@ -2757,7 +2757,7 @@ namespace EvlaVia
                 }
                 else
                 {
-                    mD.Value = (int)(mFanalyze);
+                    mD.Value = (int)(mFShanghai);
                 }
             }
             return mD;

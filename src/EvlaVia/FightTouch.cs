@@ -98,20 +98,20 @@ namespace EvlaVia
             {
                 nowI = GetWeizhiI();
                 //create
-                GameObject ob_tra2 = Instantiate(LvOB, WeizhiList[nowI]);
-                ob_tra2.SetActive(true);
-                ob_tra2.GetComponent<RectTransform>().localPosition = Vector3.zero;
-                ob_tra2.GetComponent<OnFightTouchIcon>().ZInit(this, WeizhiList[nowI]);
+                GameObject iconOB = Instantiate(LvOB, WeizhiList[nowI]);
+                iconOB.SetActive(true);
+                iconOB.GetComponent<RectTransform>().localPosition = Vector3.zero;
+                iconOB.GetComponent<OnFightTouchIcon>().ZInit(this, WeizhiList[nowI]);
 
             }
             for (int i = 0; i < _redCount; i++)
             {
                 nowI = GetWeizhiI();
                 //create
-                GameObject ob_tra2 = Instantiate(RedOB, WeizhiList[nowI]);
-                ob_tra2.SetActive(true);
-                ob_tra2.GetComponent<RectTransform>().localPosition = Vector3.zero;
-                ob_tra2.GetComponent<OnFightTouchIcon>().ZInit(this, WeizhiList[nowI]);
+                GameObject iconOB = Instantiate(RedOB, WeizhiList[nowI]);
+                iconOB.SetActive(true);
+                iconOB.GetComponent<RectTransform>().localPosition = Vector3.zero;
+                iconOB.GetComponent<OnFightTouchIcon>().ZInit(this, WeizhiList[nowI]);
             }
 
             SliderInit();
@@ -123,13 +123,13 @@ namespace EvlaVia
         /// </summary>
         private int GetWeizhiI()
         {
-            int int_num = 0;
+            int weizhiI = 0;
             do
             {
-                int_num = UnityEngine.Random.Range(0, WeizhiList.Count);
-            } while (HaveChoose.Contains(int_num));
-            HaveChoose.Add(int_num);
-            return int_num;
+                weizhiI = UnityEngine.Random.Range(0, WeizhiList.Count);
+            } while (HaveChoose.Contains(weizhiI));
+            HaveChoose.Add(weizhiI);
+            return weizhiI;
         }
 
         #region 操作

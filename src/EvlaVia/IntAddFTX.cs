@@ -9,11 +9,11 @@ using LitJson;
 namespace EvlaVia
 {
     /// <summary>
-    /// Counts a Text up or down from one integer to another in ChangeLastTime steps, 0.2s apart.
+    /// Counts a Text up or down from one integer to another in _changeCount steps, 0.2s apart.
     /// </summary>
     public class IntAddFTX : MonoBehaviour
     {
-        private int ChangeLastTime = 3;
+        private int _changeCount = 3;
 
         Text _meText;
 
@@ -44,9 +44,9 @@ namespace EvlaVia
         {
             // Integer division drops the remainder. For example, 0 to 10 gives delta 3 and shows
             // 3, 6, 9, and only the final line shows 10.
-            int delta = (_to - _first) / ChangeLastTime;
+            int delta = (_to - _first) / _changeCount;
             _result = _first;
-            for (int i = 0; i < ChangeLastTime; i++)
+            for (int i = 0; i < _changeCount; i++)
             {
                 _result += delta;
                 GetComponent<Text>().text = _result.ToString();

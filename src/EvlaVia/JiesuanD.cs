@@ -14,6 +14,6 @@ namespace EvlaVia
         /// Maps a reward key to its amount.
         /// </summary>
         public Dictionary<string, int> JiesuanDic = new Dictionary<string, int>();
-        public string Descrition = string.Empty;
+        public string Description = string.Empty;
     }
 }

@@ -92,10 +92,10 @@ namespace EvlaVia
                 return false;
             }
         }
-        public void Dongzuo(EnumDongzuo CoD)
+        public void Dongzuo(EnumDongzuo CoDongzuo)
         {
             _Animator.speed = LinS.FightSudu;
-            switch (CoD)
+            switch (CoDongzuo)
             {
                 case EnumDongzuo.Putong:
                     _Animator.SetTrigger("Putong");

@@ -36,9 +36,9 @@ namespace EvlaVia
             if (!IsNoTouch)
             {
                 //lv
-                GameObject ob_tra = UnityEngine.GameObject.Instantiate(MeFightTouch.FTXLvOB, MeParentTS);
-                ob_tra.SetActive(true);
-                ob_tra.transform.localPosition = Vector3.zero;
+                GameObject ftxOB = UnityEngine.GameObject.Instantiate(MeFightTouch.FTXLvOB, MeParentTS);
+                ftxOB.SetActive(true);
+                ftxOB.transform.localPosition = Vector3.zero;
 
                 //touch ok
                 MeFightTouch.JieshouLv();
@@ -46,9 +46,9 @@ namespace EvlaVia
             else
             {
                 //red
-                GameObject ob_tra = UnityEngine.GameObject.Instantiate(MeFightTouch.FTXRedOB, MeParentTS);
-                ob_tra.SetActive(true);
-                ob_tra.transform.localPosition = Vector3.zero;
+                GameObject ftxOB = UnityEngine.GameObject.Instantiate(MeFightTouch.FTXRedOB, MeParentTS);
+                ftxOB.SetActive(true);
+                ftxOB.transform.localPosition = Vector3.zero;
 
                 //touch fail
                 MeFightTouch.JieshouRed();
