@@ -121,10 +121,10 @@ namespace EvlaVia
 
         private void Fasong(string CoS)
         {
-            ActionParam CoAp = new ActionParam();
-            CoAp["Message"] = CoS;
+            ActionParam param = new ActionParam();
+            param["Message"] = CoS;
             // Request 1201 carries the text under "Message".
-            Net.Instance.Send(1201, OnFasongCB, CoAp, true);
+            Net.Instance.Send(1201, OnFasongCB, param, true);
         }
 
         private void OnFasongCB(ActionResult actionResult)
@@ -161,10 +161,10 @@ namespace EvlaVia
 
         private void AddLJChatOne(MessageD CoD)
         {
-            GameObject _ANewOne = Instantiate(TempLJChatOne, DCParentTS);
-            _ANewOne.SetActive(true);
-            _ANewOne.GetComponent<TempLJChatOne>().ZInit(CoD);
-            _DCList.Add(_ANewOne);
+            GameObject ooOB = Instantiate(TempLJChatOne, DCParentTS);
+            ooOB.SetActive(true);
+            ooOB.GetComponent<TempLJChatOne>().ZInit(CoD);
+            _DCList.Add(ooOB);
 
             // The row is added before trimming, so at most 30 rows remain, and the 31st arrival
             // destroys the oldest.

@@ -540,7 +540,7 @@ namespace EvlaVia {
             RenJiaohuOB.SetActive(false);
             // Killing (Jisha) skips the per-day disciple action check. It is limited only by
             // energy (FBPilaoI) below.
-            if (CoGN != EnumJHRenGN.Jisha && ZFun.GO.IsDiziXindong(LinS.InJHDiziD)) {
+            if (CoGN != EnumJHRenGN.Jisha && ZFun.GO.IsDiziXingdong(LinS.InJHDiziD)) {
                 SMF.ShowTishi("该弟子今日已经完成行动", EnumTishiType.Xitong);
                 return;
             }

@@ -16,63 +16,63 @@ namespace EvlaVia
     public class JiaoseScene : MonoBehaviour
     {
         int _nowI = 0;
-        List<string> _SkillZkeyList = new List<string>();
+        List<string> _RenZkeyList = new List<string>();
         void Update()
         {
             if (Input.GetKeyDown(KeyCode.F5))
             {
                 _nowI = 0;
-                _SkillZkeyList.Clear();
-                _SkillZkeyList.Add("WDaotong");
-                _SkillZkeyList.Add("WHongreny");
-                _SkillZkeyList.Add("WHongrenx");
-                _SkillZkeyList.Add("WYurenh");
-                _SkillZkeyList.Add("WLuorenj");
-                _SkillZkeyList.Add("WRenchuz");
-                _SkillZkeyList.Add("WLeimeng");
-                _SkillZkeyList.Add("WMkebs");
-                _SkillZkeyList.Add("WHdh");
-                _SkillZkeyList.Add("WTlz");
-                _SkillZkeyList.Add("WHuitu");
-                _SkillZkeyList.Add("WXiaohunh");
-                _SkillZkeyList.Add("WXibao");
-                _SkillZkeyList.Add("GHuatieg");
-                _SkillZkeyList.Add("GNaodel");
-                _SkillZkeyList.Add("GHanxiaoy");
-                _SkillZkeyList.Add("GBoduoy");
-                _SkillZkeyList.Add("GQianzil");
-                _SkillZkeyList.Add("CZhonglinge");
-                _SkillZkeyList.Add("CBaizhangl");
-                _SkillZkeyList.Add("CXiajingj");
-                _SkillZkeyList.Add("CHuoyus");
-                _SkillZkeyList.Add("CMujunz");
-                _SkillZkeyList.Add("YLinwug");
-                _SkillZkeyList.Add("YZhangsongx");
-                _SkillZkeyList.Add("YQiuchuj");
-                _SkillZkeyList.Add("YKongkonge");
-                _SkillZkeyList.Add("YDuanzhengc");
-                _SkillZkeyList.Add("PYuezhenj");
-                _SkillZkeyList.Add("PDuanzhengm");
-                _SkillZkeyList.Add("PHongjiuz");
-                _SkillZkeyList.Add("PYoushaoz");
-                _SkillZkeyList.Add("PRenwox");
-                _SkillZkeyList.Add("OShiyouw");
-                _SkillZkeyList.Add("OXuanhant");
-                _SkillZkeyList.Add("OGuoer");
-                _SkillZkeyList.Add("OYuanxuy");
-                _SkillZkeyList.Add("OHuangling");
-                _SkillZkeyList.Add("RYuenv");
-                _SkillZkeyList.Add("RFengsuix");
-                _SkillZkeyList.Add("RDamo");
-                _SkillZkeyList.Add("RDuansip");
-                _SkillZkeyList.Add("RXiaoyaoz");
+                _RenZkeyList.Clear();
+                _RenZkeyList.Add("WDaotong");
+                _RenZkeyList.Add("WHongreny");
+                _RenZkeyList.Add("WHongrenx");
+                _RenZkeyList.Add("WYurenh");
+                _RenZkeyList.Add("WLuorenj");
+                _RenZkeyList.Add("WRenchuz");
+                _RenZkeyList.Add("WLeimeng");
+                _RenZkeyList.Add("WMkebs");
+                _RenZkeyList.Add("WHdh");
+                _RenZkeyList.Add("WTlz");
+                _RenZkeyList.Add("WHuitu");
+                _RenZkeyList.Add("WXiaohunh");
+                _RenZkeyList.Add("WXibao");
+                _RenZkeyList.Add("GHuatieg");
+                _RenZkeyList.Add("GNaodel");
+                _RenZkeyList.Add("GHanxiaoy");
+                _RenZkeyList.Add("GBoduoy");
+                _RenZkeyList.Add("GQianzil");
+                _RenZkeyList.Add("CZhonglinge");
+                _RenZkeyList.Add("CBaizhangl");
+                _RenZkeyList.Add("CXiajingj");
+                _RenZkeyList.Add("CHuoyus");
+                _RenZkeyList.Add("CMujunz");
+                _RenZkeyList.Add("YLinwug");
+                _RenZkeyList.Add("YZhangsongx");
+                _RenZkeyList.Add("YQiuchuj");
+                _RenZkeyList.Add("YKongkonge");
+                _RenZkeyList.Add("YDuanzhengc");
+                _RenZkeyList.Add("PYuezhenj");
+                _RenZkeyList.Add("PDuanzhengm");
+                _RenZkeyList.Add("PHongjiuz");
+                _RenZkeyList.Add("PYoushaoz");
+                _RenZkeyList.Add("PRenwox");
+                _RenZkeyList.Add("OShiyouw");
+                _RenZkeyList.Add("OXuanhant");
+                _RenZkeyList.Add("OGuoer");
+                _RenZkeyList.Add("OYuanxuy");
+                _RenZkeyList.Add("OHuangling");
+                _RenZkeyList.Add("RYuenv");
+                _RenZkeyList.Add("RFengsuix");
+                _RenZkeyList.Add("RDamo");
+                _RenZkeyList.Add("RDuansip");
+                _RenZkeyList.Add("RXiaoyaoz");
 
             }
             if (Input.GetKeyDown(KeyCode.F9))
             {
-                if (_nowI < _SkillZkeyList.Count)
+                if (_nowI < _RenZkeyList.Count)
                 {
-                    ShowRenD(_SkillZkeyList[_nowI]);
+                    ShowRenD(_RenZkeyList[_nowI]);
                     _nowI++;
                 }
                 else

@@ -139,9 +139,9 @@ namespace EvlaVia
                     LinS.FightInfo = new FightInfo();
                     LinS.FightInfo.FightType = EnumFightType.LunjianTZ;
                     LinS.FightInfo.PList.Add(RenFun.PlayerD);
-                    foreach (RenD CoRenD in LinS.ChuzhanDiziList)
+                    foreach (RenD diziD in LinS.ChuzhanDiziList)
                     {
-                        LinS.FightInfo.PList.Add(CoRenD);
+                        LinS.FightInfo.PList.Add(diziD);
                     }
 
                     // DWListS is '|'-separated: user id, sect name, leader name, and from index 3

@@ -126,8 +126,8 @@ namespace EvlaVia
             else
             {
                 int randomI = 0;
-                int ram = UnityEngine.Random.Range(0, 100);
-                if (ram <= 60)
+                int suiji = UnityEngine.Random.Range(0, 100);
+                if (suiji <= 60)
                 {
                     randomI = 0;
                 }

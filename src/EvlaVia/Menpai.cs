@@ -413,10 +413,10 @@ namespace EvlaVia
                     SMF.ShowDaTishi(ZFun.GO.GetJianzhuName(_NowJianzhuE) + "升级", "None");
                     // The newbie step 14 is completed on every successful upgrade.
                     SMF.WanchengNewbie(14);
-                    // Despite its name, this flag stays true only when every building other than
-                    // Cangjing and Cangku is at level 3 or higher. Together with MenpaiLevel >= 3,
+                    // This flag stays true only when every building other than Cangjing and
+                    // Cangku is at level 3 or higher. Together with MenpaiLevel >= 3,
                     // that completes newbie step 15.
-                    bool IsAllJianzhuLevelLess3 = true;
+                    bool IsAllJianzhuLevelAtLeast3 = true;
                     foreach (var item in LinS.JianzhuLevelDic)
                     {
                         if (item.Key == EnumJianzhu.Cangjing || item.Key == EnumJianzhu.Cangku)
@@ -425,10 +425,10 @@ namespace EvlaVia
                         }
                         if (item.Value < 3)
                         {
-                            IsAllJianzhuLevelLess3 = false;
+                            IsAllJianzhuLevelAtLeast3 = false;
                         }
                     }
-                    if (IsAllJianzhuLevelLess3)
+                    if (IsAllJianzhuLevelAtLeast3)
                     {
                         if (LinS.MenpaiLevel >= 3)
                         {
@@ -555,18 +555,18 @@ namespace EvlaVia
             TMPXXTiekuang.text = LinS.Tiekuang.ToString();
             TMPXXPige.text = LinS.Pige.ToString();
             TMPXXTime.text = ZFun.GO.GetJianghuTime();
-            string CoLength = string.Empty;
+            string renshuS = string.Empty;
             // The head count is DiziList.Count + 1, which counts the player as well. It is
             // zero-padded to two digits, so 8 disciples show "09" and 9 disciples show "10".
             if (LinS.DiziList.Count + 1 < 10)
             {
-                CoLength = "0" + (LinS.DiziList.Count + 1);
+                renshuS = "0" + (LinS.DiziList.Count + 1);
             }
             else
             {
-                CoLength = (LinS.DiziList.Count + 1).ToString();
+                renshuS = (LinS.DiziList.Count + 1).ToString();
             }
-            TMPXXRenshu.text = CoLength;
+            TMPXXRenshu.text = renshuS;
             TMPXXYingxl.text = LinS.Yingxiongling.ToString();
             TMPXXLingjing.text = LinS.Lingjing.ToString();
         }
@@ -576,17 +576,17 @@ namespace EvlaVia
             // Role slot 0 always shows the player's name. The loop starts at 1, and "-1" marks an
             // empty slot.
             ZhiwuTList[0].text = RenFun.PlayerD.Name;
-            RenD PlayerRen = new RenD();
+            RenD ZhiwuRen = new RenD();
             // The loop follows LinS.ZhiwuList, so ZhiwuTList needs at least as many entries as
             // that list.
             for (int i = 1; i < LinS.ZhiwuList.Count; i++)
             {
                 if (LinS.ZhiwuList[i] != "-1")
                 {
-                    PlayerRen = ZFun.GO.GetRenDFromDiziList(LinS.ZhiwuList[i]);
-                    if (PlayerRen != null)
+                    ZhiwuRen = ZFun.GO.GetRenDFromDiziList(LinS.ZhiwuList[i]);
+                    if (ZhiwuRen != null)
                     {
-                        ZhiwuTList[i].text = PlayerRen.Name;
+                        ZhiwuTList[i].text = ZhiwuRen.Name;
                     }
                     else
                     {
@@ -818,9 +818,9 @@ namespace EvlaVia
 							TSZMYXP.transform.parent.gameObject.SetActive(true);
                             // The progress text is the current count over the count needed for
                             // that quality. Example: 3/10.
-                            TupleSP<RenD, int> tmpTS1 = ZFun.GO.YingxiongpAdd(DiziZKey, actionResult.Get<int>("Count"));
+                            TupleSP<RenD, int> tmpYXP = ZFun.GO.YingxiongpAdd(DiziZKey, actionResult.Get<int>("Count"));
 							TSZMCount.text = actionResult.Get<int>("Count").ToString();
-                            TSZMYXP.text = tmpTS1.Count + "/" + ZFun.GO.GetPinzhiNeedCount(tmpTS1.Data.Pinzhi);
+                            TSZMYXP.text = tmpYXP.Count + "/" + ZFun.GO.GetPinzhiNeedCount(tmpYXP.Data.Pinzhi);
                             SZMLuruOB.SetActive(true);
                             SZMZhaoruOB.SetActive(false);
                             SZMCloseOB.SetActive(false);

@@ -118,11 +118,11 @@ namespace EvlaVia
             }
             // Call order matters here. GetDuihuaS builds lines from _setNPCZKey and _setNPCName,
             // so those fields must be set before the script string is built.
-            var coduihua = GetDuihuaS(CoZKey);
+            var duihuaS = GetDuihuaS(CoZKey);
             // Lines are separated by '|' and fields by '^', so the script text itself must never
             // contain either character. An unknown key returns an empty string, which splits into
             // one empty line and fails when it is parsed.
-            _duihuaA = coduihua.Split('|');
+            _duihuaA = duihuaS.Split('|');
             _duihuaZkey = CoZKey;
             // The read position restarts at 0 for every conversation, and line 0 is shown right
             // away.
@@ -237,9 +237,9 @@ namespace EvlaVia
                     HuanRenNameOB.SetActive(false);
                     HuanMenpaiNameOB.SetActive(false);
                     TextJiaohu.text = "阁下是一位？";
-                    foreach (var coTG in ChooseList)
+                    foreach (var tg in ChooseList)
                     {
-                        coTG.gameObject.SetActive(false);
+                        tg.gameObject.SetActive(false);
                     }
                     // Indexes 0 and 1 are read back as male and female in BtnJiaohuQueding. The
                     // first toggle starts on, so "male" is the default. ChooseList needs at least
@@ -266,9 +266,9 @@ namespace EvlaVia
                     HuanMenpaiNameOB.SetActive(false);
                     ChooseOB.SetActive(true);
                     TextJiaohu.text = "阁下偏好的武功类别是？";
-                    foreach (var coTG in ChooseList)
+                    foreach (var tg in ChooseList)
                     {
-                        coTG.gameObject.SetActive(false);
+                        tg.gameObject.SetActive(false);
                     }
                     // The index of the toggle that is on is sent as MainXishu, so the order of
                     // these five labels is the order the values are sent in. ChooseList needs at
@@ -413,17 +413,17 @@ namespace EvlaVia
                         var param = new ActionParam();
                         param["RoleName"] = _NewRoleName;
                         param["MenpaiName"] = _NewRoleMenpaiName;
-                        string cosex = string.Empty;
+                        string sexS = string.Empty;
                         // Sex is sent as "M" or "F".
                         if (_NewRoleSexMan)
                         {
-                            cosex = "M";
+                            sexS = "M";
                         }
                         else
                         {
-                            cosex = "F";
+                            sexS = "F";
                         }
-                        param["Sex"] = cosex;
+                        param["Sex"] = sexS;
                         param["MainXishu"] = _NewRoleChooseXishu;
                         Net.Instance.Send(1005, OnNewRoleCB, param, true);
                         break;

@@ -17,7 +17,7 @@ namespace EvlaVia
 
         [HideInInspector]
         public OnJHLuBtn NowOnJHLuBtn;
-        private bool _isRenMoveing;
+        private bool _isRenMoving;
         private bool _isCanFanhui = true;
 
         void Awake()
@@ -64,20 +64,20 @@ namespace EvlaVia
 
         public void RenMoveTo(Vector2 CoV,OnJHLuBtn CoBtn)
         {
-            if (_isRenMoveing)
+            if (_isRenMoving)
             {
                 return;
             }
             // Recentring is locked during the 0.6 s move. On completion the flag is cleared first
             // so that FanhuiToRen is not rejected.
             _isCanFanhui = false;
-            _isRenMoveing = true;
+            _isRenMoving = true;
 
             RenIconRect.DOAnchorPos(CoV, 0.6f).OnComplete(() =>
             {
                 _isCanFanhui= true;
                 FanhuiToRen();
-                _isRenMoveing = false;
+                _isRenMoving = false;
                 // The current location is swapped only after the move ends, so the old button is
                 // unhighlighted and the new one triggers its arrival logic.
                 NowOnJHLuBtn.SetMeHere(false);

@@ -57,7 +57,7 @@ namespace EvlaVia
                 JHLBGImg.overrideSprite = Resources.Load<Sprite>("Other/JHLBG5");
                 StartInt = 21;
             }
-            SQLiteHelper _mySQL = new SQLiteHelper();
+            SQLiteHelper sqliteHelper = new SQLiteHelper();
             for (int i = 0; i < MingpaiList.Count; i++)
             {
                 // Opponents below the current number are already beaten and get their "Hua" mark
@@ -72,7 +72,7 @@ namespace EvlaVia
                 }
                 // One query per name plate while the connection is open; it is closed after the
                 // loop.
-                MingpaiList[i].GetComponentInChildren<Text>().text = _mySQL.QueryString("NPC", "Name", ZFun.GO.GetJHLZKey(i + StartInt));
+                MingpaiList[i].GetComponentInChildren<Text>().text = sqliteHelper.QueryString("NPC", "Name", ZFun.GO.GetJHLZKey(i + StartInt));
                 if (StartInt == 1)
                 {
                     MingpaiList[i].GetComponentInChildren<Text>().color = ZFun.GO.GetColorFromPinzhi(EnumPinzhi.White, 1f);
@@ -94,7 +94,7 @@ namespace EvlaVia
                     MingpaiList[i].GetComponentInChildren<Text>().color = ZFun.GO.GetColorFromPinzhi(EnumPinzhi.Orange, 1f);
                 }
             }
-            _mySQL.SQLiteClose();
+            sqliteHelper.SQLiteClose();
             _tiaozhanD = RenFun.GO.SCJHLNPC(ZFun.GO.GetJHLZKey(LinS.JHLInt));
 
             TiaozhanName.text = "挑战" + _tiaozhanD.Name;

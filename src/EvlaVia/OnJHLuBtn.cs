@@ -78,26 +78,26 @@ namespace EvlaVia
                 return;
             }
 
-            Vector2 ThisPosV2 = _meOnJHContent.RenIconRect.anchoredPosition;
+            Vector2 RenPosV2 = _meOnJHContent.RenIconRect.anchoredPosition;
             Vector2 MePosV2 = _meRect.anchoredPosition;
 
             float DistanceX = 0f;
             float DistanceY = 0f;
-            if (ThisPosV2.x > MePosV2.x)
+            if (RenPosV2.x > MePosV2.x)
             {
-                DistanceX = ThisPosV2.x - MePosV2.x;
+                DistanceX = RenPosV2.x - MePosV2.x;
             }
             else
             {
-                DistanceX = MePosV2.x - ThisPosV2.x;
+                DistanceX = MePosV2.x - RenPosV2.x;
             }
-            if (ThisPosV2.y > MePosV2.y)
+            if (RenPosV2.y > MePosV2.y)
             {
-                DistanceY = ThisPosV2.y - MePosV2.y;
+                DistanceY = RenPosV2.y - MePosV2.y;
             }
             else
             {
-                DistanceY = MePosV2.y - ThisPosV2.y;
+                DistanceY = MePosV2.y - RenPosV2.y;
             }
 
             // Reachable only when the node is within 300 horizontally and 150 vertically and is

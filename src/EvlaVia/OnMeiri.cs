@@ -35,19 +35,19 @@ namespace EvlaVia
         {
             _zongI = 0;
             // SliderList and TCountList must have at least as many entries as LinS.MeiriI.
-            for (int CoI = 0; CoI < LinS.MeiriI.Count; CoI++)
+            for (int i = 0; i < LinS.MeiriI.Count; i++)
             {
-                SliderList[CoI].value = LinS.MeiriI[CoI];
-                TCountList[CoI].text = LinS.MeiriI[CoI] + "";
+                SliderList[i].value = LinS.MeiriI[i];
+                TCountList[i].text = LinS.MeiriI[i] + "";
                 // Items at indices 5, 7, 9, 10 and 11 count double. For example, 4 at index 0 and
                 // 3 at index 5 give a total of 4 + 6 = 10.
-                if (CoI == (int)EnumMeiriT.Songli || CoI == (int)EnumMeiriT.Boss || CoI == (int)EnumMeiriT.Chongxue || CoI == (int)EnumMeiriT.Lunjian || CoI == (int)EnumMeiriT.Qianghua)
+                if (i == (int)EnumMeiriT.Songli || i == (int)EnumMeiriT.Boss || i == (int)EnumMeiriT.Chongxue || i == (int)EnumMeiriT.Lunjian || i == (int)EnumMeiriT.Qianghua)
                 {
-                    _zongI += LinS.MeiriI[CoI] * 2;
+                    _zongI += LinS.MeiriI[i] * 2;
                 }
                 else
                 {
-                    _zongI += LinS.MeiriI[CoI];
+                    _zongI += LinS.MeiriI[i];
                 }
             }
             ZongSlider.value = _zongI;

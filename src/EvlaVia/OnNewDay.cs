@@ -571,7 +571,7 @@ namespace EvlaVia
 		private void Show6()
 		{
 			Show6OB.SetActive(true);
-			ZhuxianD zhuxianD = LinS.ZhuxianList[GetNearZKey()];
+			ZhuxianD zhuxianD = LinS.ZhuxianList[GetNearZIndex()];
 			// Days left until the nearest unfinished story event ends, counted against the total
 			// turn count.
 			int remaining = zhuxianD.Huihe - LinS.HuiheDic[EnumHuihe.Zong];
@@ -638,7 +638,7 @@ namespace EvlaVia
 		/// Index of the first story event not yet completed whose end turn hasn't passed; if every
 		/// event is finished or past, falls back to the last one, so the list must not be empty.
 		/// </summary>
-		private int GetNearZKey()
+		private int GetNearZIndex()
 		{
 			for (int i = 0; i < LinS.ZhuxianList.Count; i++)
 			{

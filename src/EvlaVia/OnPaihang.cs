@@ -34,7 +34,7 @@ namespace EvlaVia
 		public void BtnClosePH()
 		{
 			AudioController.Play("Button1");
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 
 		private void ShowPH(int CoI)
@@ -57,9 +57,9 @@ namespace EvlaVia
 			{
 				if (LinS.PHLunjianList.Count <= 0)
 				{
-					ActionParam actionParam2 = new ActionParam();
-					actionParam2["PHType"] = "Lunjian";
-					Net.Instance.Send(1042, OnGetLunjianPaihangCB, actionParam2);
+					ActionParam actionParam = new ActionParam();
+					actionParam["PHType"] = "Lunjian";
+					Net.Instance.Send(1042, OnGetLunjianPaihangCB, actionParam);
 				}
 				else if (_nowInt != 1)
 				{
@@ -91,10 +91,10 @@ namespace EvlaVia
 			ZFun.GO.ClearZiOB(PHParentTS);
 			for (int i = 0; i < LinS.PHExpList.Count; i++)
 			{
-				GameObject gameObject = Object.Instantiate(TempPHEXPOne, PHParentTS);
-				gameObject.SetActive(true);
+				GameObject ooOB = Object.Instantiate(TempPHEXPOne, PHParentTS);
+				ooOB.SetActive(true);
 				// Rank is 1-based: row i shows place i + 1.
-				gameObject.GetComponent<TempPHEXPOne>().ZInit(i + 1, LinS.PHExpList[i]);
+				ooOB.GetComponent<TempPHEXPOne>().ZInit(i + 1, LinS.PHExpList[i]);
 			}
 			_nowInt = 0;
 		}
@@ -104,9 +104,9 @@ namespace EvlaVia
 			ZFun.GO.ClearZiOB(PHParentTS);
 			for (int i = 0; i < LinS.PHLunjianList.Count; i++)
 			{
-				GameObject gameObject = Object.Instantiate(TempPHLunjianOne, PHParentTS);
-				gameObject.SetActive(true);
-				gameObject.GetComponent<TempPHLunjianOne>().ZInit(i + 1, LinS.PHLunjianList[i]);
+				GameObject ooOB = Object.Instantiate(TempPHLunjianOne, PHParentTS);
+				ooOB.SetActive(true);
+				ooOB.GetComponent<TempPHLunjianOne>().ZInit(i + 1, LinS.PHLunjianList[i]);
 			}
 			_nowInt = 1;
 		}

@@ -89,18 +89,18 @@ namespace EvlaVia
 					LinS.Tongqian = actionResult.Get<int>("Tongqian");
 					LinS.Yinpiao = actionResult.Get<int>("Yinpiao");
 					LinS.Lingjing = actionResult.Get<int>("Lingjing");
-					string sCO = actionResult.Get<string>("RenZKey");
+					string renZKey = actionResult.Get<string>("RenZKey");
 					// RenZKey "None" means the reward has no hero, "Have" means the hero is
 					// already collected, and any other value is the key of the hero to add.
-					if (sCO != "None")
+					if (renZKey != "None")
 					{
-						if (sCO == "Have")
+						if (renZKey == "Have")
 						{
 							SMF.ShowTishi("英雄谱已经收录此弟子", EnumTishiType.Zhongyao);
 						}
 						else
 						{
-							RenD renD = RenFun.GO.SCPlayerDiziFromS(string.Empty, true, sCO);
+							RenD renD = RenFun.GO.SCPlayerDiziFromS(string.Empty, true, renZKey);
 							// Added with Count -1, the same collected marker the goal summary
 							// counts.
 							LinS.YingxiongpList.Add(new TupleSP<RenD, int>(renD, -1));

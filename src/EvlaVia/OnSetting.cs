@@ -46,16 +46,16 @@ namespace EvlaVia
 
         public void YLSliderChange()
         {
-            bool isFirst = false;
+            bool isJingyin = false;
             if (PlayerPrefs.HasKey("Dbdzm1YL") && PlayerPrefs.GetFloat("Dbdzm1YL") < 0.1f)
             {
-                isFirst = true;
+                isJingyin = true;
             }
 
             AudioController.SetGlobalVolume(YLSlider.value);
             PlayerPrefs.SetFloat("Dbdzm1YL", YLSlider.value);
 
-            if (isFirst && YLSlider.value >= 0.1f)
+            if (isJingyin && YLSlider.value >= 0.1f)
             {
                 float Suiji = UnityEngine.Random.Range(0f, 100f);
                 if (Suiji <= 40)

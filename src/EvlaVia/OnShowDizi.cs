@@ -177,14 +177,14 @@ namespace EvlaVia
             // Counts the meridians that have reached their threshold. For the player the threshold
             // is a fixed 4000. For a disciple it is Pinzhi cubed times 30, for example Pinzhi 4
             // gives 4*4*4*30 = 1920.
-            int _tempI = 0;
+            int _tongxueI = 0;
             if (CoD.IsPlayer == true)
             {
                 foreach (var _temp in CoD.XueDic)
                 {
                     if (_temp.Value >= 4000)
                     {
-                        _tempI++;
+                        _tongxueI++;
                     }
                 }
             }
@@ -195,12 +195,12 @@ namespace EvlaVia
                 {
                     if (_temp.Value >= _needExp)
                     {
-                        _tempI++;
+                        _tongxueI++;
                     }
                 }
             }
 
-            DiziTongxue.text = _tempI.ToString();
+            DiziTongxue.text = _tongxueI.ToString();
 
             DiziMaxHP.text = CoD.MaxHP.ToString();
             DiziMaxMana.text = CoD.MaxMana.ToString();
@@ -448,11 +448,11 @@ namespace EvlaVia
                         _isAlreadyTeji = true;
                     }
 
-                    GameObject _temp2 = Instantiate(TempWugongOne);
-                    _temp2.SetActive(true);
-                    _temp2.transform.SetParent(SetWGParentTS);
+                    GameObject _tempOB = Instantiate(TempWugongOne);
+                    _tempOB.SetActive(true);
+                    _tempOB.transform.SetParent(SetWGParentTS);
                     // Each row gets this object so it can call JieshouSetSkill back when picked.
-                    _temp2.GetComponent<OnTempSetSkillOne>().ZInit(_temp, gameObject);
+                    _tempOB.GetComponent<OnTempSetSkillOne>().ZInit(_temp, gameObject);
                 }
             }
         }
@@ -985,8 +985,8 @@ namespace EvlaVia
             {
                 // The cap shown for a disciple is Pinzhi cubed times 30, for example Pinzhi 5
                 // gives 5*5*5*30 = 3750. The player is shown a fixed 4000.
-                int _t = (int)_nowDizi.Pinzhi;
-                TMaiExpUp.text = (_t * _t * _t * 30).ToString();
+                int _pinzhiI = (int)_nowDizi.Pinzhi;
+                TMaiExpUp.text = (_pinzhiI * _pinzhiI * _pinzhiI * 30).ToString();
             }
 
             switch (CoX)
@@ -1041,7 +1041,7 @@ namespace EvlaVia
                 return;
             }
 
-            int _t = (int)_nowDizi.Pinzhi;
+            int _pinzhiI = (int)_nowDizi.Pinzhi;
             int _tempExpMax = 0;
             if (_nowDizi.IsPlayer == true)
             {
@@ -1049,7 +1049,7 @@ namespace EvlaVia
             }
             else
             {
-                _tempExpMax = _t * _t * _t * 30;
+                _tempExpMax = _pinzhiI * _pinzhiI * _pinzhiI * 30;
             }
 
             // Uses the same cap as CXShow, so a meridian shown as full cannot be sent again.

@@ -42,19 +42,19 @@ namespace EvlaVia
             ZhaohuanPanelOB.SetActive(false);
             ShowYX(EnumPinzhi.White);
 
-            float daishoulu = 0;
+            float shoulu = 0;
             for (int i = 0; i < LinS.YingxiongpList.Count; i++)
             {
                 // A count of -1 marks a hero as fully collected.
                 if(LinS.YingxiongpList[i].Count == -1)
                 {
-                    daishoulu = daishoulu + 1;
+                    shoulu = shoulu + 1;
                 }
             }
             // Progress is measured against a fixed total of 135. For example, 40 collected gives
             // 40/135 ≈ 0.296, which shows as 29%.
-            daishoulu = daishoulu / 135;
-            int intshoulu = (int)(daishoulu * 100);
+            shoulu = shoulu / 135;
+            int intshoulu = (int)(shoulu * 100);
             // The shown value is capped at 98%, so even a full collection never shows 100%.
             if(intshoulu > 98)
             {

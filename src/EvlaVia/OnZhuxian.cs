@@ -26,7 +26,7 @@ namespace EvlaVia
         #region Button
         public void ZInit()
         {
-            ZhuxianD meD = LinS.ZhuxianList[GetNearZKey()];
+            ZhuxianD meD = LinS.ZhuxianList[GetNearZIndex()];
             TName.text = meD.Name;
             TTime.text = ZFun.GO.GetJianghuTime(meD.Huihe);
             TDidian.text = meD.Didian;
@@ -41,7 +41,7 @@ namespace EvlaVia
         /// turn count. If none is left, it falls back to the last quest, so the list must not be
         /// empty.
         /// </summary>
-        int GetNearZKey()
+        int GetNearZIndex()
         {
             for (int i = 0; i < LinS.ZhuxianList.Count; i++)
             {

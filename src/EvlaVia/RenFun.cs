@@ -440,7 +440,7 @@ namespace EvlaVia
             }
             foreach (string s in SplitS(a[10], ';'))
             {
-                _d.SkillList.Add(SkillFun.GO.SCSKillDFromS(s));
+                _d.SkillList.Add(SkillFun.GO.SCSkillDFromS(s));
             }
             SetZB(_d, a[11]);
             _d.ZBWeapon = EquipFromS(a[12]);

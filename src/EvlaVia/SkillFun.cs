@@ -9,7 +9,7 @@ namespace EvlaVia
         /// <summary>
         /// Expects "zkey^exp"; a string without '^' or with a non-integer exp throws.
         /// </summary>
-        public SkillD SCSKillDFromS(string CoS)
+        public SkillD SCSkillDFromS(string CoS)
         {
             string[] array = CoS.Split('^');
             return SCSkillD(array[0], Int32.Parse(array[1]));
@@ -68,9 +68,10 @@ namespace EvlaVia
                 nD.EXP = 1;
             }
             // Integer division runs before the square root, so Level = floor(sqrt(floor(EXP /
-            // (10*m*m)))); e.g. Green (m=2) with EXP 400 gives 400/40 = 10, sqrt 3.16, Level 3.
-            int modle = ((int)nD.Pinzhi+1);
-            nD.Level = (int)Math.Pow(nD.EXP / (10 * modle * modle), 0.5);
+            // (10*pinzhiJi*pinzhiJi)))); e.g. Green (pinzhiJi=2) with EXP 400 gives 400/40 = 10,
+            // sqrt 3.16, Level 3.
+            int pinzhiJi = ((int)nD.Pinzhi+1);
+            nD.Level = (int)Math.Pow(nD.EXP / (10 * pinzhiJi * pinzhiJi), 0.5);
             if (CoIsNPC)
             {
                 nD.Level = 10;
@@ -173,8 +174,8 @@ namespace EvlaVia
             {
                 return CoD;
             }
-            int modle = ((int)CoD.Pinzhi+1);
-            CoD.Level = (int)Math.Pow(CoD.EXP / (10 * modle * modle), 0.5);
+            int pinzhiJi = ((int)CoD.Pinzhi+1);
+            CoD.Level = (int)Math.Pow(CoD.EXP / (10 * pinzhiJi * pinzhiJi), 0.5);
             if (CoD.Level < 1)
             {
                 CoD.Level = 1;

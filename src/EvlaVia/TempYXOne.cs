@@ -66,14 +66,14 @@ namespace EvlaVia
         public void BtnMe()
         {
             AudioController.Play("Button2");
-            bool CoCan = false;
+            bool isShoulu = false;
             if (_nowCount >= _maxCount)
             {
-                CoCan = true;
+                isShoulu = true;
             }
-            // CoCan tells the panel whether this hero can be received now. It is false only while
+            // isShoulu tells the panel whether this hero can be received now. It is false only while
             // the count is below the requirement.
-            YingxiongPanel.JieshouYXBtn(_meRenD, CoCan);
+            YingxiongPanel.JieshouYXBtn(_meRenD, isShoulu);
         }
 
     }

@@ -12,7 +12,7 @@ namespace EvlaVia
     public class TextLoading : MonoBehaviour
     {
         Text _text;
-        float _jiange;
+        float _time;
 
         void Awake()
         {
@@ -21,10 +21,10 @@ namespace EvlaVia
 
         void Update()
         {
-            _jiange += Time.deltaTime;
-            if(_jiange > 0.5f)
+            _time += Time.deltaTime;
+            if(_time > 0.5f)
             {
-                _jiange = 0;
+                _time = 0;
                 _text.text = _text.text + ".";
                 // The base text is 6 characters. The fourth dot makes it 10 and resets it in the
                 // same frame, so at most three dots are ever seen.

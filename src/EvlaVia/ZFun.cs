@@ -735,7 +735,7 @@ namespace EvlaVia
         /// <summary>
         /// 该人物今日是否已行动（掌门记作 "Player"）。
         /// </summary>
-        public bool IsDiziXindong(RenD CoRen)
+        public bool IsDiziXingdong(RenD CoRen)
         {
             if (CoRen == null)
             {

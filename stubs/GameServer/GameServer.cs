@@ -30,7 +30,7 @@
 //   up by the part before '_').
 // - sex "M"/"F"; pinzhi an EnumPinzhi name; xishuType the int of EnumXishuType; level, exp, zizhi, zhuanshi ints;
 //   tianfu a Tianfu key or "None".
-// - skills: "skillZKey^exp" joined with ';' ("" = none) → SkillFun.SCSKillDFromS each.
+// - skills: "skillZKey^exp" joined with ';' ("" = none) → SkillFun.SCSkillDFromS each.
 // - setS: 5 indexes into skills joined with ';' (-1 = empty), slot order Neigong;Qinggong;Teji;Wuqi;Kongshou.
 // - weapon, armor: "equipZKey^level" or "None".
 // - xue: 8 ints joined with ';' (EnumXue order) → RenD.XueDic.
