@@ -1,4 +1,3 @@
-using UnityEngine;
 namespace EvlaVia
 {
 	public enum EnumNPCMenpai
@@ -28,16 +27,5 @@ namespace EvlaVia
 		Baituo,
 		Xiangyang,
 		None
-	}
-	public enum EnumPinzhi
-	{
-		None,
-		White,
-		Green,
-		Cyan,
-		Yellow,
-		Purple,
-		Orange,
-		Red
 	}
 }

@@ -1,4 +1,3 @@
-using UnityEngine;
 namespace EvlaVia
 {
 	public enum EnumJianzhu

@@ -1,0 +1,16 @@
+namespace EvlaVia
+{
+	public enum EnumEquipZL
+	{
+		None,
+		Andu,
+		Jia,
+		Yi,
+		Dao,
+		Gun,
+		Jian,
+		Quanzhang,
+		Zhua,
+		Tui
+	}
+}

@@ -1,0 +1,16 @@
+namespace EvlaVia
+{
+	public enum EnumFightType
+	{
+		Yeguai,
+		Qingjiao,
+		Lueduo,
+		Tiguan,
+		ShiliTask,
+		Jisha,
+		ZhuxianTask,
+		LunjianTZ,
+		Jianghul,
+		None
+	}
+}

@@ -1,0 +1,37 @@
+namespace EvlaVia
+{
+	public enum EnumFujiaSX
+	{
+		None,
+		MaxHP,
+		MaxMana,
+		Mingzhong,
+		Zhaojia,
+		Shanbi,
+		Baoji,
+		Yubao,
+		Miaoshang,
+		Sudu,
+		Weili,
+		WeiliJian,
+		WeiliBingqi,
+		WeiliQuanzhang,
+		WeiliAndu,
+		WeiliZhitui,
+		HutiJilv,
+		JialiJilv,
+		Gongji,
+		Fangyu,
+		XSJian,
+		XSBingqi,
+		XSAndu,
+		XSQuanzhang,
+		XSZhitui,
+		ZuizhongDamage,
+		ZhujueJian,
+		ZhujueBingqi,
+		ZhujueAndu,
+		ZhujueQuanzhang,
+		ZhujueZhitui
+	}
+}

@@ -1,0 +1,8 @@
+namespace EvlaVia
+{
+	public enum EnumHuihe
+	{
+		Zong,
+		Zhaomu
+	}
+}

@@ -1,0 +1,16 @@
+namespace EvlaVia
+{
+	public enum EnumJiesuanRen
+	{
+		NanPutong,
+		NanFuwu,
+		NanGuan,
+		NanQian,
+		NanXiulian,
+		NvFuwu,
+		NvGuan,
+		NvPutong,
+		NvQian,
+		NvXiulian
+	}
+}

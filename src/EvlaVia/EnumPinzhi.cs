@@ -1,0 +1,14 @@
+namespace EvlaVia
+{
+	public enum EnumPinzhi
+	{
+		None,
+		White,
+		Green,
+		Cyan,
+		Yellow,
+		Purple,
+		Orange,
+		Red
+	}
+}

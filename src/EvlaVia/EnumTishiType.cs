@@ -1,0 +1,10 @@
+namespace EvlaVia
+{
+	public enum EnumTishiType
+	{
+		None,
+		Putong,
+		Zhongyao,
+		Xitong
+	}
+}

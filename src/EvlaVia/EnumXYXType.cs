@@ -1,0 +1,9 @@
+namespace EvlaVia
+{
+	public enum EnumXYXType
+	{
+		Touxue,
+		Yanwu,
+		None
+	}
+}

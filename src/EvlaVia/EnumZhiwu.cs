@@ -1,0 +1,13 @@
+namespace EvlaVia
+{
+	public enum EnumZhiwu
+	{
+		Zhangmen,
+		Fuzhangmen,
+		Zuohufa,
+		Youhufa,
+		Chuangong,
+		Zhifa,
+		None
+	}
+}
