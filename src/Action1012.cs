@@ -30,7 +30,7 @@ public class Action1012 : GameAction
         actionResult["IsHave"] = reader.getInt();
         actionResult["Count"] = reader.getInt();
         actionResult["Yuanbao"] = reader.getInt();
-        actionResult["IsOK"] = reader.getByte() == 0 ? false : true;
+        actionResult["IsOK"] = reader.getByte() != 0;
     }
 
     //向服务器发送请求后，将返回数据提交

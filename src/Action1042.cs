@@ -44,17 +44,17 @@ public class Action1042 : GameAction
             for (int i = 0; i < count; i++)
             {
                 reader.recordBegin();
-                PaihangD xuanZD = new PaihangD();
-                xuanZD.UserId = reader.getInt();
-                xuanZD.MenpaiName = reader.readString();
-                xuanZD.ZhujueName = reader.readString();
-                xuanZD.Zhuanshi = reader.getInt();
-                xuanZD.MenpaiEXP = reader.getInt();
-                xuanZD.DWFen = reader.getInt();
+                PaihangD paihangD = new PaihangD();
+                paihangD.UserId = reader.getInt();
+                paihangD.MenpaiName = reader.readString();
+                paihangD.ZhujueName = reader.readString();
+                paihangD.Zhuanshi = reader.getInt();
+                paihangD.MenpaiEXP = reader.getInt();
+                paihangD.DWFen = reader.getInt();
 
                 reader.recordEnd();
 
-                LinS.PHExpList.Add(xuanZD);
+                LinS.PHExpList.Add(paihangD);
             }
         }
         else
@@ -64,17 +64,17 @@ public class Action1042 : GameAction
             for (int i = 0; i < count; i++)
             {
                 reader.recordBegin();
-                PaihangD xuanZD = new PaihangD();
-                xuanZD.UserId = reader.getInt();
-                xuanZD.MenpaiName = reader.readString();
-                xuanZD.ZhujueName = reader.readString();
-                xuanZD.Zhuanshi = reader.getInt();
-                xuanZD.MenpaiEXP = reader.getInt();
-                xuanZD.DWFen = reader.getInt();
+                PaihangD paihangD = new PaihangD();
+                paihangD.UserId = reader.getInt();
+                paihangD.MenpaiName = reader.readString();
+                paihangD.ZhujueName = reader.readString();
+                paihangD.Zhuanshi = reader.getInt();
+                paihangD.MenpaiEXP = reader.getInt();
+                paihangD.DWFen = reader.getInt();
 
                 reader.recordEnd();
 
-                LinS.PHLunjianList.Add(xuanZD);
+                LinS.PHLunjianList.Add(paihangD);
             }
         }
 

@@ -14,7 +14,7 @@ public class Action1044 : GameAction
         //添加请求参数
         string NewMima=actionParam.Get<string>("NewMima");
        
-        if (!isNumberic1(NewMima))
+        if (!IsNumeric(NewMima))
         {
             return;
         }
@@ -42,11 +42,11 @@ public class Action1044 : GameAction
         return actionResult;
     }
 
-    bool isNumberic1(string _string)
+    bool IsNumeric(string CoS)
     {
-        if (string.IsNullOrEmpty(_string))
+        if (string.IsNullOrEmpty(CoS))
             return false;
-        foreach (char c in _string)
+        foreach (char c in CoS)
         {
             if (!char.IsDigit(c))
             {

@@ -26,16 +26,16 @@ public class Action1202 : GameAction
         actionResult[Cmd1202.DWFen] = reader.getInt();
         actionResult[Cmd1202.ZhuanshiI] = reader.getInt();
 
-        MessageD MD1 = new MessageD();
-        MD1.MPName = actionResult["MPName"].ToString();
-        MD1.ZJName = actionResult["ZJName"].ToString();
-        MD1.Message = actionResult["Message"].ToString();
-        MD1.UserId = (int)actionResult["UserId"];
-        MD1.EXP = (int)actionResult[Cmd1202.EXP];
-        MD1.DWFen = (int)actionResult[Cmd1202.DWFen];
-        MD1.ZhuanshiI = (int)actionResult[Cmd1202.ZhuanshiI];
+        MessageD MD = new MessageD();
+        MD.MPName = actionResult["MPName"].ToString();
+        MD.ZJName = actionResult["ZJName"].ToString();
+        MD.Message = actionResult["Message"].ToString();
+        MD.UserId = (int)actionResult["UserId"];
+        MD.EXP = (int)actionResult[Cmd1202.EXP];
+        MD.DWFen = (int)actionResult[Cmd1202.DWFen];
+        MD.ZhuanshiI = (int)actionResult[Cmd1202.ZhuanshiI];
 
-        SMF.Chat.JieshouMessage(MD1);  // 收到消息执行
+        SMF.Chat.JieshouMessage(MD);  // 收到消息执行
         
     }
 

@@ -20,9 +20,9 @@ public class Action1204 : GameAction
         string RenName = reader.readString();
         string ZjName = reader.readString();
         string MessageS = reader.readString();
-        int WinerUserId = reader.getInt();
+        int WinUserId = reader.getInt();
 
-        SMF.JieshouPM(RenName, ZjName, MessageS, WinerUserId);
+        SMF.JieshouPM(RenName, ZjName, MessageS, WinUserId);
 
 
     }

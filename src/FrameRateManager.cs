@@ -3,7 +3,7 @@ using System.Collections;
 
 public class FrameRateManager : MonoBehaviour
 {
-    private float count;
+    private float fps;
 
     [Header("OnGUI for frame rate---")]
     public Color textColor = Color.white;
@@ -20,9 +20,9 @@ public class FrameRateManager : MonoBehaviour
     {
         while (true)
         {
-            count = 1 / Time.deltaTime;
+            fps = 1 / Time.deltaTime;
 
-            label = string.Format("{0:N2}", count);
+            label = string.Format("{0:N2}", fps);
 
             yield return new WaitForSeconds(0.2f);
 

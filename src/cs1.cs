@@ -14,22 +14,22 @@ public class cs1 : MonoBehaviour
     public List<GameObject> CanvasList;
     public List<GameObject> OList;
     public List<GameObject> COBList;
-    int _i = 0;
-    bool _isShow1 = true;
-    bool _isShow2 = true;
-    bool _isShow3 = true;
+    int _cobI = 0;
+    bool _isShowOB = true;
+    bool _isShowCanvas = true;
+    bool _isShowO = true;
     public void Btn4()
     {
         foreach (GameObject item in COBList)
         {
             item.SetActive(false);
         }
-        COBList[_i].SetActive(true);
-        Debug.Log(_i + " " + COBList[_i].name);
-        _i++;
-        if (_i >= COBList.Count)
+        COBList[_cobI].SetActive(true);
+        Debug.Log(_cobI + " " + COBList[_cobI].name);
+        _cobI++;
+        if (_cobI >= COBList.Count)
         {
-            _i = 0;
+            _cobI = 0;
         }
         
     }
@@ -37,7 +37,7 @@ public class cs1 : MonoBehaviour
     {
         foreach (GameObject item in OBList)
         {
-            if (_isShow1)
+            if (_isShowOB)
             {
                 item.SetActive(false);
             }                
@@ -46,13 +46,13 @@ public class cs1 : MonoBehaviour
                 item.SetActive(true);
             }
         }
-        _isShow1 = !_isShow1;
+        _isShowOB = !_isShowOB;
     }
     public void Btn2()
     {
         foreach (GameObject item in CanvasList)
         {
-            if (_isShow2)
+            if (_isShowCanvas)
             {
                 item.SetActive(false);
             }
@@ -62,14 +62,14 @@ public class cs1 : MonoBehaviour
             }
 
         }
-        _isShow2 = !_isShow2;
+        _isShowCanvas = !_isShowCanvas;
     }
 
     public void Btn3()
     {
         foreach (GameObject item in OList)
         {            
-            if (_isShow3)
+            if (_isShowO)
             {
                 item.SetActive(false);
             }
@@ -78,6 +78,6 @@ public class cs1 : MonoBehaviour
                 item.SetActive(true);
             }
         }
-        _isShow3 = !_isShow3;
+        _isShowO = !_isShowO;
     }
 }
