@@ -40,7 +40,7 @@ namespace TalroDor.JumpJumpJump
             gameManager.point++;
             Destroy(diamond);
             diamondParticle.transform.eulerAngles = new Vector3(Util.GetRandomNumber(0, 180), diamondParticle.transform.eulerAngles.y, diamondParticle.transform.eulerAngles.z);
-            diamondParticle.gameObject.SetActive(true);
+            diamondParticle.SetActive(true);
             diamondParticle.transform.parent = null;
         }
         /// <summary>
@@ -156,10 +156,10 @@ namespace TalroDor.JumpJumpJump
 
         /// <summary>
         /// Starts decalY above the resting spot and moves down over 0.3 s while scaling up from
-        /// zero over 0.29 s. When isScale is true, isCompleted is invoked once by each tween. The
+        /// zero over 0.29 s. When isScale is true, onCompleted is invoked once by each tween. The
         /// collider is re-enabled only when the move finishes.
         /// </summary>
-        private void DOAnimIn(System.Action isCompleted)
+        private void DOAnimIn(System.Action onCompleted)
         {
             currentCollider.enabled = false;
             if (isScale)
@@ -167,9 +167,9 @@ namespace TalroDor.JumpJumpJump
                 transform.localScale = Vector3.zero;
                 transform.DOScale(Vector3.one, timeAnimCubeScale).OnComplete(delegate
                 {
-                    if (isCompleted != null)
+                    if (onCompleted != null)
                     {
-                        isCompleted();
+                        onCompleted();
                     }
                 });
             }
@@ -178,9 +178,9 @@ namespace TalroDor.JumpJumpJump
             transform.DOMove(posInitial, timeAnimCubePosition).OnComplete(delegate
             {
                 currentCollider.enabled = true;
-                if (isCompleted != null)
+                if (onCompleted != null)
                 {
-                    isCompleted();
+                    onCompleted();
                 }
             });
         }
@@ -188,24 +188,24 @@ namespace TalroDor.JumpJumpJump
         /// Reverse of DOAnimIn: the tile sinks by decalY while shrinking, with its collider off
         /// from the start.
         /// </summary>
-        private void DOAnimOut(System.Action isCompleted)
+        private void DOAnimOut(System.Action onCompleted)
         {
             currentCollider.enabled = false;
             if (isScale)
             {
                 transform.DOScale(Vector3.zero, timeAnimCubeScale).OnComplete(delegate
                 {
-                    if (isCompleted != null)
+                    if (onCompleted != null)
                     {
-                        isCompleted();
+                        onCompleted();
                     }
                 });
             }
             transform.DOMove(new Vector3(transform.position.x, transform.position.y - decalY, transform.position.z), timeAnimCubePosition).OnComplete(delegate
             {
-                if (isCompleted != null)
+                if (onCompleted != null)
                 {
-                    isCompleted();
+                    onCompleted();
                 }
             });
         }
@@ -216,12 +216,12 @@ namespace TalroDor.JumpJumpJump
         }
 
         /// <summary>
-        /// Waits waitTIme seconds, then animates out and destroys the tile. GameManager passes
+        /// Waits waitTime seconds, then animates out and destroys the tile. GameManager passes
         /// playerSpeed * 5, so a passed tile stays for about five more steps.
         /// </summary>
-        public void DOAnimOut(float waitTIme)
+        public void DOAnimOut(float waitTime)
         {
-            DOVirtual.DelayedCall(waitTIme, delegate             {
+            DOVirtual.DelayedCall(waitTime, delegate             {
                 DOAnimOut(delegate
                 {
                     Destroy(this.gameObject);

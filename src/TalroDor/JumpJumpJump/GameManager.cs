@@ -206,8 +206,7 @@ namespace TalroDor.JumpJumpJump
 
         private int GetNumberOfCubeInTheScene()
         {
-            CubeElement[] numberOfElements = FindObjectsOfType<CubeElement>();
-            return numberOfElements.Length;
+            return FindObjectsOfType<CubeElement>().Length;
         }
 
 
@@ -236,8 +235,7 @@ namespace TalroDor.JumpJumpJump
 
 
             // DOTween is initialised only when its host object is not already in the scene.
-            GameObject OB = GameObject.Find("[Dotween]");
-            if (OB == null)
+            if (GameObject.Find("[Dotween]") == null)
             {
                 DOTween.Init();
             }
@@ -525,8 +523,7 @@ namespace TalroDor.JumpJumpJump
                 return false;
             }
 
-            bool result = Util.GetRandomNumber(0, 100) < probaFloorUp;
-            if (result)
+            if (Util.GetRandomNumber(0, 100) < probaFloorUp)
             {
 
                 Vector3 pCubeE = c.transform.position;
@@ -549,8 +546,7 @@ namespace TalroDor.JumpJumpJump
                 return false;
             }
 
-            bool result = Util.GetRandomNumber(0, 100) < probaDiamond;
-            if (result)
+            if (Util.GetRandomNumber(0, 100) < probaDiamond)
             {
                 c.ActivateDiamond();
                 probaDiamond = 0;

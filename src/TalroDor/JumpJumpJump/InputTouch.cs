@@ -41,9 +41,7 @@ namespace TalroDor.JumpJumpJump
             {
                 if (Application.isMobilePlatform || Application.isEditor)
                 {
-                    int num = Input.touchCount;
-
-                    if (num > 0)
+                    if (Input.touchCount > 0)
                     {
                         // Only the first touch is read, so a second finger cannot trigger a jump
                         // on its own.

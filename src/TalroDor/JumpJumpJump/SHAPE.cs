@@ -12,11 +12,4 @@ namespace TalroDor.JumpJumpJump
         TURN_LEFT = 1,
         TURN_RIGHT = 2
     }
-
-    public enum TouchDirection
-    {
-        none = 0,
-        left,
-        right
-    }
 }

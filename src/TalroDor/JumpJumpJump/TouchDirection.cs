@@ -1,0 +1,9 @@
+namespace TalroDor.JumpJumpJump
+{
+    public enum TouchDirection
+    {
+        none = 0,
+        left,
+        right
+    }
+}
